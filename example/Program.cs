@@ -1,17 +1,65 @@
 using System;
+using AfmDatabaseLayer;
+using DSUtilities.Database;
+using FtpTransferCore.ClientSettings;
+using FtpTransferCore.FtpComponentContract;
+using ResourceStringLookup;
+using TransferProfiles;
 
 namespace Example
 {
     /// <summary>
-    /// The start: does the WPF main window's part for its Windows Forms dialogs.
+    /// The start: does the WPF main window's part for its Windows Forms dialogs, one verb each.
     /// </summary>
     internal static class Program
     {
         [STAThread]
         private static int Main(string[] args)
         {
-            Console.WriteLine("usage: Example <verb>");
-            return 1;
+            // As the main window's constructor: the data store first, then the profiles.
+            DatabaseLayer.Instance.Init(ResourceLookup.FGjawSGK0T(6256), typeof(ProfileManager).Assembly.GetName().Version.Major, ResourceLookup.FGjawSGK0T(7676));
+            ProfileManager.Instance.Initialize(DatabaseLayer.Instance);
+
+            string verb = args.Length > 0 ? args[0] : string.Empty;
+            switch (verb)
+            {
+                case "list":
+                    List();
+                    return 0;
+                default:
+                    Console.WriteLine("usage: Example list");
+                    return 1;
+            }
+        }
+
+        private static void List()
+        {
+            foreach (ITransferProfile profile in ProfileManager.Instance.TransferProfiles)
+            {
+                Print(profile);
+            }
+        }
+
+        internal static void Print(ITransferProfile profile)
+        {
+            Console.WriteLine("{0}\n  left:  {1}\n  right: {2}", profile.Name, Describe(profile.LeftFileManagerSettings), Describe(profile.RightFileManagerSettings));
+        }
+
+        private static string Describe(IClientSettings settings)
+        {
+            var local = settings as LocalClientSettings;
+            if (local != null)
+            {
+                return "PC folder " + local.CurrentWorkingDirectory;
+            }
+
+            var ftp = (IFtpClientSettings)settings;
+            IFtpConnectionSettings connection = ftp.FtpConnectionSettings;
+            var mobile = connection as MobileConnectionSettings;
+            string device = mobile != null ? "device " + mobile.ID + " at " : string.Empty;
+            return string.Format("{0}{1}://{2}@{3}:{4}{5}{6}", device, connection.Protocol.ToString().ToLowerInvariant(),
+                connection.UseAnonymousCredential ? "anonymous" : connection.UserName, connection.Host, connection.Port,
+                ftp.CurrentWorkingDirectory, connection.Protocol == FtpTransferCore.FtpComponentContract.Enums.TransferProtocol.Ftps ? " (" + connection.SslMode + ", " + connection.Mode + ")" : " (" + connection.Mode + ")");
         }
     }
 }

@@ -1412,5 +1412,221 @@ namespace FtpManagerLite.StringResources {
                 return ResourceManager.GetString("YouDoNotHaveEnoughPermissionsToAccessThisFile", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to *.*.
+        /// </summary>
+        public static string AllFilesPattern {
+            get {
+                return ResourceManager.GetString("AllFilesPattern", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Backup.
+        /// </summary>
+        public static string Backup {
+            get {
+                return ResourceManager.GetString("Backup", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to *.afmp.
+        /// </summary>
+        public static string CommanderFtpLiteBackFilePattern {
+            get {
+                return ResourceManager.GetString("CommanderFtpLiteBackFilePattern", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to FTP Manager Lite.
+        /// </summary>
+        public static string CommanderName {
+            get {
+                return ResourceManager.GetString("CommanderName", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to ConnectionProfiles.
+        /// </summary>
+        public static string DefaultExportFileName {
+            get {
+                return ResourceManager.GetString("DefaultExportFileName", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to FTP Server ({0}) {1} FTP Server ({2}).
+        /// </summary>
+        public static string FtpServer {
+            get {
+                return ResourceManager.GetString("FtpServer", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to FTP Server ({0}) {1} PC.
+        /// </summary>
+        public static string FtpServerPhoneStorage {
+            get {
+                return ResourceManager.GetString("FtpServerPhoneStorage", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to PC {0} PC.
+        /// </summary>
+        public static string LocalFileSystem {
+            get {
+                return ResourceManager.GetString("LocalFileSystem", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to {0} ({1}).
+        /// </summary>
+        public static string MobileClientSettingsVisibleName {
+            get {
+                return ResourceManager.GetString("MobileClientSettingsVisibleName", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Name.
+        /// </summary>
+        public static string Name {
+            get {
+                return ResourceManager.GetString("Name", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to PC {0} FTP Server ({1}).
+        /// </summary>
+        public static string PhoneStorageFtpServer {
+            get {
+                return ResourceManager.GetString("PhoneStorageFtpServer", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to PC {0} Mobile ({1}).
+        /// </summary>
+        public static string PhoneStorageMobileRouter {
+            get {
+                return ResourceManager.GetString("PhoneStorageMobileRouter", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to 156.
+        /// </summary>
+        public static string String_156 {
+            get {
+                return ResourceManager.GetString("String_156", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to 162.
+        /// </summary>
+        public static string String_162 {
+            get {
+                return ResourceManager.GetString("String_162", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to 171.
+        /// </summary>
+        public static string String_171 {
+            get {
+                return ResourceManager.GetString("String_171", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to 25.
+        /// </summary>
+        public static string String_25 {
+            get {
+                return ResourceManager.GetString("String_25", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to 299.
+        /// </summary>
+        public static string String_299 {
+            get {
+                return ResourceManager.GetString("String_299", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to 31.
+        /// </summary>
+        public static string String_31 {
+            get {
+                return ResourceManager.GetString("String_31", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to 359.
+        /// </summary>
+        public static string String_359 {
+            get {
+                return ResourceManager.GetString("String_359", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to 422.
+        /// </summary>
+        public static string String_422 {
+            get {
+                return ResourceManager.GetString("String_422", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to 452.
+        /// </summary>
+        public static string String_452 {
+            get {
+                return ResourceManager.GetString("String_452", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to 466.
+        /// </summary>
+        public static string String_466 {
+            get {
+                return ResourceManager.GetString("String_466", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to 85.
+        /// </summary>
+        public static string String_85 {
+            get {
+                return ResourceManager.GetString("String_85", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to {0} {1} {2}.
+        /// </summary>
+        public static string TwoStringsWithSpaceBetween {
+            get {
+                return ResourceManager.GetString("TwoStringsWithSpaceBetween", resourceCulture);
+            }
+        }
     }
 }

@@ -66,7 +66,7 @@ namespace FtpManagerLite.ConnectionProfileManager.CreateConnectionProfile
         /// </summary>
         void PageControl_TransferTypeSelectionChanged(object sender, EventArgs e)
         {
-            lblTransferTypeDescription.Text = Strings.Pc + " - " + Strings.Pc;
+            lblTransferTypeDescription.Text = Strings.PC + " - " + Strings.PC;
             lblTransferTypeHelp.Text = "PC " + Strings.Server;
             pcPictureBox.Image = Properties.Resources.LocalMachine_80x80;
             serverPictureBox.Image = Properties.Resources.FTPServerMachine_80x80;
@@ -84,7 +84,7 @@ namespace FtpManagerLite.ConnectionProfileManager.CreateConnectionProfile
         {
             // Both pictures show a local machine, since each end of this transfer is a local
             // folder.
-            lblTransferTypeDescription.Text = lblTransferTypeHelp.Text = Strings.Pc + " - " + Strings.Pc;
+            lblTransferTypeDescription.Text = lblTransferTypeHelp.Text = Strings.PC + " - " + Strings.PC;
             serverPictureBox.Image = pcPictureBox.Image = Properties.Resources.LocalMachine_80x80;
         }
 
@@ -92,8 +92,8 @@ namespace FtpManagerLite.ConnectionProfileManager.CreateConnectionProfile
         {
             // The description keeps the local-to-local text while the help label names the mobile
             // device.
-            lblTransferTypeDescription.Text = Strings.Pc + " - " + Strings.Pc;
-            lblTransferTypeHelp.Text = Strings.Pc + " - " + Strings.MobileDevice;
+            lblTransferTypeDescription.Text = Strings.PC + " - " + Strings.PC;
+            lblTransferTypeHelp.Text = Strings.PC + " - " + Strings.MobileDevice;
             pcPictureBox.Image = Properties.Resources.LocalMachine_80x80;
             // The device picture is 32x57 rather than 80x80, so it keeps its own size within the
             // same picture box.

@@ -1,0 +1,74 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Runtime.Serialization.Formatters.Binary;
+using DSUtilities.Controls.Themes;
+using SettingsContract;
+
+namespace AfmDatabaseLayer
+{
+    /// <inheritdoc />
+    [Serializable]
+    public class ApplicationSettings : IApplicationSettings
+    {
+        public ApplicationSettings()
+        {
+            ProxySettings = new ProxySettings();
+            GeneralConnectionSettings = new GeneralConnectionSettings();
+            QuickConnectProfileSequence = new List<string>();
+        }
+
+        public ApplicationLanguage Language { get; set; }
+
+        public IProxySettings ProxySettings { get; set; }
+
+        public GeneralConnectionSettings GeneralConnectionSettings { get; set; }
+
+        public bool LaunchOnWindowsStart { get; set; }
+
+        public bool OnCloseMinimizeAppInSysTray { get; set; }
+
+        public bool OnLaunchMinimizeAppInSysTray { get; set; }
+
+        public bool ShowPassword { get; set; }
+
+        public ControlsTheme ApplicationTheme { get; set; }
+
+        public string BackupFolderLocation { get; set; }
+
+        public List<string> QuickConnectProfileSequence { get; set; }
+
+        public string SelectedProfileGuid { get; set; }
+
+        public object Clone()
+        {
+            var formatter = new BinaryFormatter();
+            using (var stream = new MemoryStream())
+            {
+                formatter.Serialize(stream, this);
+                stream.Position = 0;
+                return formatter.Deserialize(stream);
+            }
+        }
+
+        public override bool Equals(object obj)
+        {
+            var other = obj as ApplicationSettings;
+            return other != null && Language == other.Language && Equals(ProxySettings, other.ProxySettings)
+                && Equals(GeneralConnectionSettings, other.GeneralConnectionSettings)
+                && LaunchOnWindowsStart == other.LaunchOnWindowsStart
+                && OnCloseMinimizeAppInSysTray == other.OnCloseMinimizeAppInSysTray
+                && OnLaunchMinimizeAppInSysTray == other.OnLaunchMinimizeAppInSysTray
+                && ShowPassword == other.ShowPassword && ApplicationTheme == other.ApplicationTheme
+                && BackupFolderLocation == other.BackupFolderLocation
+                && QuickConnectProfileSequence.SequenceEqual(other.QuickConnectProfileSequence)
+                && SelectedProfileGuid == other.SelectedProfileGuid;
+        }
+
+        public override int GetHashCode()
+        {
+            return (int)Language ^ (int)ApplicationTheme;
+        }
+    }
+}

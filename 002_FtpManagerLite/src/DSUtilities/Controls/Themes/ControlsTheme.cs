@@ -1,0 +1,12 @@
+namespace DSUtilities.Controls.Themes
+{
+    /// <summary>
+    /// Colour theme of the program's controls.
+    /// </summary>
+    public enum ControlsTheme
+    {
+        AeroLite,
+        Office2007Blue,
+        Office2010Silver
+    }
+}

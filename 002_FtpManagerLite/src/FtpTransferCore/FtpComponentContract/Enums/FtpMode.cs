@@ -1,0 +1,11 @@
+namespace FtpTransferCore.FtpComponentContract.Enums
+{
+    /// <summary>
+    /// Data connection mode of an FTP session.
+    /// </summary>
+    public enum FtpMode
+    {
+        Passive,
+        Active
+    }
+}

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
 using DSUtilities.Controls.Themes;
+using DSUtilities.Database;
 using SettingsContract;
 
 namespace AfmDatabaseLayer
@@ -17,6 +18,8 @@ namespace AfmDatabaseLayer
             ProxySettings = new ProxySettings();
             GeneralConnectionSettings = new GeneralConnectionSettings();
             QuickConnectProfileSequence = new List<string>();
+            ApplicationState = new ApplicationState();
+            ProfileExplorerControlState = new ProfileExplorerControlState();
         }
 
         public ApplicationLanguage Language { get; set; }
@@ -41,6 +44,15 @@ namespace AfmDatabaseLayer
 
         public string SelectedProfileGuid { get; set; }
 
+        public IApplicationState ApplicationState { get; private set; }
+
+        public ProfileExplorerControlState ProfileExplorerControlState { get; private set; }
+
+        public string GetTempWorkingFolderPath()
+        {
+            return Path.Combine(Path.GetTempPath(), DatabaseLayer.Instance.GetPathAfterLocalAppData());
+        }
+
         public object Clone()
         {
             var formatter = new BinaryFormatter();
@@ -63,7 +75,8 @@ namespace AfmDatabaseLayer
                 && ShowPassword == other.ShowPassword && ApplicationTheme == other.ApplicationTheme
                 && BackupFolderLocation == other.BackupFolderLocation
                 && QuickConnectProfileSequence.SequenceEqual(other.QuickConnectProfileSequence)
-                && SelectedProfileGuid == other.SelectedProfileGuid;
+                && SelectedProfileGuid == other.SelectedProfileGuid && Equals(ApplicationState, other.ApplicationState)
+                && Equals(ProfileExplorerControlState, other.ProfileExplorerControlState);
         }
 
         public override int GetHashCode()

@@ -53,5 +53,13 @@ namespace AfmDatabaseLayer
                 handler(this, EventArgs.Empty);
             }
         }
+
+        /// <summary>
+        /// Saves the settings as the program closes, without telling the listeners.
+        /// </summary>
+        public void UpdateApplicationSettingsOnApplicationClosed(IApplicationSettings settings)
+        {
+            DatabaseLayer.Instance.Write(SettingsTable, settings);
+        }
     }
 }

@@ -35,5 +35,14 @@ namespace AfmDatabaseLayer
         List<string> QuickConnectProfileSequence { get; set; }
 
         string SelectedProfileGuid { get; set; }
+
+        IApplicationState ApplicationState { get; }
+
+        ProfileExplorerControlState ProfileExplorerControlState { get; }
+
+        /// <summary>
+        /// The folder for the program's temporary files, deleted when it closes.
+        /// </summary>
+        string GetTempWorkingFolderPath();
     }
 }

@@ -49,6 +49,11 @@ namespace AfmDatabaseLayer
         }
 
         /// <summary>
+        /// The profile chosen in the profile explorer.
+        /// </summary>
+        public string SelectedProfileGuid { get; set; }
+
+        /// <summary>
         /// Loads the profiles from the data store, which must have been initialised.
         /// </summary>
         public void Initialize(DatabaseLayer databaseLayer)
@@ -69,6 +74,14 @@ namespace AfmDatabaseLayer
             {
                 return _profiles.FirstOrDefault(p => p.ProfileGuid == profileGuid);
             }
+        }
+
+        /// <summary>
+        /// The chosen profile, or null when none is chosen or it no longer exists.
+        /// </summary>
+        public ITransferProfile GetSelectedProfile()
+        {
+            return GetProfile(SelectedProfileGuid);
         }
 
         public void AddProfile(ITransferProfile profile)

@@ -16,6 +16,10 @@ namespace FtpManagerLite.Properties
             get { return "{0}"; }
         }
 
+        internal static Icon FML { get { return Icon.FromHandle(new Bitmap(32, 32).GetHicon()); } }
+
+        internal static Bitmap FMLSideBar { get { return new Bitmap(160, 320); } }
+
         internal static Bitmap AFMBoxShot { get { return new Bitmap(128, 160); } }
 
         internal static Bitmap FTPServerMachine_24x24 { get { return new Bitmap(24, 24); } }

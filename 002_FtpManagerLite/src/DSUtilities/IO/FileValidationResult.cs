@@ -1,0 +1,9 @@
+namespace DSUtilities.IO
+{
+    public enum FileValidationResult
+    {
+        Accessible,
+        FileNotFound,
+        AccessDenied
+    }
+}

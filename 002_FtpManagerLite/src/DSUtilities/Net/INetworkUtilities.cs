@@ -1,0 +1,9 @@
+namespace DSUtilities.Net
+{
+    public interface INetworkUtilities
+    {
+        bool IsNetworkAvailable { get; }
+
+        void OpenNetworkConnectionsWindow();
+    }
+}

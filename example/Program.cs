@@ -1,8 +1,12 @@
 using System;
+using AFMUIControls.Settings;
 using AfmDatabaseLayer;
+using ApplicationSettingsPages;
+using DSUtilities.CustomMessageBox;
 using DSUtilities.Database;
 using FtpTransferCore.ClientSettings;
 using FtpTransferCore.FtpComponentContract;
+using FtpManagerLite.StringResources;
 using ResourceStringLookup;
 using TransferProfiles;
 
@@ -26,10 +30,48 @@ namespace Example
                 case "list":
                     List();
                     return 0;
+                case "settings":
+                    ShowApplicationSettingsForm();
+                    return 0;
+                case "try-afm":
+                    ShowTryAfmForm();
+                    return 0;
                 default:
-                    Console.WriteLine("usage: Example list");
+                    Console.WriteLine("usage: Example list|settings|try-afm");
                     return 1;
             }
+        }
+
+        /// <summary>
+        /// As the main window's ShowApplicationSettingsForm: OK with changed settings saves them.
+        /// </summary>
+        private static void ShowApplicationSettingsForm()
+        {
+            bool generalSettingsChanged;
+            using (var frm = new ConnectionSettingsForm(ApplicationSettingsTab.Application, true))
+            {
+                if (frm.ShowDialog() != System.Windows.Forms.DialogResult.OK)
+                    return;
+
+                IApplicationSettings updatedSettings = frm.GetUpdatedSettings();
+                if (updatedSettings.Equals(ApplicationSettingsManager.Instance.ApplicationSettings))
+                    return;
+                generalSettingsChanged = updatedSettings.Language != ApplicationSettingsManager.Instance.ApplicationSettings.Language;
+                ApplicationSettingsManager.Instance.UpdateApplicationSettings(updatedSettings);
+                Console.WriteLine("settings saved");
+            }
+
+            if (generalSettingsChanged)
+                new OkMsgBox(Strings.FTPManagerLiteNeedsToBeRestartedForTheLanguageChangeToTakeEffect, Strings.LanguageChanged, System.Windows.Forms.MessageBoxIcon.Information).ShowDialog();
+        }
+
+        /// <summary>
+        /// As the main window's ShowTryAfmForm.
+        /// </summary>
+        private static void ShowTryAfmForm()
+        {
+            using (var form = new FtpManagerLite.TryAfmForm())
+                form.ShowDialog();
         }
 
         private static void List()

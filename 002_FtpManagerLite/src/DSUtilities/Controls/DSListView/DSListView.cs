@@ -24,7 +24,7 @@ namespace DSUtilities.Controls.DSListView
             SortableColumns = new List<int>();
             _bannerLabel.AutoSize = false;
             _bannerLabel.BackColor = Color.Transparent;
-            _bannerLabel.TextAlign = ContentAlignment.TopCenter;
+            _bannerLabel.TextAlign = System.Drawing.ContentAlignment.TopCenter;
             _bannerLabel.Visible = false;
             _bannerLabel.LinkClicked += (sender, e) => OnBannerMessageLinkClicked(e);
             Controls.Add(_bannerLabel);

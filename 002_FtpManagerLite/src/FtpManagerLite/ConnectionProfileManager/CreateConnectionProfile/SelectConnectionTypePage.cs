@@ -2,9 +2,9 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using ObraNor;
-using ObraNor.Framework.UI.Theme;
-using ObraNor.Templates.Wizard;
+using DSUtilities;
+using ObraNor = DSUtilities;
+using DSUtilities.Templates.Wizard;
 using FtpManagerLite.StringResources;
 
 namespace FtpManagerLite.ConnectionProfileManager.CreateConnectionProfile

@@ -1,0 +1,14 @@
+// Stand-in: the maker's web site and online help guide are outside services that are not
+// rebuilt. These addresses are placeholders; ProductServices opens them in the browser.
+namespace DSUtilities
+{
+    internal static class ProductWebSite
+    {
+        internal const string HomePage = "https://www.example.com/";
+
+        internal static string GetHelpGuidePage(string helpTopic)
+        {
+            return HomePage + "help/" + helpTopic;
+        }
+    }
+}

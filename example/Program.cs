@@ -36,8 +36,11 @@ namespace Example
                 case "try-afm":
                     ShowTryAfmForm();
                     return 0;
+                case "new":
+                    NewConnectionProfileVerb.AddNewConnectionProfile();
+                    return 0;
                 default:
-                    Console.WriteLine("usage: Example list|settings|try-afm");
+                    Console.WriteLine("usage: Example list|settings|try-afm|new");
                     return 1;
             }
         }

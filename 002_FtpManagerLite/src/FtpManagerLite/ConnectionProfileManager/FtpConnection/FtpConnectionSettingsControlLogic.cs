@@ -13,7 +13,6 @@ using FtpTransferCore.UiControls.FtpConnectionTester;
 using FtpTransferCore.UiControls.FtpFolderBrowser;
 using ApplicationSettingsPages;
 using RebexFtpComponent;
-using AFMUIControls.ProxyServer;
 using AFMUIControls.Settings;
 using SettingsContract;
 

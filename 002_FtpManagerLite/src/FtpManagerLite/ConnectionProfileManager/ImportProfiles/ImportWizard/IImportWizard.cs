@@ -1,6 +1,5 @@
 using System;
 using DSUtilities.Templates.Wizard;
-using FtpTransferCore.PluginInterface.Data;
 
 namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles.ImportWizard
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using FtpTransferCore.PluginInterface.Data;
 using DSUtilities.Templates.Wizard;
 
 namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles.ProfileRetriever

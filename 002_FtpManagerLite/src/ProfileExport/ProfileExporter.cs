@@ -20,7 +20,6 @@ namespace ProfileExport
             try
             {
                 byte[] content = SerializerFactory<List<ITransferProfile>>.Instance.CreateBinarySerializer().Serialize(profiles);
-                Directory.CreateDirectory(Path.GetDirectoryName(backupFilePath));
                 File.WriteAllBytes(backupFilePath, content);
                 return true;
             }

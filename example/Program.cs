@@ -1,6 +1,9 @@
 using System;
+using System.Linq;
 using AfmDatabaseLayer;
 using DSUtilities.Database;
+using FtpManagerLite.ConnectionProfileManager.ExportProfiles;
+using FtpManagerLite.ConnectionProfileManager.ImportProfiles.ImportWizard;
 using FtpTransferCore.ClientSettings;
 using FtpTransferCore.FtpComponentContract;
 using ResourceStringLookup;
@@ -26,10 +29,33 @@ namespace Example
                 case "list":
                     List();
                     return 0;
+                case "export":
+                    // As the main window's Export Profiles command: only when there is a profile to export.
+                    if (ProfileManager.Instance.TransferProfiles.OfType<QuickConnectProfile>().Any())
+                    {
+                        using (var form = new ExportWizard())
+                            form.ShowDialog();
+                    }
+                    return 0;
+                case "import":
+                    // As the Import Profiles command, or the restore command when a backup file is named.
+                    using (ImportWizard form = args.Length > 1 ? new ImportWizard(args[1]) : new ImportWizard())
+                    {
+                        form.TryAfmLinkClicked += ImportWizard_TryAfmLinkClicked;
+                        form.ShowDialog();
+                        form.TryAfmLinkClicked -= ImportWizard_TryAfmLinkClicked;
+                    }
+                    return 0;
                 default:
-                    Console.WriteLine("usage: Example list");
+                    Console.WriteLine("usage: Example list | export | import [file]");
                     return 1;
             }
+        }
+
+        private static void ImportWizard_TryAfmLinkClicked(object sender, EventArgs e)
+        {
+            using (var form = new FtpManagerLite.TryAfmForm())
+                form.ShowDialog();
         }
 
         private static void List()

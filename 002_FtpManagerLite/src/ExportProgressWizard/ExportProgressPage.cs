@@ -258,7 +258,7 @@ namespace ExportProgressWizard
         /// </summary>
         private void ShowExportCompleted()
         {
-            lblPercentage.Text = Strings.Profile_Export_Completed_Percentage;
+            lblPercentage.Text = string.Format(CultureInfo.InvariantCulture, Strings.Profile_Export_Completed_Percentage, 100);
             lblProfileStatus.Text = string.Format(CultureInfo.InvariantCulture, Strings.Profile_Exported_Message, totalProfileCount, totalProfileCount);
             
             lblSavedTo.Visible = lnkBackupLocation.Visible = true;

@@ -107,7 +107,7 @@ namespace FtpManagerLite.ConnectionProfileManager.ExportProfiles
             _wizardFinish = new ExportProgressPage(new ExportCompletionPageNavigator(this));
 
             // If the connection fails, the whole wizard closes.
-            _wizardFinish.AddConnectionFailed((s, e) => Close());
+            _wizardFinish.ConnectionFailed += (s, e) => Close();
 
             _wizardFinish.PageStatusChanged += _wizardFinish_PageStatusChanged;
 

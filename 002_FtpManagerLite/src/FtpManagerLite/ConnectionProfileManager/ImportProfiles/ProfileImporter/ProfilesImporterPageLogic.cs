@@ -128,6 +128,10 @@ namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles.ProfileImporter
 
         private void SetCurrentLanguageAndRemoveTemporaryFavoritesFolder(object sender, RunWorkerCompletedEventArgs workerCompletedEventArgs)
         {
+            if (workerCompletedEventArgs.Error != null || CancellationPending)
+            {
+                return;
+            }
             UpdateProgressBarAndPercentage(100);
             NotifyCompletion();
             _profilesImporterPage.RaiseImportCompletedEvent();

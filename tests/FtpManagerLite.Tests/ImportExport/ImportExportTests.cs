@@ -1,0 +1,243 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using AfmDatabaseLayer;
+using BackupFileSelection;
+using DSUtilities.Controls.DSListView;
+using FtpManagerLite.ConnectionProfileManager.ExportProfiles;
+using FtpManagerLite.ConnectionProfileManager.ImportProfiles.ImportWizard;
+using FtpManagerLite.StringResources;
+using FtpTransferCore.ClientSettings;
+using FtpTransferCore.FtpComponentContract;
+using FtpTransferCore.FtpComponentContract.Enums;
+using ImportProfilesUi;
+using ProfileExport;
+using ProfileExportPages;
+using TransferProfiles;
+using Xunit;
+
+namespace FtpManagerLite.Tests.ImportExport
+{
+    /// <summary>
+    /// Backup and restore through the real export and import wizards, driven as a user would.
+    /// </summary>
+    public class ImportExportTests : IDisposable
+    {
+        private readonly string _folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+
+        public ImportExportTests()
+        {
+            TestStore.Fresh();
+            Directory.CreateDirectory(_folder);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(_folder, true);
+        }
+
+        private static QuickConnectProfile PcToFtp(string name)
+        {
+            var connection = new FtpConnectionSettings("ftp.example.test", 2121, "user", "secret") { Protocol = TransferProtocol.Ftps, SslMode = SslMode.Implicit };
+            return new QuickConnectProfile(name, new LocalClientSettings { CurrentWorkingDirectory = "/home/user" },
+                new FtpClientSettings { FtpConnectionSettings = connection, CurrentWorkingDirectory = "/pub" });
+        }
+
+        private static QuickConnectProfile FtpToPc(string name)
+        {
+            return new QuickConnectProfile(name, new FtpClientSettings { FtpConnectionSettings = new FtpConnectionSettings("files.example.test", 21, "anna", "pw") },
+                new LocalClientSettings { CurrentWorkingDirectory = "/srv" });
+        }
+
+        private string Backup(string fileName, params ITransferProfile[] profiles)
+        {
+            string path = Path.Combine(_folder, fileName);
+            Assert.True(ProfileExporter.SaveProfiles(path, profiles.ToList()));
+            return path;
+        }
+
+        private static List<string> StoredNames()
+        {
+            return ProfileManager.Instance.TransferProfiles.Select(p => p.Name).OrderBy(n => n).ToList();
+        }
+
+        private static T Get<T>(object owner, string field)
+        {
+            for (Type type = owner.GetType(); type != null; type = type.BaseType)
+            {
+                FieldInfo info = type.GetField(field, BindingFlags.NonPublic | BindingFlags.Instance);
+                if (info != null)
+                {
+                    return (T)info.GetValue(owner);
+                }
+            }
+            throw new MissingFieldException(owner.GetType().Name, field);
+        }
+
+        private static void PumpUntil(Func<bool> done)
+        {
+            var watch = Stopwatch.StartNew();
+            while (!done())
+            {
+                Assert.True(watch.Elapsed < TimeSpan.FromSeconds(30), "timed out");
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+        }
+
+        private static ImportWizard ShowImportWizard(string backupFile)
+        {
+            ImportWizard wizard = backupFile == null ? new ImportWizard() : new ImportWizard(backupFile);
+            wizard.Show();
+            Application.DoEvents();
+            return wizard;
+        }
+
+        /// <summary>
+        /// Next on the first page, then waits for the profile list to load.
+        /// </summary>
+        private static ImportProfilesPage OpenProfileList(ImportWizard wizard)
+        {
+            Get<Button>(wizard, "btnNext").PerformClick();
+            var page = (ImportProfilesPage)wizard.CurrentPage;
+            PumpUntil(() => Get<Button>(wizard, "btnBack").Enabled);
+            return page;
+        }
+
+        private static void Import(string backupFile, bool removeExisting)
+        {
+            using (ImportWizard wizard = ShowImportWizard(backupFile))
+            {
+                ImportProfilesPage page = OpenProfileList(wizard);
+                Assert.True(Get<Button>(wizard, "btnNext").Enabled);
+                Get<CheckBox>(page, "_removeAddedProfilesCheckBox").Checked = removeExisting;
+                Get<Button>(wizard, "btnNext").PerformClick();
+                PumpUntil(() => Get<Button>(wizard, "btnCancel").Text == Strings.Close);
+            }
+        }
+
+        [Fact]
+        public void ExportedProfilesComeBackIntoAnEmptiedStore()
+        {
+            ProfileManager.Instance.AddProfile(PcToFtp("Office"));
+            ProfileManager.Instance.AddProfile(FtpToPc("Server"));
+            List<ITransferProfile> exported = ProfileManager.Instance.TransferProfiles.ToList();
+
+            using (var wizard = new ExportWizard())
+            {
+                wizard.Show();
+                Application.DoEvents();
+                var page = (ExportFolderPage)wizard.CurrentPage;
+                Get<TextBox>(page, "_txtBackupFolderPath").Text = _folder;
+                Get<TextBox>(page, "_txtExportFileName").Text = "Profiles";
+                Get<Button>(wizard, "nextButton").PerformClick();
+                PumpUntil(() => Get<Button>(wizard, "cancelButton").Text == Strings.Close_Button_Text);
+                Assert.Equal(Strings.Export_Wizard_Page_2_Main_Heading_For_Complete, Get<Label>(wizard, "headingLabel").Text);
+            }
+            Assert.Single(Directory.GetFiles(_folder));
+            foreach (ITransferProfile profile in exported)
+            {
+                ProfileManager.Instance.RemoveProfile(profile.ProfileGuid);
+            }
+
+            // The import wizard opens on the folder the export remembered.
+            Import(null, false);
+
+            List<ITransferProfile> imported = ProfileManager.Instance.TransferProfiles.OrderBy(p => p.Name).ToList();
+            Assert.Equal(new[] { "Office", "Server" }, imported.Select(p => p.Name));
+            for (int i = 0; i < exported.Count; i++)
+            {
+                Assert.Equal(exported[i].LeftFileManagerSettings, imported[i].LeftFileManagerSettings);
+                Assert.Equal(exported[i].RightFileManagerSettings, imported[i].RightFileManagerSettings);
+            }
+            Assert.Equal(SslMode.Implicit, ((FtpClientSettings)imported[0].RightFileManagerSettings).FtpConnectionSettings.SslMode);
+        }
+
+        [Fact]
+        public void ImportWithRemoveExistingProfilesReplacesTheStoredOnes()
+        {
+            string backup = Backup("replace.afmp", PcToFtp("Office"), FtpToPc("Server"));
+            ProfileManager.Instance.AddProfile(PcToFtp("Old"));
+            ProfileManager.Instance.AddProfile(PcToFtp("Office"));
+
+            Import(backup, true);
+
+            Assert.Equal(new[] { "Office", "Server" }, StoredNames());
+        }
+
+        [Fact]
+        public void AnImportedProfileWhoseNameIsTakenGetsAUniqueName()
+        {
+            string backup = Backup("clash.afmp", PcToFtp("Office"));
+            ProfileManager.Instance.AddProfile(FtpToPc("Office"));
+
+            Import(backup, false);
+
+            Assert.Equal(new[] { "Office", "Office - 1" }, StoredNames());
+        }
+
+        [Fact]
+        public void ACorruptedBackupFileShowsTheErrorBannerAndAllowsOnlyBack()
+        {
+            string backup = Path.Combine(_folder, "broken.afmp");
+            File.WriteAllText(backup, "not a backup");
+            ProfileManager.Instance.AddProfile(PcToFtp("Office"));
+
+            using (ImportWizard wizard = ShowImportWizard(backup))
+            {
+                ImportProfilesPage page = OpenProfileList(wizard);
+
+                BannerMessageWithLink banner = Get<DSListView>(page, "_profilesListView").BannerMessageWithLink;
+                Assert.Equal(string.Format(Strings.FileCorruptedBannerMessage, Environment.NewLine), banner.Message);
+                Assert.Equal(Color.Red, banner.MessageColor);
+                Assert.False(Get<Button>(wizard, "btnNext").Enabled);
+                Assert.False(Get<CheckBox>(page, "_removeAddedProfilesCheckBox").Enabled);
+
+                Get<Button>(wizard, "btnBack").PerformClick();
+                Assert.IsType<BackupFileSelectionPage>(wizard.CurrentPage);
+            }
+            Assert.Equal(new[] { "Office" }, StoredNames());
+        }
+
+        [Fact]
+        public void RestoreOpensTheNamedBackupFileSelected()
+        {
+            Backup("a.afmp", PcToFtp("First"));
+            string second = Backup("b.afmp", FtpToPc("Second"));
+
+            using (ImportWizard wizard = ShowImportWizard(second))
+            {
+                Assert.Equal(second, ((BackupFileSelectionPage)wizard.CurrentPage).SelectedBackupFileFullName);
+            }
+            Import(second, false);
+
+            Assert.Equal(new[] { "Second" }, StoredNames());
+        }
+
+        [Fact]
+        public void AFolderThatDoesNotExistShowsTheErrorBannerAndBlocksNext()
+        {
+            Backup("a.afmp", PcToFtp("First"));
+
+            using (ImportWizard wizard = ShowImportWizard(Path.Combine(_folder, "a.afmp")))
+            {
+                var page = (BackupFileSelectionPage)wizard.CurrentPage;
+                TextBox folderBox = Get<TextBox>(page, "txtBackupDirectory");
+                folderBox.Text = Path.Combine(_folder, "missing");
+                page.GetType().GetMethod("HandleKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { folderBox, new KeyEventArgs(Keys.Enter) });
+
+                DSListView files = Get<DSListView>(page, "lvwBackupFileList");
+                Assert.Empty(files.Items);
+                Assert.Equal(string.Format(Strings.FolderDoesNotExistsBannerMessage, Environment.NewLine), files.BannerMessageWithLink.Message);
+                Assert.Equal(Color.Red, files.BannerMessageWithLink.MessageColor);
+                Assert.False(Get<Button>(wizard, "btnNext").Enabled);
+            }
+        }
+    }
+}

@@ -1,6 +1,5 @@
 using System.Resources;
 using DSUtilities;
-using DSUtilities.Generics;
 using FtpManagerLite.StringResources;
 namespace ImportProfilesUi
 {

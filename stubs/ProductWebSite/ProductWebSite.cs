@@ -6,6 +6,10 @@ namespace DSUtilities
     {
         internal const string HomePage = "https://www.example.com/";
 
+        internal const string TechnicalSupportPage = HomePage + "support";
+
+        internal const string NewsletterPage = HomePage + "newsletter";
+
         internal static string GetHelpGuidePage(string helpTopic)
         {
             return HomePage + "help/" + helpTopic;

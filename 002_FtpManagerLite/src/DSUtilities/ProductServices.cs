@@ -1,4 +1,7 @@
+using System;
 using System.Diagnostics;
+using System.Windows.Forms;
+using DSUtilities.CustomMessageBox;
 
 namespace DSUtilities
 {
@@ -8,6 +11,8 @@ namespace DSUtilities
     public sealed class ProductServices : IProductServices
     {
         private static readonly ProductServices _instance = new ProductServices();
+
+        private ProductInformation _productInformation = new ProductInformation();
 
         private ProductServices()
         {
@@ -34,6 +39,46 @@ namespace DSUtilities
         public void OpenTalnevelHomePage()
         {
             OpenLink(ProductWebSite.HomePage);
+        }
+
+        /// <summary>
+        /// Sets the product the links and the about dialog are for.
+        /// </summary>
+        public void Initialize(ProductInformation productInformation)
+        {
+            _productInformation = productInformation;
+        }
+
+        public void OpenSupportForumPage()
+        {
+            OpenLink(_productInformation.SupportForumURL);
+        }
+
+        public void OpenTechnicalSupportWebPage()
+        {
+            OpenLink(ProductWebSite.TechnicalSupportPage);
+        }
+
+        public void OpenTalneVelNewsLetterWebPage()
+        {
+            OpenLink(ProductWebSite.NewsletterPage);
+        }
+
+        public void CheckForUpdates()
+        {
+            new Updater.AutoUpdater(_productInformation, new Updater.UpdateHelper(_productInformation).NotificationFormLinks).Start();
+        }
+
+        /// <summary>
+        /// Shows the product's name and version with the given description.
+        /// </summary>
+        public void ShowAboutDialog(string productDescription, bool showLicenseInformation)
+        {
+            string message = string.Format("{0} {1}{2}{2}{3}", _productInformation.LongName, _productInformation.CurrentVersion, Environment.NewLine, productDescription);
+            using (var aboutDialog = new OkMsgBox(message, _productInformation.LongName, MessageBoxIcon.Information))
+            {
+                aboutDialog.ShowDialog();
+            }
         }
 
         public bool IsRunningThroughWindowsStore()

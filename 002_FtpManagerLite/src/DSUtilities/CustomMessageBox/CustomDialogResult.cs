@@ -7,6 +7,8 @@ namespace DSUtilities.CustomMessageBox
     {
         Ok,
         Yes,
-        No
+        No,
+        RestartNow,
+        RemindMeLater
     }
 }

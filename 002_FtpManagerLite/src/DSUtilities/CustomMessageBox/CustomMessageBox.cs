@@ -22,6 +22,11 @@ namespace DSUtilities.CustomMessageBox
                 AddButton("Yes", CustomDialogResult.Yes, DialogResult.Yes);
                 AddButton("No", CustomDialogResult.No, DialogResult.No);
             }
+            else if (DialogButtons == CustomMessageBoxButtons.RemindMeLater)
+            {
+                AddButton("Restart now", CustomDialogResult.RestartNow, DialogResult.OK);
+                AddButton("Remind me later", CustomDialogResult.RemindMeLater, DialogResult.Cancel);
+            }
             else
             {
                 AddButton("OK", CustomDialogResult.Ok, DialogResult.OK);

@@ -6,6 +6,7 @@ namespace DSUtilities.CustomMessageBox
     public enum CustomMessageBoxButtons
     {
         Ok,
-        YesNo
+        YesNo,
+        RemindMeLater
     }
 }

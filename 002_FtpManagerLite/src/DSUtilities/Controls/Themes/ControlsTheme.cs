@@ -5,6 +5,7 @@ namespace DSUtilities.Controls.Themes
     /// </summary>
     public enum ControlsTheme
     {
+        Standard,
         AeroLite,
         Office2007Blue,
         Office2010Silver

@@ -1,11 +1,15 @@
 using System;
 using System.Linq;
+using AFMUIControls.Settings;
 using AfmDatabaseLayer;
+using ApplicationSettingsPages;
+using DSUtilities.CustomMessageBox;
 using DSUtilities.Database;
 using FtpManagerLite.ConnectionProfileManager.ExportProfiles;
 using FtpManagerLite.ConnectionProfileManager.ImportProfiles.ImportWizard;
 using FtpTransferCore.ClientSettings;
 using FtpTransferCore.FtpComponentContract;
+using FtpManagerLite.StringResources;
 using ResourceStringLookup;
 using TransferProfiles;
 
@@ -46,13 +50,50 @@ namespace Example
                         form.TryAfmLinkClicked -= ImportWizard_TryAfmLinkClicked;
                     }
                     return 0;
+                case "settings":
+                    ShowApplicationSettingsForm();
+                    return 0;
+                case "try-afm":
+                    ShowTryAfmForm();
+                    return 0;
                 default:
-                    Console.WriteLine("usage: Example list | export | import [file]");
+                    Console.WriteLine("usage: Example list|settings|try-afm|export|import [file]");
                     return 1;
             }
         }
 
         private static void ImportWizard_TryAfmLinkClicked(object sender, EventArgs e)
+        {
+            ShowTryAfmForm();
+        }
+
+        /// <summary>
+        /// As the main window's ShowApplicationSettingsForm: OK with changed settings saves them.
+        /// </summary>
+        private static void ShowApplicationSettingsForm()
+        {
+            bool generalSettingsChanged;
+            using (var frm = new ConnectionSettingsForm(ApplicationSettingsTab.Application, true))
+            {
+                if (frm.ShowDialog() != System.Windows.Forms.DialogResult.OK)
+                    return;
+
+                IApplicationSettings updatedSettings = frm.GetUpdatedSettings();
+                if (updatedSettings.Equals(ApplicationSettingsManager.Instance.ApplicationSettings))
+                    return;
+                generalSettingsChanged = updatedSettings.Language != ApplicationSettingsManager.Instance.ApplicationSettings.Language;
+                ApplicationSettingsManager.Instance.UpdateApplicationSettings(updatedSettings);
+                Console.WriteLine("settings saved");
+            }
+
+            if (generalSettingsChanged)
+                new OkMsgBox(Strings.FTPManagerLiteNeedsToBeRestartedForTheLanguageChangeToTakeEffect, Strings.LanguageChanged, System.Windows.Forms.MessageBoxIcon.Information).ShowDialog();
+        }
+
+        /// <summary>
+        /// As the main window's ShowTryAfmForm.
+        /// </summary>
+        private static void ShowTryAfmForm()
         {
             using (var form = new FtpManagerLite.TryAfmForm())
                 form.ShowDialog();

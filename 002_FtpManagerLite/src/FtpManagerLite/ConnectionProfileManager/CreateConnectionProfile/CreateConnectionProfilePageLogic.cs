@@ -158,11 +158,14 @@ namespace FtpManagerLite.ConnectionProfileManager.CreateConnectionProfile
             const ulong minFreeSpaceOnSystemDriveInBytes = 1024 * 1024 * 100;
             // Checks the drive holding the Windows system folder, for example "C:\", not the
             // transfer folders.
-            var freeSpaceOnSystemDriveInBytes = _folderValidator.GetFreeDiskSpace(Path.GetPathRoot(Environment.SystemDirectory));
+            // Under Mono the system folder is "", which GetPathRoot refuses; with a separator added
+            // it gives the same drive root on Windows and the file system's root elsewhere.
+            var systemDriveRoot = Path.GetPathRoot(Environment.SystemDirectory + Path.DirectorySeparatorChar);
+            var freeSpaceOnSystemDriveInBytes = _folderValidator.GetFreeDiskSpace(systemDriveRoot);
 
             if (freeSpaceOnSystemDriveInBytes < minFreeSpaceOnSystemDriveInBytes)
             {
-                _messageBox.Show(string.Format(Strings.LowDiskSpaceMessageOnOSDrive, Path.GetPathRoot(Environment.SystemDirectory)), Strings.LowDiskSpaceMessageTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                _messageBox.Show(string.Format(Strings.LowDiskSpaceMessageOnOSDrive, systemDriveRoot), Strings.LowDiskSpaceMessageTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;
             }
 

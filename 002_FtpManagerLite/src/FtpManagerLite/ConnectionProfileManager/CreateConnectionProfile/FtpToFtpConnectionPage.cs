@@ -27,7 +27,7 @@ namespace FtpManagerLite.ConnectionProfileManager.CreateConnectionProfile
 
             _pageNavigator = pageNavigator;
 
-            _pageLogic = new FtpToFtpConnectionPageLogic(_destinationControl, _sourceControl);
+            _pageLogic = new FtpToFtpConnectionPageLogic(_sourceControl, _destinationControl);
 
             _pageLogic.Initialize();
         }

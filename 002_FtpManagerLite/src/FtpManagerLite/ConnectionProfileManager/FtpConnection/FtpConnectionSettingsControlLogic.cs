@@ -631,7 +631,7 @@ namespace FtpManagerLite.ConnectionProfileManager.FtpConnection
                 _ui.IsAnonymous = false;
             }
 
-            if (e.IsConnectionSucessful)
+            if (e.IsConnectionSucessful && e.NewFtpConnectionSettings != null)
             {
                 _ui.IsAnonymous = e.NewFtpConnectionSettings.UseAnonymousCredential;
             }

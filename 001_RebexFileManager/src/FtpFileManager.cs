@@ -1382,7 +1382,7 @@ namespace RebexFileManager
             // The temp file is named after the source file. Any file with that name left in the
             // temp folder is deleted before the download starts.
             string tempFileFullName = Path.Combine(Path.GetTempPath(), transferFileDetails.Name);
-            if (File.Exists(tempFileFullName))
+            if (System.IO.File.Exists(tempFileFullName))
                 FileSystemUtilities.File.DeleteFile(tempFileFullName);
 
             // _isTransferBusy is separate from IsBusy because the download and upload inside it
@@ -1437,7 +1437,7 @@ namespace RebexFileManager
 
             try
             {
-                if (File.Exists(tempFileFullName))
+                if (System.IO.File.Exists(tempFileFullName))
                     FileSystemUtilities.File.DeleteFile(tempFileFullName);
             }
             catch(IOException) {}
@@ -1535,7 +1535,7 @@ namespace RebexFileManager
             if (string.IsNullOrEmpty(localFileFullName))
                 throw new ArgumentNullException("localFileFullName");
 
-            if (!File.Exists(localFileFullName))
+            if (!System.IO.File.Exists(localFileFullName))
                 throw new FileNotFoundException("Specified file does not exists.", localFileFullName);
 
             if (!OpenConnectionIfDisconnected())
@@ -1692,7 +1692,7 @@ namespace RebexFileManager
         {
             try
             {
-                var lastModifiedTime = File.GetLastWriteTimeUtc(localFileFullName);
+                var lastModifiedTime = System.IO.File.GetLastWriteTimeUtc(localFileFullName);
 
                 if (_ftpComponent != null)
                     _ftpComponent.SetFileDateTime(CombinePath(CurrentWorkingDirectory, fileNameAfterDownload), lastModifiedTime);
@@ -1732,7 +1732,7 @@ namespace RebexFileManager
 
                     // The local partial file's length becomes the resume offset. If that file is
                     // gone, the download starts again from zero.
-                    if (File.Exists(localFileFullName))
+                    if (System.IO.File.Exists(localFileFullName))
                         return DownloadFile(remoteFileFullName, localFileFullName, GetFileLength(localFileFullName));
 
                     return DownloadFile(remoteFileFullName, localFileFullName);
@@ -1892,7 +1892,7 @@ namespace RebexFileManager
 
         private bool DeleteLocalFile(string completeFileName)
         {
-            if (!File.Exists(completeFileName))
+            if (!System.IO.File.Exists(completeFileName))
             {
                 OnErrorOccurred(Strings.File_Does_Not_Exists_On_Local);
                 return false;

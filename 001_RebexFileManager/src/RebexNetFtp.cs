@@ -2,8 +2,6 @@ using System;
 using Rebex.Net;
 using Rebex;
 using Rebex.IO;
-using Rebex.Security.Certificates;
-using Rebex.Security.Cryptography;
 using System.IO;
 
 namespace RebexFileManager

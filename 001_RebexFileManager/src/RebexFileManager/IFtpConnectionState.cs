@@ -1,0 +1,7 @@
+namespace RebexFileManager
+{
+    public interface IFtpConnectionState
+    {
+        bool Connected { get; }
+    }
+}

@@ -1,0 +1,11 @@
+namespace TransferEngine
+{
+    /// <summary>
+    /// How an FTPs connection negotiates TLS.
+    /// </summary>
+    public enum SslType
+    {
+        Explicit,
+        Implicit
+    }
+}

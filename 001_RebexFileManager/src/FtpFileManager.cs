@@ -2020,6 +2020,7 @@ namespace RebexFileManager
                 _ftpComponent.CommandSent += ftpComponent_CommandSent;
                 _ftpComponent.ResponseRead += ftpComponent_ResponseRead;
                 _ftpComponent.TransferProgressChanged += ftpComponent_TransferProgressChanged;
+                _ftpComponent.ValidatingCertificate += ftpComponent_ValidatingCertificate;
             }
         }
 
@@ -2030,6 +2031,7 @@ namespace RebexFileManager
                 _ftpComponent.CommandSent -= ftpComponent_CommandSent;
                 _ftpComponent.ResponseRead -= ftpComponent_ResponseRead;
                 _ftpComponent.TransferProgressChanged -= ftpComponent_TransferProgressChanged;
+                _ftpComponent.ValidatingCertificate -= ftpComponent_ValidatingCertificate;
             }
         }
 
@@ -2044,7 +2046,7 @@ namespace RebexFileManager
             // name, not to the name alone.
             if (CombinePath(CurrentWorkingDirectory, newDirectoryName).Length > _maximumPathLength)
             {
-                OnErrorOccurred(isCalledFromTransferOperation ? Strings.TransferFailed_DestinationPathTooLong : Strings.Unable_To_Create_Folder_Destination_Path_Too_Long, ActionType.CreateDirectory);
+                OnErrorOccurred(isCalledFromTransferOperation ? string.Format(Strings.TransferFailed_DestinationPathTooLong, newDirectoryName, CurrentWorkingDirectory) : string.Format(Strings.Unable_To_Create_Folder_Destination_Path_Too_Long, CurrentWorkingDirectory), ActionType.CreateDirectory);
                 return false;
             }
 
@@ -2339,7 +2341,10 @@ namespace RebexFileManager
             if (_ftpComponent == null)
                 return;
 
-            _ftpComponent.Connect(_connectionSettings.Host, _connectionSettings.Port);
+            if (_connectionSettings.Protocol == TransferProtocol.FTPs)
+                _ftpComponent.Connect(_connectionSettings.Host, _connectionSettings.Port, _connectionSettings.SslType == SslType.Explicit ? Rebex.Net.SslMode.Explicit : Rebex.Net.SslMode.Implicit);
+            else
+                _ftpComponent.Connect(_connectionSettings.Host, _connectionSettings.Port);
 
             if (_ftpComponent == null)
                 return;
@@ -2659,6 +2664,16 @@ namespace RebexFileManager
         private void ftpComponent_TransferProgressChanged(object sender, Rebex.Net.FtpTransferProgressChangedEventArgs e)
         {
             RaiseTransferProgressChangedEvent(e);
+        }
+
+        private void ftpComponent_ValidatingCertificate(object sender, Rebex.Net.SslCertificateValidationEventArgs e)
+        {
+            var sslAuthenticationEventArgs = new SslAuthenticationEventArgs(e.Certificate, e.Errors);
+            RaiseServerCertificateAuthenticationRequestedEvent(sslAuthenticationEventArgs);
+            if (sslAuthenticationEventArgs.Cancel)
+                e.Reject();
+            else
+                e.Accept();
         }
 
         #endregion // FtpComponent related events

@@ -1,14 +1,14 @@
 #!/usr/bin/env bash
 # Loopback FTP, FTPS (pyftpdlib) and SFTP (OpenSSH) servers for the file-manager tests and the example.
-#   tests/servers/servers.sh start|stop
+#   tests/servers/servers.sh start|stop       (or source it: it exports the settings below, then call start/stop)
 # Hosts, ports, users and folders come from these variables (defaults in brackets):
 #   FTP_TEST_HOST [127.0.0.1], FTP_TEST_PORT [2121], FTPS_TEST_PORT [2990], SFTP_TEST_PORT [2222],
 #   FTP_TEST_USER [ftptest], FTP_TEST_PASSWORD [ftptest-pw], SFTP_TEST_USER [ftptest],
 #   SFTP_TEST_PASSWORD [ftptest-pw], TEST_SERVERS_DIR [/tmp/ftpmanagerlite-servers]
-set -euo pipefail
 : "${FTP_TEST_HOST:=127.0.0.1}" "${FTP_TEST_PORT:=2121}" "${FTPS_TEST_PORT:=2990}" "${SFTP_TEST_PORT:=2222}"
 : "${FTP_TEST_USER:=ftptest}" "${FTP_TEST_PASSWORD:=ftptest-pw}" "${SFTP_TEST_USER:=ftptest}" "${SFTP_TEST_PASSWORD:=ftptest-pw}"
 : "${TEST_SERVERS_DIR:=/tmp/ftpmanagerlite-servers}"
+export FTP_TEST_HOST FTP_TEST_PORT FTPS_TEST_PORT SFTP_TEST_PORT FTP_TEST_USER FTP_TEST_PASSWORD SFTP_TEST_USER SFTP_TEST_PASSWORD TEST_SERVERS_DIR
 D="$TEST_SERVERS_DIR"
 
 wait_port() {
@@ -68,8 +68,11 @@ stop() {
     done
 }
 
-case "${1:-}" in
-    start) start ;;
-    stop) stop ;;
-    *) echo "usage: $0 start|stop" >&2; exit 2 ;;
-esac
+if [ "${BASH_SOURCE[0]}" = "$0" ]; then
+    set -euo pipefail
+    case "${1:-}" in
+        start) start ;;
+        stop) stop ;;
+        *) echo "usage: $0 start|stop" >&2; exit 2 ;;
+    esac
+fi

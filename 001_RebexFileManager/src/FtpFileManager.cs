@@ -1538,6 +1538,8 @@ namespace RebexFileManager
             if (!System.IO.File.Exists(localFileFullName))
                 throw new FileNotFoundException("Specified file does not exists.", localFileFullName);
 
+            _resumeOffset = resumeOffset;
+
             if (!OpenConnectionIfDisconnected())
             {
                 OnErrorOccurred(string.Format(Strings.TransferFailed, Strings.OpenConnectionFailed));

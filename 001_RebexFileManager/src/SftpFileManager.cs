@@ -1027,7 +1027,7 @@ namespace RebexFileManager
             if (transferFileAction == TransferFileAction.Copy)
             {
                 //upload the file
-                UploadFile(tempFileName, transferFileDetails.Name, transferFileDetails.ResumeOffset);
+                UploadFile(tempFileName, transferFileDetails.NewFileName, transferFileDetails.ResumeOffset);
             }
             else
             {
@@ -1947,7 +1947,7 @@ namespace RebexFileManager
             try
             {
                 _sftpComponent.ChangeDirectory(newWorkingDirPath);
-                CurrentWorkingDirectory = newWorkingDirPath;
+                CurrentWorkingDirectory = _sftpComponent.GetCurrentDirectory();
             }
             catch (InvalidOperationException invalidOperation)
             {

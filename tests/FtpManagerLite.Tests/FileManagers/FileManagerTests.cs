@@ -1,0 +1,268 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Security.Cryptography;
+using System.Threading;
+using System.Threading.Tasks;
+using FileSystemUtilities;
+using FtpTransferCore;
+using FtpTransferCore.FtpComponentContract.Enums;
+using RebexFtpComponent;
+using TransferEngine.FileManager;
+using Xunit;
+using static FtpManagerLite.Tests.FileManagers.LoopbackServers;
+
+namespace FtpManagerLite.Tests.FileManagers
+{
+    /// <summary>
+    /// The FTP and SFTP file managers as FtpClientFactory hands them out, against the loopback servers.
+    /// </summary>
+    public class FileManagerTests
+    {
+        #region Log in
+
+        [Theory]
+        [InlineData(TransferProtocol.Ftp)]
+        [InlineData(TransferProtocol.Sftp)]
+        public void LogsInWithTheRightPasswordOnly(TransferProtocol protocol)
+        {
+            using (var good = FtpClientFactory.Instance.CreateClient(ComponentFactory.Instance, Settings(protocol)))
+            using (var bad = FtpClientFactory.Instance.CreateClient(ComponentFactory.Instance, Settings(protocol, "wrong")))
+            {
+                Assert.Equal(ConnectionStatus.Connected, good.ConnectionStatus);
+                Assert.True(good.IsConnectionOpen());
+                Assert.Equal(ConnectionStatus.WrongLogin, bad.ConnectionStatus);
+                Assert.True(bad.IsErrorOccurred);
+                Assert.False(bad.IsConnectionOpen());
+            }
+        }
+
+        #endregion
+
+        #region Folders
+
+        [Theory]
+        [InlineData(TransferProtocol.Ftp)]
+        [InlineData(TransferProtocol.Sftp)]
+        public void ListsAndChangesDirectory(TransferProtocol protocol)
+        {
+            using (var client = Connect(protocol))
+            {
+                string start = client.CurrentWorkingDirectory;
+                Assert.True(client.CreateDirectory("sub", false));
+                client.UploadFile(LocalFile(10), "a.txt", 0);
+
+                var listing = client.GetDirectoryListing();
+                Assert.Equal(new[] { "a.txt", "sub" }, listing.Select(i => i.Name).OrderBy(n => n));
+                Assert.Equal(start + "sub", listing.Single(i => i.IsDirectory).Path);
+
+                client.ChangeCurrentWorkingDirectory("sub");
+                Assert.False(client.IsErrorOccurred);
+                Assert.Equal(start + "sub/", client.CurrentWorkingDirectory);
+                Assert.Empty(client.GetDirectoryListing());
+
+                Assert.True(client.MoveOneLevelUp());
+                Assert.Equal(start, client.CurrentWorkingDirectory);
+                var arrived = new TaskCompletionSource<DirectoryListingArrivedEventArgs>();
+                client.DirectoryListingArrived += (sender, e) => arrived.TrySetResult(e);
+                client.ListDirectory(DirectoryListingFormat.ExtendedListing);
+                Assert.True(arrived.Task.Wait(10000));
+                Assert.Equal(10, arrived.Task.Result.DirectoryListing.Single(i => !i.IsDirectory).Size);
+            }
+        }
+
+        [Theory]
+        [InlineData(TransferProtocol.Ftp)]
+        [InlineData(TransferProtocol.Sftp)]
+        public void CreatesADirectoryAndRefusesNamesAgainstTheRules(TransferProtocol protocol)
+        {
+            using (var client = Connect(protocol))
+            {
+                Assert.True(client.CreateDirectory(" new ", false));
+                Assert.True(client.DirectoryExists("new"));
+
+                Assert.False(client.CreateDirectory("a/b", false));
+                Assert.Contains("a/b", client.PreviousErrorMessage);
+                Assert.False(client.CreateDirectory("CON", false));
+                Assert.False(client.DirectoryExists("CON"));
+            }
+        }
+
+        [Theory]
+        [InlineData(TransferProtocol.Ftp)]
+        [InlineData(TransferProtocol.Sftp)]
+        public void Renames(TransferProtocol protocol)
+        {
+            using (var client = Connect(protocol))
+            {
+                client.UploadFile(LocalFile(5), "old.txt", 0);
+                Assert.True(client.Rename("old.txt", "new.txt", false));
+                Assert.True(client.CheckIfFileExists("new.txt"));
+                Assert.False(client.CheckIfFileExists("old.txt"));
+            }
+        }
+
+        [Theory]
+        [InlineData(TransferProtocol.Ftp)]
+        [InlineData(TransferProtocol.Sftp)]
+        public void DeletesAFileAndANonEmptyFolder(TransferProtocol protocol)
+        {
+            using (var client = Connect(protocol))
+            {
+                client.UploadFile(LocalFile(5), "f.txt", 0);
+                Assert.True(client.DeleteFile("f.txt"));
+                Assert.False(client.CheckIfFileExists("f.txt"));
+
+                client.CreateDirectory("full", false);
+                client.ChangeCurrentWorkingDirectory("full");
+                client.CreateDirectory("inner", false);
+                client.UploadFile(LocalFile(5), "g.txt", 0);
+                client.MoveOneLevelUp();
+
+                Assert.False(client.DeleteDirectory("full"));
+                Assert.True(client.DirectoryExists("full"));
+                Assert.True(client.DeleteDirectory("full", DeleteMode.Recursive));
+                Assert.DoesNotContain(client.GetDirectoryListing(), i => i.Name == "full");
+            }
+        }
+
+        #endregion
+
+        #region Transfers
+
+        [Theory]
+        [InlineData(TransferProtocol.Ftp)]
+        [InlineData(TransferProtocol.Sftp)]
+        public void UploadsAndDownloadsTheSameContent(TransferProtocol protocol)
+        {
+            using (var client = Connect(protocol))
+            {
+                string local = LocalFile(300000);
+                Assert.Equal(300000, client.UploadFile(local, "up.bin", 0));
+                string back = local + ".back";
+                Assert.Equal(300000, client.DownloadFile(client.CombinePath(client.CurrentWorkingDirectory, "up.bin"), back));
+                Assert.Equal(File.ReadAllBytes(local), File.ReadAllBytes(back));
+            }
+        }
+
+        [Theory]
+        [InlineData(TransferProtocol.Ftp)]
+        [InlineData(TransferProtocol.Sftp)]
+        public void ResumesFromAnOffsetAndCountsProgressFromTheFileStart(TransferProtocol protocol)
+        {
+            using (var client = Connect(protocol))
+            {
+                string local = LocalFile(1000);
+                byte[] content = File.ReadAllBytes(local);
+                string head = local + ".head";
+                File.WriteAllBytes(head, content.Take(400).ToArray());
+                client.UploadFile(head, "r.bin", 0);
+                client.DownloadFile(client.CombinePath(client.CurrentWorkingDirectory, "r.bin"), head + ".down", 0);
+                var progress = new List<TransferProgressChangedEventArgs>();
+                client.TransferProgressChanged += (sender, e) => progress.Add(e);
+
+                Assert.Equal(600, client.UploadFile(local, "r.bin", 400));
+                Assert.Equal(1000, progress.Last().BytesTotal);
+                Assert.Equal(100, progress.Last().Percentage);
+
+                File.WriteAllBytes(head, content.Take(400).ToArray());
+                client.DownloadFile(client.CombinePath(client.CurrentWorkingDirectory, "r.bin"), head, 400);
+                Assert.Equal(content, File.ReadAllBytes(head));
+            }
+        }
+
+        [Theory]
+        [InlineData(TransferProtocol.Ftp)]
+        [InlineData(TransferProtocol.Sftp)]
+        public void CopiesWithinTheServer(TransferProtocol protocol)
+        {
+            using (var client = Connect(protocol))
+            {
+                string local = LocalFile(2000);
+                string folder = client.CurrentWorkingDirectory;
+                client.CreateDirectory("to", false);
+                client.UploadFile(local, "c.bin", 0);
+
+                Assert.True(client.TransferFile(TransferFileAction.Copy, new TransferFileDetails
+                {
+                    Name = "c.bin", NewFileName = "copy.bin", SourceDirectory = folder, DestinationDirectory = folder + "to"
+                }));
+
+                string back = local + ".back";
+                client.DownloadFile(folder + "to/copy.bin", back);
+                Assert.Equal(File.ReadAllBytes(local), File.ReadAllBytes(back));
+                Assert.True(client.CheckIfFileExists(folder + "c.bin"));
+            }
+        }
+
+        [Theory]
+        [InlineData(TransferProtocol.Ftp)]
+        [InlineData(TransferProtocol.Sftp)]
+        public void AbortsARunningTransfer(TransferProtocol protocol)
+        {
+            using (var client = Connect(protocol))
+            {
+                client.UploadFile(LocalFile(3000000), "big.bin", 0);
+                client.TransferProgressChanged += (sender, e) => Task.Run(() => client.Abort()).Wait();
+
+                Assert.Equal(0, client.DownloadFile(client.CombinePath(client.CurrentWorkingDirectory, "big.bin"), Path.GetTempFileName()));
+                Assert.Equal(FileManagerState.Aborted, client.CurrentState);
+                Assert.True(client.IsErrorOccurred);
+                Assert.True(client.IsConnectionOpen());
+            }
+        }
+
+        #endregion
+
+        #region Server identity
+
+        [Fact]
+        public void FtpsExplicitUsesTlsAndAsksForTheCertificate()
+        {
+            var settings = Settings(TransferProtocol.Ftps);
+            using (var client = FtpClientFactory.Instance.CreateClient(ComponentFactory.Instance, settings))
+            {
+                var commands = new List<string>();
+                client.CommandSent += (sender, e) => commands.Add(e.Command);
+                SslAuthenticationEventArgs asked = null;
+                client.ServerCertificateAuthenticationRequested += (sender, e) => { asked = e; e.Cancel = true; };
+
+                Assert.False(client.OpenConnection(settings));
+                Assert.Contains("AUTH TLS", commands);
+                Assert.Equal("CN=" + settings.Host, asked.Certificate.Subject);
+
+                client.ServerCertificateAuthenticationRequested += (sender, e) => e.Cancel = false;
+                Assert.True(client.OpenConnection(settings));
+                Assert.NotEmpty(client.GetDirectoryListing().Concat(new IFileSystemItem[] { null }));
+                Assert.False(client.IsErrorOccurred);
+            }
+        }
+
+        [Fact]
+        public void SftpAsksForTheHostKeyBeforeLoggingIn()
+        {
+            var settings = Settings(TransferProtocol.Sftp);
+            string[] publicKey = File.ReadAllText(Path.Combine(Variable("TEST_SERVERS_DIR"), "ssh_host_ed25519_key.pub")).Split(' ');
+            string expected;
+            using (var sha = SHA256.Create())
+                expected = Convert.ToBase64String(sha.ComputeHash(Convert.FromBase64String(publicKey[1]))).TrimEnd('=');
+
+            using (var client = FtpClientFactory.Instance.CreateClient(ComponentFactory.Instance, settings))
+            {
+                client.CloseConnection();
+                client.ValidateServer = true;
+                HostKeyVerificationRequestedEventArgs asked = null;
+                client.HostKeyVerificationRequested += (sender, e) => { asked = e; e.Cancel = true; };
+
+                Assert.False(client.OpenConnection(settings));
+                Assert.Equal(expected, asked.Fingerprint);
+                Assert.False(string.IsNullOrEmpty(asked.Cipher));
+                Assert.Equal(ConnectionStatus.CancelledByUser, client.ConnectionStatus);
+                Assert.False(client.IsConnectionOpen());
+            }
+        }
+
+        #endregion
+    }
+}

@@ -75,35 +75,35 @@ namespace Rebex.Net
 
         public string GetCurrentDirectory() => Run("pwd", () => Client.WorkingDirectory);
 
-        public void ChangeDirectory(string path) => Run("cd " + path, () => Client.ChangeDirectory(path));
+        public void ChangeDirectory(string path) => Run("cd " + path, () => Client.ChangeDirectory(Full(path)));
 
-        public void CreateDirectory(string path) => Run("mkdir " + path, () => Client.CreateDirectory(path));
+        public void CreateDirectory(string path) => Run("mkdir " + path, () => Client.CreateDirectory(Full(path)));
 
-        public bool DirectoryExists(string path) => Run("stat " + path, () => Client.Exists(path) && Client.GetAttributes(path).IsDirectory);
+        public bool DirectoryExists(string path) => Run("stat " + path, () => Client.Exists(Full(path)) && Client.GetAttributes(Full(path)).IsDirectory);
 
-        public bool FileExists(string path) => Run("stat " + path, () => Client.Exists(path) && Client.GetAttributes(path).IsRegularFile);
+        public bool FileExists(string path) => Run("stat " + path, () => Client.Exists(Full(path)) && Client.GetAttributes(Full(path)).IsRegularFile);
 
-        public void Rename(string fromPath, string toPath) => Run("rename " + fromPath + " " + toPath, () => Client.RenameFile(fromPath, toPath));
+        public void Rename(string fromPath, string toPath) => Run("rename " + fromPath + " " + toPath, () => Client.RenameFile(Full(fromPath), Full(toPath)));
 
         public void Delete(string path, TraversalMode traversalMode)
         {
             if (traversalMode == TraversalMode.Recursive)
-                foreach (ISftpFile item in Run("ls " + path, () => Client.ListDirectory(path).Where(i => i.Name != "." && i.Name != "..").ToList()))
+                foreach (ISftpFile item in Run("ls " + path, () => Client.ListDirectory(Full(path)).Where(i => i.Name != "." && i.Name != "..").ToList()))
                 {
                     if (item.IsDirectory)
                         Delete(item.FullName, traversalMode);
                     else
                         DeleteFile(item.FullName);
                 }
-            Run("rmdir " + path, () => Client.DeleteDirectory(path));
+            Run("rmdir " + path, () => Client.DeleteDirectory(Full(path)));
         }
 
-        public void DeleteFile(string path) => Run("rm " + path, () => Client.DeleteFile(path));
+        public void DeleteFile(string path) => Run("rm " + path, () => Client.DeleteFile(Full(path)));
 
-        public long GetFileLength(string path) => Run("stat " + path, () => Client.GetAttributes(path).Size);
+        public long GetFileLength(string path) => Run("stat " + path, () => Client.GetAttributes(Full(path)).Size);
 
         /// <summary>Modification time in UTC; <see cref="DateTime.MinValue"/> for a path that does not exist.</summary>
-        public DateTime GetFileDateTime(string path) => Run("stat " + path, () => Client.Exists(path) ? Client.GetLastWriteTimeUtc(path) : DateTime.MinValue);
+        public DateTime GetFileDateTime(string path) => Run("stat " + path, () => Client.Exists(Full(path)) ? Client.GetLastWriteTimeUtc(Full(path)) : DateTime.MinValue);
 
         public SftpItem[] GetList()
         {
@@ -114,7 +114,7 @@ namespace Rebex.Net
         public long GetFile(string remotePath, string localPath, long remoteOffset, long localOffset, long length)
         {
             long total = Math.Min(length, GetFileLength(remotePath) - remoteOffset);
-            return Transfer("get " + remotePath, () => Open(Client.Open(remotePath, FileMode.Open, FileAccess.Read), remoteOffset),
+            return Transfer("get " + remotePath, () => Open(Client.Open(Full(remotePath), FileMode.Open, FileAccess.Read), remoteOffset),
                 () => Open(new FileStream(localPath, FileMode.OpenOrCreate, FileAccess.Write), localOffset), total, localPath, TransferAction.Download);
         }
 
@@ -122,7 +122,7 @@ namespace Rebex.Net
         {
             long total = Math.Min(length, new FileInfo(localPath).Length - localOffset);
             return Transfer("put " + remotePath, () => Open(new FileStream(localPath, FileMode.Open, FileAccess.Read), localOffset),
-                () => Open(Client.Open(remotePath, remoteOffset > 0 ? FileMode.OpenOrCreate : FileMode.Create, FileAccess.Write), remoteOffset),
+                () => Open(Client.Open(Full(remotePath), remoteOffset > 0 ? FileMode.OpenOrCreate : FileMode.Create, FileAccess.Write), remoteOffset),
                 total, remotePath, TransferAction.Upload);
         }
 
@@ -150,6 +150,12 @@ namespace Rebex.Net
         }
 
         private SftpClient Client => _client ?? throw new InvalidOperationException("Not connected to the server.");
+
+        /// <summary>The path from the working directory (SSH.NET resolves a relative path from the home folder).</summary>
+        private string Full(string path)
+        {
+            return path.StartsWith("/", StringComparison.Ordinal) ? path : Client.WorkingDirectory.TrimEnd('/') + "/" + path;
+        }
 
         private ConnectionInfo CreateConnectionInfo(string userName, AuthenticationMethod authentication)
         {

@@ -4,8 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Threading;
-using System.Threading.Tasks;
-using FileSystemUtilities;
+using DirectoryListingFormat = FileSystemUtilities.DirectoryListingFormat;
 using FtpTransferCore;
 using FtpTransferCore.FtpComponentContract.Enums;
 using RebexFtpComponent;
@@ -64,11 +63,12 @@ namespace FtpManagerLite.Tests.FileManagers
 
                 Assert.True(client.MoveOneLevelUp());
                 Assert.Equal(start, client.CurrentWorkingDirectory);
-                var arrived = new TaskCompletionSource<DirectoryListingArrivedEventArgs>();
-                client.DirectoryListingArrived += (sender, e) => arrived.TrySetResult(e);
+                DirectoryListingArrivedEventArgs arrived = null;
+                var done = new ManualResetEventSlim();
+                client.DirectoryListingArrived += (sender, e) => { arrived = e; done.Set(); };
                 client.ListDirectory(DirectoryListingFormat.ExtendedListing);
-                Assert.True(arrived.Task.Wait(10000));
-                Assert.Equal(10, arrived.Task.Result.DirectoryListing.Single(i => !i.IsDirectory).Size);
+                Assert.True(done.Wait(10000));
+                Assert.Equal(10, arrived.DirectoryListing.Single(i => !i.IsDirectory).Size);
             }
         }
 
@@ -204,7 +204,12 @@ namespace FtpManagerLite.Tests.FileManagers
             using (var client = Connect(protocol))
             {
                 client.UploadFile(LocalFile(3000000), "big.bin", 0);
-                client.TransferProgressChanged += (sender, e) => Task.Run(() => client.Abort()).Wait();
+                client.TransferProgressChanged += (sender, e) =>
+                {
+                    var aborter = new Thread(client.Abort);
+                    aborter.Start();
+                    aborter.Join();
+                };
 
                 Assert.Equal(0, client.DownloadFile(client.CombinePath(client.CurrentWorkingDirectory, "big.bin"), Path.GetTempFileName()));
                 Assert.Equal(FileManagerState.Aborted, client.CurrentState);
@@ -234,7 +239,7 @@ namespace FtpManagerLite.Tests.FileManagers
 
                 client.ServerCertificateAuthenticationRequested += (sender, e) => e.Cancel = false;
                 Assert.True(client.OpenConnection(settings));
-                Assert.NotEmpty(client.GetDirectoryListing().Concat(new IFileSystemItem[] { null }));
+                client.GetDirectoryListing();
                 Assert.False(client.IsErrorOccurred);
             }
         }

@@ -1,8 +1,15 @@
 using System;
+using System.Linq;
+using AFMUIControls.Settings;
 using AfmDatabaseLayer;
+using ApplicationSettingsPages;
+using DSUtilities.CustomMessageBox;
 using DSUtilities.Database;
+using FtpManagerLite.ConnectionProfileManager.ExportProfiles;
+using FtpManagerLite.ConnectionProfileManager.ImportProfiles.ImportWizard;
 using FtpTransferCore.ClientSettings;
 using FtpTransferCore.FtpComponentContract;
+using FtpManagerLite.StringResources;
 using ResourceStringLookup;
 using TransferProfiles;
 
@@ -26,10 +33,70 @@ namespace Example
                 case "list":
                     List();
                     return 0;
+                case "export":
+                    // As the main window's Export Profiles command: only when there is a profile to export.
+                    if (ProfileManager.Instance.TransferProfiles.OfType<QuickConnectProfile>().Any())
+                    {
+                        using (var form = new ExportWizard())
+                            form.ShowDialog();
+                    }
+                    return 0;
+                case "import":
+                    // As the Import Profiles command, or the restore command when a backup file is named.
+                    using (ImportWizard form = args.Length > 1 ? new ImportWizard(args[1]) : new ImportWizard())
+                    {
+                        form.TryAfmLinkClicked += ImportWizard_TryAfmLinkClicked;
+                        form.ShowDialog();
+                        form.TryAfmLinkClicked -= ImportWizard_TryAfmLinkClicked;
+                    }
+                    return 0;
+                case "settings":
+                    ShowApplicationSettingsForm();
+                    return 0;
+                case "try-afm":
+                    ShowTryAfmForm();
+                    return 0;
                 default:
-                    Console.WriteLine("usage: Example list");
+                    Console.WriteLine("usage: Example list|settings|try-afm|export|import [file]");
                     return 1;
             }
+        }
+
+        private static void ImportWizard_TryAfmLinkClicked(object sender, EventArgs e)
+        {
+            ShowTryAfmForm();
+        }
+
+        /// <summary>
+        /// As the main window's ShowApplicationSettingsForm: OK with changed settings saves them.
+        /// </summary>
+        private static void ShowApplicationSettingsForm()
+        {
+            bool generalSettingsChanged;
+            using (var frm = new ConnectionSettingsForm(ApplicationSettingsTab.Application, true))
+            {
+                if (frm.ShowDialog() != System.Windows.Forms.DialogResult.OK)
+                    return;
+
+                IApplicationSettings updatedSettings = frm.GetUpdatedSettings();
+                if (updatedSettings.Equals(ApplicationSettingsManager.Instance.ApplicationSettings))
+                    return;
+                generalSettingsChanged = updatedSettings.Language != ApplicationSettingsManager.Instance.ApplicationSettings.Language;
+                ApplicationSettingsManager.Instance.UpdateApplicationSettings(updatedSettings);
+                Console.WriteLine("settings saved");
+            }
+
+            if (generalSettingsChanged)
+                new OkMsgBox(Strings.FTPManagerLiteNeedsToBeRestartedForTheLanguageChangeToTakeEffect, Strings.LanguageChanged, System.Windows.Forms.MessageBoxIcon.Information).ShowDialog();
+        }
+
+        /// <summary>
+        /// As the main window's ShowTryAfmForm.
+        /// </summary>
+        private static void ShowTryAfmForm()
+        {
+            using (var form = new FtpManagerLite.TryAfmForm())
+                form.ShowDialog();
         }
 
         private static void List()

@@ -1382,7 +1382,7 @@ namespace RebexFileManager
             // The temp file is named after the source file. Any file with that name left in the
             // temp folder is deleted before the download starts.
             string tempFileFullName = Path.Combine(Path.GetTempPath(), transferFileDetails.Name);
-            if (File.Exists(tempFileFullName))
+            if (System.IO.File.Exists(tempFileFullName))
                 FileSystemUtilities.File.DeleteFile(tempFileFullName);
 
             // _isTransferBusy is separate from IsBusy because the download and upload inside it
@@ -1437,7 +1437,7 @@ namespace RebexFileManager
 
             try
             {
-                if (File.Exists(tempFileFullName))
+                if (System.IO.File.Exists(tempFileFullName))
                     FileSystemUtilities.File.DeleteFile(tempFileFullName);
             }
             catch(IOException) {}
@@ -1535,8 +1535,10 @@ namespace RebexFileManager
             if (string.IsNullOrEmpty(localFileFullName))
                 throw new ArgumentNullException("localFileFullName");
 
-            if (!File.Exists(localFileFullName))
+            if (!System.IO.File.Exists(localFileFullName))
                 throw new FileNotFoundException("Specified file does not exists.", localFileFullName);
+
+            _resumeOffset = resumeOffset;
 
             if (!OpenConnectionIfDisconnected())
             {
@@ -1692,7 +1694,7 @@ namespace RebexFileManager
         {
             try
             {
-                var lastModifiedTime = File.GetLastWriteTimeUtc(localFileFullName);
+                var lastModifiedTime = System.IO.File.GetLastWriteTimeUtc(localFileFullName);
 
                 if (_ftpComponent != null)
                     _ftpComponent.SetFileDateTime(CombinePath(CurrentWorkingDirectory, fileNameAfterDownload), lastModifiedTime);
@@ -1732,7 +1734,7 @@ namespace RebexFileManager
 
                     // The local partial file's length becomes the resume offset. If that file is
                     // gone, the download starts again from zero.
-                    if (File.Exists(localFileFullName))
+                    if (System.IO.File.Exists(localFileFullName))
                         return DownloadFile(remoteFileFullName, localFileFullName, GetFileLength(localFileFullName));
 
                     return DownloadFile(remoteFileFullName, localFileFullName);
@@ -1892,7 +1894,7 @@ namespace RebexFileManager
 
         private bool DeleteLocalFile(string completeFileName)
         {
-            if (!File.Exists(completeFileName))
+            if (!System.IO.File.Exists(completeFileName))
             {
                 OnErrorOccurred(Strings.File_Does_Not_Exists_On_Local);
                 return false;
@@ -2020,6 +2022,7 @@ namespace RebexFileManager
                 _ftpComponent.CommandSent += ftpComponent_CommandSent;
                 _ftpComponent.ResponseRead += ftpComponent_ResponseRead;
                 _ftpComponent.TransferProgressChanged += ftpComponent_TransferProgressChanged;
+                _ftpComponent.ValidatingCertificate += ftpComponent_ValidatingCertificate;
             }
         }
 
@@ -2030,6 +2033,7 @@ namespace RebexFileManager
                 _ftpComponent.CommandSent -= ftpComponent_CommandSent;
                 _ftpComponent.ResponseRead -= ftpComponent_ResponseRead;
                 _ftpComponent.TransferProgressChanged -= ftpComponent_TransferProgressChanged;
+                _ftpComponent.ValidatingCertificate -= ftpComponent_ValidatingCertificate;
             }
         }
 
@@ -2044,7 +2048,7 @@ namespace RebexFileManager
             // name, not to the name alone.
             if (CombinePath(CurrentWorkingDirectory, newDirectoryName).Length > _maximumPathLength)
             {
-                OnErrorOccurred(isCalledFromTransferOperation ? Strings.TransferFailed_DestinationPathTooLong : Strings.Unable_To_Create_Folder_Destination_Path_Too_Long, ActionType.CreateDirectory);
+                OnErrorOccurred(isCalledFromTransferOperation ? string.Format(Strings.TransferFailed_DestinationPathTooLong, newDirectoryName, CurrentWorkingDirectory) : string.Format(Strings.Unable_To_Create_Folder_Destination_Path_Too_Long, CurrentWorkingDirectory), ActionType.CreateDirectory);
                 return false;
             }
 
@@ -2339,7 +2343,10 @@ namespace RebexFileManager
             if (_ftpComponent == null)
                 return;
 
-            _ftpComponent.Connect(_connectionSettings.Host, _connectionSettings.Port);
+            if (_connectionSettings.Protocol == TransferProtocol.FTPs)
+                _ftpComponent.Connect(_connectionSettings.Host, _connectionSettings.Port, _connectionSettings.SslType == SslType.Explicit ? Rebex.Net.SslMode.Explicit : Rebex.Net.SslMode.Implicit);
+            else
+                _ftpComponent.Connect(_connectionSettings.Host, _connectionSettings.Port);
 
             if (_ftpComponent == null)
                 return;
@@ -2659,6 +2666,16 @@ namespace RebexFileManager
         private void ftpComponent_TransferProgressChanged(object sender, Rebex.Net.FtpTransferProgressChangedEventArgs e)
         {
             RaiseTransferProgressChangedEvent(e);
+        }
+
+        private void ftpComponent_ValidatingCertificate(object sender, Rebex.Net.SslCertificateValidationEventArgs e)
+        {
+            var sslAuthenticationEventArgs = new SslAuthenticationEventArgs(e.Certificate, e.Errors);
+            RaiseServerCertificateAuthenticationRequestedEvent(sslAuthenticationEventArgs);
+            if (sslAuthenticationEventArgs.Cancel)
+                e.Reject();
+            else
+                e.Accept();
         }
 
         #endregion // FtpComponent related events

@@ -55,6 +55,14 @@ namespace FtpManagerLite.Tests.CreateWizard
             return wizard.TransferProfile;
         }
 
+        internal static FtpConnectionSettingsControl OpenPcToFtp(CreateConnectionProfileWizard wizard)
+        {
+            ChooseType(wizard, "pcToFtpRadioButton");
+            var page = Page<PcToFtpConnectionPage>(wizard);
+            Ui.Field<LocalFolderSettingsControl>(page, "localFolderSettingsControl").FolderPath = NewFolder();
+            return Ui.Field<FtpConnectionSettingsControl>(page, "ftpConnectionSettingsControl");
+        }
+
         internal static void FillFtp(FtpConnectionSettingsControl control, string host, string user, string password)
         {
             control.FtpAddress = host;

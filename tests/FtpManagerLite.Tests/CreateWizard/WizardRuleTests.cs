@@ -24,14 +24,6 @@ namespace FtpManagerLite.Tests.CreateWizard
             return Ui.Field<ErrorProvider>(owner, "errorProvider").GetError(Ui.Field<Control>(owner, control));
         }
 
-        private static FtpConnectionSettingsControl OpenPcToFtp(CreateConnectionProfileWizard wizard)
-        {
-            ChooseType(wizard, "pcToFtpRadioButton");
-            var page = Page<PcToFtpConnectionPage>(wizard);
-            Ui.Field<LocalFolderSettingsControl>(page, "localFolderSettingsControl").FolderPath = NewFolder();
-            return Ui.Field<FtpConnectionSettingsControl>(page, "ftpConnectionSettingsControl");
-        }
-
         [Fact]
         public void Next_IsRefused_WithTheFieldsMessage()
         {

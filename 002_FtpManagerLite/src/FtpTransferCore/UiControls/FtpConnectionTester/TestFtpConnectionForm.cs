@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using FtpTransferCore.FtpComponentContract;
 using RebexFtpComponent;
-using TransferEngine;
 using TransferEngine.FileManager;
 
 namespace FtpTransferCore.UiControls.FtpConnectionTester
@@ -23,7 +22,6 @@ namespace FtpTransferCore.UiControls.FtpConnectionTester
         private IContainer components;
         private Label lblStatus;
         private ProgressBar progressBar;
-        private TextBox txtLog;
         private Button btnClose;
         private BackgroundWorker connectionWorker;
 
@@ -44,28 +42,16 @@ namespace FtpTransferCore.UiControls.FtpConnectionTester
             connectionWorker.RunWorkerAsync();
         }
 
+        /// <summary>
+        /// The factory's client connects as it is made; its error message is the server's answer.
+        /// </summary>
         private void ConnectionWorker_DoWork(object sender, DoWorkEventArgs e)
         {
-            IFtpFileManager client = FtpClientFactory.Instance.CreateClient(_componentFactory, _connectionSettings);
-            client.LogMessageArrived += OnLogMessageArrived;
-            try
+            using (IFtpFileManager client = FtpClientFactory.Instance.CreateClient(_componentFactory, _connectionSettings))
             {
-                e.Result = client.OpenConnection();
+                e.Result = client.IsConnectionOpen();
                 _errorMessage = client.PreviousErrorMessage;
                 client.CloseConnection();
-            }
-            finally
-            {
-                client.LogMessageArrived -= OnLogMessageArrived;
-                client.Dispose();
-            }
-        }
-
-        private void OnLogMessageArrived(object sender, LogMessageArrivedEventArgs e)
-        {
-            if (IsHandleCreated)
-            {
-                BeginInvoke((Action)(() => txtLog.AppendText(e.Message + Environment.NewLine)));
             }
         }
 
@@ -100,7 +86,6 @@ namespace FtpTransferCore.UiControls.FtpConnectionTester
             ComponentResourceManager resources = new ComponentResourceManager(typeof(TestFtpConnectionForm));
             lblStatus = new Label();
             progressBar = new ProgressBar();
-            txtLog = new TextBox();
             btnClose = new Button();
             connectionWorker = new BackgroundWorker();
             SuspendLayout();
@@ -115,13 +100,6 @@ namespace FtpTransferCore.UiControls.FtpConnectionTester
             resources.ApplyResources(progressBar, "progressBar");
             progressBar.Name = "progressBar";
             progressBar.Style = ProgressBarStyle.Marquee;
-            // 
-            // txtLog
-            // 
-            resources.ApplyResources(txtLog, "txtLog");
-            txtLog.Name = "txtLog";
-            txtLog.ReadOnly = true;
-            txtLog.ScrollBars = ScrollBars.Vertical;
             // 
             // btnClose
             // 
@@ -142,7 +120,6 @@ namespace FtpTransferCore.UiControls.FtpConnectionTester
             CancelButton = btnClose;
             Controls.Add(lblStatus);
             Controls.Add(progressBar);
-            Controls.Add(txtLog);
             Controls.Add(btnClose);
             FormBorderStyle = FormBorderStyle.FixedDialog;
             MaximizeBox = false;

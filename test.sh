@@ -8,4 +8,10 @@ dotnet build FtpManagerLite.sln -v q
 . tests/servers/servers.sh
 trap stop EXIT
 start
-xvfb-run -a dotnet test tests/FtpManagerLite.Tests --no-build
+log=$(mktemp)
+status=0
+xvfb-run -a dotnet test tests/FtpManagerLite.Tests --no-build 2>&1 | tee "$log" || status=$?
+# The plain closing line: "N passed, N failed".
+sed -nE 's/.*Failed: +([0-9]+), Passed: +([0-9]+).*/\2 passed, \1 failed/p' "$log" | tail -1
+rm -f "$log"
+exit $status

@@ -56,8 +56,11 @@ namespace Example
                 case "try-afm":
                     ShowTryAfmForm();
                     return 0;
+                case "new":
+                    NewConnectionProfileVerb.AddNewConnectionProfile();
+                    return 0;
                 default:
-                    Console.WriteLine("usage: Example list|settings|try-afm|export|import [file]");
+                    Console.WriteLine("usage: Example list|settings|try-afm|export|import [file]|new");
                     return 1;
             }
         }

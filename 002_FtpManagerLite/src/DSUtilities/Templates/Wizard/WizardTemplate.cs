@@ -35,6 +35,16 @@ namespace DSUtilities.Templates.Wizard
             MoveBack();
         }
 
+        /// <summary>
+        /// Finish takes the place of Next. Mono does not anchor a hidden button when the form is
+        /// resized, so it is put there once the form's size is final.
+        /// </summary>
+        protected override void OnLoad(EventArgs e)
+        {
+            btnFinish.Location = btnNext.Location;
+            base.OnLoad(e);
+        }
+
         private void InitializeComponent()
         {
             lblMainInstruction = new Label();

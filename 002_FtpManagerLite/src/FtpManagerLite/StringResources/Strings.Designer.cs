@@ -286,7 +286,7 @@ namespace FtpManagerLite.StringResources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Please specify valid Password.
+        ///   Looks up a localized string similar to FTP Connection 1.
         /// </summary>
         public static string EditConnectionProfileLogic_FTPConnection1 {
             get {
@@ -295,7 +295,7 @@ namespace FtpManagerLite.StringResources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Please specify valid User name.
+        ///   Looks up a localized string similar to FTP Connection 2.
         /// </summary>
         public static string EditConnectionProfileLogic_FTPConnection2 {
             get {

@@ -302,9 +302,9 @@ namespace FtpManagerLite.ConnectionProfileManager.EditConnectionProfile
             // Nothing happens when the user re-picks the entry that is already selected.
             if (cmbDestConnType.IsSelectedIndexChanged)
             {
+                DisableFtpCmnuItemForSourceFolder();
                 if (SourceFtpConnectionSettingsControl.Enabled)
                 {
-                    DisableFtpCmnuItemForSourceFolder();
                     SourceConnectionTypeIndex = 1;
                     editConnectionProfileLogic.SourceChanged(FolderType.Source);
                 }
@@ -325,7 +325,7 @@ namespace FtpManagerLite.ConnectionProfileManager.EditConnectionProfile
 
         /// <summary>
         /// Moving focus to the OK button first makes the profile name box raise Leave, which runs
-        /// SetProfileNameValidity before OkClicked reads the result.
+        /// UpdateProfileNameIfItIsNullOrEmpty before OkClicked reads the result.
         /// </summary>
         void btnOk_Click(object sender, EventArgs e)
         {
@@ -352,7 +352,7 @@ namespace FtpManagerLite.ConnectionProfileManager.EditConnectionProfile
 
         void txtProfileName_Leave(object sender, EventArgs e)
         {
-            editConnectionProfileLogic.SetProfileNameValidity();
+            editConnectionProfileLogic.UpdateProfileNameIfItIsNullOrEmpty();
         }
 
         #endregion

@@ -1,9 +1,11 @@
 using System;
+using System.Linq;
 using AFMUIControls.Settings;
 using AfmDatabaseLayer;
 using ApplicationSettingsPages;
 using DSUtilities.CustomMessageBox;
 using DSUtilities.Database;
+using FtpManagerLite.ConnectionProfileManager.EditConnectionProfile;
 using FtpTransferCore.ClientSettings;
 using FtpTransferCore.FtpComponentContract;
 using FtpManagerLite.StringResources;
@@ -35,6 +37,9 @@ namespace Example
                     return 0;
                 case "try-afm":
                     ShowTryAfmForm();
+                    return 0;
+                case "edit":
+                    Edit(args[1]);
                     return 0;
                 default:
                     Console.WriteLine("usage: Example list|settings|try-afm");
@@ -80,6 +85,21 @@ namespace Example
             {
                 Print(profile);
             }
+        }
+
+        /// <summary>
+        /// As the main window's OpenConnectionProfileEditForm, for the stored profile of that name; no transfer
+        /// runs here.
+        /// </summary>
+        private static void Edit(string name)
+        {
+            ITransferProfile transferProfile = ProfileManager.Instance.TransferProfiles.First(p => p.Name == name);
+            using (var form = new EditTransferProfileForm(transferProfile))
+            {
+                form.ConnectionProfileSettingsValidated += (sender, e) => e.IsTransferInProgrss = false;
+                form.ShowDialog();
+            }
+            Print(ProfileManager.Instance.GetProfile(transferProfile.ProfileGuid));
         }
 
         internal static void Print(ITransferProfile profile)

@@ -373,7 +373,7 @@ namespace FtpManagerLite.ConnectionProfileManager.EditConnectionProfile
                 if (!HasSufficientDiskSpace())
                 {
                     messageBox.Show(string.Format(Strings.LowDiskSpaceMessageOnOSDrive,
-                        Path.GetPathRoot(Environment.SystemDirectory)),
+                        Path.GetPathRoot(Environment.SystemDirectory + Path.DirectorySeparatorChar)),
                         Strings.LowDiskSpaceMessageTitle, System.Windows.Forms.MessageBoxButtons.OK,
                         System.Windows.Forms.MessageBoxIcon.Hand);
                     return;
@@ -492,8 +492,9 @@ namespace FtpManagerLite.ConnectionProfileManager.EditConnectionProfile
             // counts as insufficient.
             const ulong lowerLimitForSufficientDiskSpace = 104857600; // 100 MB
             // The check is made on the root of the system drive, for example "C:\", not on the
-            // drive of the chosen folders.
-            ulong freeBytesAvailable = directoryValidator.GetFreeDiskSpace(Path.GetPathRoot(Environment.SystemDirectory));
+            // drive of the chosen folders. The separator makes it "/" under Mono, where
+            // SystemDirectory is empty.
+            ulong freeBytesAvailable = directoryValidator.GetFreeDiskSpace(Path.GetPathRoot(Environment.SystemDirectory + Path.DirectorySeparatorChar));
             return freeBytesAvailable > lowerLimitForSufficientDiskSpace;
         }
 

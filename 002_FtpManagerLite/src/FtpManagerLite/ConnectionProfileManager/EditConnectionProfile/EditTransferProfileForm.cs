@@ -6,10 +6,8 @@ using System.Drawing;
 using System.Windows.Forms;
 using DSUtilities;
 using AfmDatabaseLayer;
-using MessageDisplayer;
 using DSUtilities.Controls;
 using DSUtilities.Controls.Themes;
-using DSUtilities.Diagnostics;
 using DSUtilities.Templates;
 using FtpTransferCore.FtpComponentContract.Enums;
 using TransferProfiles;
@@ -18,7 +16,6 @@ using FtpManagerLite.ConnectionProfileManager.LocalFolderSettings;
 using FtpManagerLite.StringResources;
 using FtpManagerLite.ConnectionProfileManager.AndroidConnection;
 using DSUtilities.IO;
-using DSUtilities.Common;
 
 namespace FtpManagerLite.ConnectionProfileManager.EditConnectionProfile
 {

@@ -57,11 +57,14 @@ namespace Example
                 case "try-afm":
                     ShowTryAfmForm();
                     return 0;
+                case "new":
+                    NewConnectionProfileVerb.AddNewConnectionProfile();
+                    return 0;
                 case "edit":
                     Edit(args[1]);
                     return 0;
                 default:
-                    Console.WriteLine("usage: Example list|settings|try-afm|export|import [file]|edit NAME");
+                    Console.WriteLine("usage: Example list|settings|try-afm|export|import [file]|new|edit NAME");
                     return 1;
             }
         }

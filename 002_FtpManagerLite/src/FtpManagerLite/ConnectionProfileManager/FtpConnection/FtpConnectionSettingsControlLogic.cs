@@ -13,7 +13,6 @@ using FtpTransferCore.UiControls.FtpConnectionTester;
 using FtpTransferCore.UiControls.FtpFolderBrowser;
 using ApplicationSettingsPages;
 using RebexFtpComponent;
-using AFMUIControls.ProxyServer;
 using AFMUIControls.Settings;
 using SettingsContract;
 
@@ -632,7 +631,7 @@ namespace FtpManagerLite.ConnectionProfileManager.FtpConnection
                 _ui.IsAnonymous = false;
             }
 
-            if (e.IsConnectionSucessful)
+            if (e.IsConnectionSucessful && e.NewFtpConnectionSettings != null)
             {
                 _ui.IsAnonymous = e.NewFtpConnectionSettings.UseAnonymousCredential;
             }

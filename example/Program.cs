@@ -5,6 +5,7 @@ using AfmDatabaseLayer;
 using ApplicationSettingsPages;
 using DSUtilities.CustomMessageBox;
 using DSUtilities.Database;
+using FtpManagerLite.ConnectionProfileManager.EditConnectionProfile;
 using FtpManagerLite.ConnectionProfileManager.ExportProfiles;
 using FtpManagerLite.ConnectionProfileManager.ImportProfiles.ImportWizard;
 using FtpTransferCore.ClientSettings;
@@ -59,8 +60,11 @@ namespace Example
                 case "new":
                     NewConnectionProfileVerb.AddNewConnectionProfile();
                     return 0;
+                case "edit":
+                    Edit(args[1]);
+                    return 0;
                 default:
-                    Console.WriteLine("usage: Example list|settings|try-afm|export|import [file]|new");
+                    Console.WriteLine("usage: Example list|settings|try-afm|export|import [file]|new|edit NAME");
                     return 1;
             }
         }
@@ -108,6 +112,21 @@ namespace Example
             {
                 Print(profile);
             }
+        }
+
+        /// <summary>
+        /// As the main window's OpenConnectionProfileEditForm, for the stored profile of that name; no transfer
+        /// runs here.
+        /// </summary>
+        private static void Edit(string name)
+        {
+            ITransferProfile transferProfile = ProfileManager.Instance.TransferProfiles.First(p => p.Name == name);
+            using (var form = new EditTransferProfileForm(transferProfile))
+            {
+                form.ConnectionProfileSettingsValidated += (sender, e) => e.IsTransferInProgrss = false;
+                form.ShowDialog();
+            }
+            Print(ProfileManager.Instance.GetProfile(transferProfile.ProfileGuid));
         }
 
         internal static void Print(ITransferProfile profile)

@@ -6,10 +6,8 @@ using System.Drawing;
 using System.Windows.Forms;
 using DSUtilities;
 using AfmDatabaseLayer;
-using MessageDisplayer;
 using DSUtilities.Controls;
 using DSUtilities.Controls.Themes;
-using DSUtilities.Diagnostics;
 using DSUtilities.Templates;
 using FtpTransferCore.FtpComponentContract.Enums;
 using TransferProfiles;
@@ -18,7 +16,6 @@ using FtpManagerLite.ConnectionProfileManager.LocalFolderSettings;
 using FtpManagerLite.StringResources;
 using FtpManagerLite.ConnectionProfileManager.AndroidConnection;
 using DSUtilities.IO;
-using DSUtilities.Common;
 
 namespace FtpManagerLite.ConnectionProfileManager.EditConnectionProfile
 {
@@ -302,9 +299,9 @@ namespace FtpManagerLite.ConnectionProfileManager.EditConnectionProfile
             // Nothing happens when the user re-picks the entry that is already selected.
             if (cmbDestConnType.IsSelectedIndexChanged)
             {
+                DisableFtpCmnuItemForSourceFolder();
                 if (SourceFtpConnectionSettingsControl.Enabled)
                 {
-                    DisableFtpCmnuItemForSourceFolder();
                     SourceConnectionTypeIndex = 1;
                     editConnectionProfileLogic.SourceChanged(FolderType.Source);
                 }
@@ -325,7 +322,7 @@ namespace FtpManagerLite.ConnectionProfileManager.EditConnectionProfile
 
         /// <summary>
         /// Moving focus to the OK button first makes the profile name box raise Leave, which runs
-        /// SetProfileNameValidity before OkClicked reads the result.
+        /// UpdateProfileNameIfItIsNullOrEmpty before OkClicked reads the result.
         /// </summary>
         void btnOk_Click(object sender, EventArgs e)
         {
@@ -352,7 +349,7 @@ namespace FtpManagerLite.ConnectionProfileManager.EditConnectionProfile
 
         void txtProfileName_Leave(object sender, EventArgs e)
         {
-            editConnectionProfileLogic.SetProfileNameValidity();
+            editConnectionProfileLogic.UpdateProfileNameIfItIsNullOrEmpty();
         }
 
         #endregion

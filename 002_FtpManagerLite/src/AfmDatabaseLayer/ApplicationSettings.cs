@@ -2,9 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Runtime.Serialization.Formatters.Binary;
 using DSUtilities.Controls.Themes;
 using DSUtilities.Database;
+using DSUtilities.Serializer;
 using SettingsContract;
 
 namespace AfmDatabaseLayer
@@ -55,13 +55,8 @@ namespace AfmDatabaseLayer
 
         public object Clone()
         {
-            var formatter = new BinaryFormatter();
-            using (var stream = new MemoryStream())
-            {
-                formatter.Serialize(stream, this);
-                stream.Position = 0;
-                return formatter.Deserialize(stream);
-            }
+            BinarySerializer<ApplicationSettings> serializer = SerializerFactory<ApplicationSettings>.Instance.CreateBinarySerializer();
+            return serializer.Deserialize(serializer.Serialize(this), null);
         }
 
         public override bool Equals(object obj)

@@ -14,7 +14,10 @@ namespace AfmDatabaseLayer
     /// </summary>
     public sealed class ProfileManager : IProfileManager
     {
-        private const string ProfilesTable = "TransferProfiles";
+        /// <summary>
+        /// The data store's table of the profiles.
+        /// </summary>
+        internal const string ProfilesTable = "TransferProfiles";
         private const string SequenceSeparator = " - ";
 
         private static readonly ProfileManager _instance = new ProfileManager();

@@ -1,6 +1,5 @@
 using System;
-using System.IO;
-using System.Runtime.Serialization.Formatters.Binary;
+using DSUtilities.Serializer;
 using FtpTransferCore.ClientSettings;
 
 namespace TransferProfiles
@@ -32,15 +31,10 @@ namespace TransferProfiles
         /// </summary>
         public object Clone()
         {
-            var formatter = new BinaryFormatter();
-            using (var stream = new MemoryStream())
-            {
-                formatter.Serialize(stream, this);
-                stream.Position = 0;
-                var clone = (QuickConnectProfile)formatter.Deserialize(stream);
-                clone.ProfileGuid = Guid.NewGuid().ToString();
-                return clone;
-            }
+            BinarySerializer<QuickConnectProfile> serializer = SerializerFactory<QuickConnectProfile>.Instance.CreateBinarySerializer();
+            QuickConnectProfile clone = serializer.Deserialize(serializer.Serialize(this), null);
+            clone.ProfileGuid = Guid.NewGuid().ToString();
+            return clone;
         }
 
         public bool AreClientSettingsEqual(ITransferProfile other)

@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
+using AfmDatabaseLayer;
 using TransferProfiles;
 
 namespace OldDataImporter.Afm5XAndOlderDataImporter
@@ -12,8 +13,6 @@ namespace OldDataImporter.Afm5XAndOlderDataImporter
     /// </summary>
     public static class OldProfilesReader
     {
-        private const string ProfilesTable = "TransferProfiles";
-
         /// <summary>
         /// The profiles in the file, or null if it is no data file holding profiles.
         /// </summary>
@@ -24,7 +23,7 @@ namespace OldDataImporter.Afm5XAndOlderDataImporter
                 using (var stream = File.OpenRead(path))
                 {
                     var tables = new BinaryFormatter().Deserialize(stream) as Hashtable;
-                    return tables == null ? null : tables[ProfilesTable] as IList<ITransferProfile>;
+                    return tables == null ? null : tables[ProfileManager.ProfilesTable] as IList<ITransferProfile>;
                 }
             }
             catch (System.Runtime.Serialization.SerializationException)

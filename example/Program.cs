@@ -25,7 +25,7 @@ namespace Example
         private static int Main(string[] args)
         {
             // As the main window's constructor: the data store first, then the profiles.
-            DatabaseLayer.Instance.Init(ResourceLookup.FGjawSGK0T(6256), typeof(ProfileManager).Assembly.GetName().Version.Major, ResourceLookup.FGjawSGK0T(7676));
+            DatabaseLayer.Instance.Init(ResourceLookup.FGjawSGK0T(6256), FtpManagerLite.ProductInformation.ProductVersion.Major, ResourceLookup.FGjawSGK0T(7676));
             ProfileManager.Instance.Initialize(DatabaseLayer.Instance);
 
             string verb = args.Length > 0 ? args[0] : string.Empty;

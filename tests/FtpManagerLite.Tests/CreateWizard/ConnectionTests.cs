@@ -3,6 +3,7 @@ using System.IO;
 using System.Windows.Forms;
 using FtpManagerLite.ConnectionProfileManager.CreateConnectionProfile;
 using FtpManagerLite.ConnectionProfileManager.FtpConnection;
+using FtpManagerLite.Tests.FileManagers;
 using FtpTransferCore.UiControls.FtpConnectionTester;
 using FtpTransferCore.UiControls.FtpFolderBrowser;
 using Xunit;
@@ -16,16 +17,11 @@ namespace FtpManagerLite.Tests.CreateWizard
     /// </summary>
     public class ConnectionTests
     {
-        private static string Env(string name, string fallback)
-        {
-            return Environment.GetEnvironmentVariable(name) ?? fallback;
-        }
-
         private static FtpConnectionSettingsControl OpenLiveFtp(CreateConnectionProfileWizard wizard, string password)
         {
             var ftp = OpenPcToFtp(wizard);
-            FillFtp(ftp, Env("FTP_TEST_HOST", "127.0.0.1"), Env("FTP_TEST_USER", "ftptest"), password);
-            ftp.Port = Env("FTP_TEST_PORT", "2121");
+            FillFtp(ftp, LoopbackServers.Variable("FTP_TEST_HOST"), LoopbackServers.Variable("FTP_TEST_USER"), password);
+            ftp.Port = LoopbackServers.Variable("FTP_TEST_PORT");
             return ftp;
         }
 
@@ -50,7 +46,7 @@ namespace FtpManagerLite.Tests.CreateWizard
         {
             using (var wizard = OpenWizard())
             {
-                var ftp = OpenLiveFtp(wizard, Env("FTP_TEST_PASSWORD", "ftptest-pw"));
+                var ftp = OpenLiveFtp(wizard, LoopbackServers.Variable("FTP_TEST_PASSWORD"));
                 bool successful;
                 string succeeded, failed;
                 TestConnection(ftp, out successful, out succeeded);
@@ -68,12 +64,12 @@ namespace FtpManagerLite.Tests.CreateWizard
         [Fact]
         public void Browse_ListsRemoteFolders()
         {
-            string root = Path.Combine(Env("TEST_SERVERS_DIR", "/tmp/ftpmanagerlite-servers"), "ftp");
+            string root = Path.Combine(LoopbackServers.Variable("TEST_SERVERS_DIR"), "ftp");
             string folder = Guid.NewGuid().ToString("N");
             Directory.CreateDirectory(Path.Combine(root, folder, "inner"));
             using (var wizard = OpenWizard())
             {
-                var ftp = OpenLiveFtp(wizard, Env("FTP_TEST_PASSWORD", "ftptest-pw"));
+                var ftp = OpenLiveFtp(wizard, LoopbackServers.Variable("FTP_TEST_PASSWORD"));
                 ftp.RemoteFolderPath = "/" + folder;
                 Ui.OnDialog<FtpFolderBrowserForm>(form =>
                 {

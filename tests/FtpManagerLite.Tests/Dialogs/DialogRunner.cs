@@ -14,14 +14,9 @@ namespace FtpManagerLite.Tests.Dialogs
             return form.ShowDialog();
         }
 
-        internal static T Find<T>(Control root, string name) where T : Control
-        {
-            return (T)root.Controls.Find(name, true)[0];
-        }
-
         internal static void Click(Control root, string buttonName)
         {
-            Find<Button>(root, buttonName).PerformClick();
+            Ui.Find<Button>(root, buttonName).PerformClick();
         }
     }
 }

@@ -35,19 +35,19 @@ namespace FtpManagerLite.Tests.Dialogs
 
             ShowApplicationSettingsForm(ApplicationSettingsTab.Application, form =>
             {
-                Find<ComboBox>(form, "cmbLanguage").SelectedIndex = (int)ApplicationLanguage.German;
-                Find<CheckBox>(form, "chkLaunchOnWindowsStart").Checked = true;
-                Find<CheckBox>(form, "chkMinimizeOnLaunch").Checked = true;
-                Find<CheckBox>(form, "chkMinimizeOnClose").Checked = true;
-                Find<CheckBox>(form, "chkShowPassword").Checked = true;
-                Find<ComboBox>(form, "cmbTheme").SelectedIndex = (int)ControlsTheme.Office2010Silver;
-                Find<NumericUpDown>(form, "nudServerResponseTimeout").Value = 75;
-                Find<ComboBox>(form, "cmbProxyType").SelectedIndex = (int)ProxyConnectionType.Socks5;
-                Find<TextBox>(form, "txtProxyHost").Text = "proxy.example.test";
-                Find<TextBox>(form, "txtProxyPort").Text = "1080";
-                Find<CheckBox>(form, "chkProxyAuthentication").Checked = true;
-                Find<TextBox>(form, "txtProxyUserName").Text = "proxyuser";
-                Find<TextBox>(form, "txtProxyPassword").Text = "proxypass";
+                Ui.Find<ComboBox>(form, "cmbLanguage").SelectedIndex = (int)ApplicationLanguage.German;
+                Ui.Find<CheckBox>(form, "chkLaunchOnWindowsStart").Checked = true;
+                Ui.Find<CheckBox>(form, "chkMinimizeOnLaunch").Checked = true;
+                Ui.Find<CheckBox>(form, "chkMinimizeOnClose").Checked = true;
+                Ui.Find<CheckBox>(form, "chkShowPassword").Checked = true;
+                Ui.Find<ComboBox>(form, "cmbTheme").SelectedIndex = (int)ControlsTheme.Office2010Silver;
+                Ui.Find<NumericUpDown>(form, "nudServerResponseTimeout").Value = 75;
+                Ui.Find<ComboBox>(form, "cmbProxyType").SelectedIndex = (int)ProxyConnectionType.Socks5;
+                Ui.Find<TextBox>(form, "txtProxyHost").Text = "proxy.example.test";
+                Ui.Find<TextBox>(form, "txtProxyPort").Text = "1080";
+                Ui.Find<CheckBox>(form, "chkProxyAuthentication").Checked = true;
+                Ui.Find<TextBox>(form, "txtProxyUserName").Text = "proxyuser";
+                Ui.Find<TextBox>(form, "txtProxyPassword").Text = "proxypass";
                 Click(form, "btnOk");
             });
 
@@ -75,8 +75,8 @@ namespace FtpManagerLite.Tests.Dialogs
             }
             ShowApplicationSettingsForm(ApplicationSettingsTab.Application, form =>
             {
-                Find<CheckBox>(form, "chkShowPassword").Checked = true;
-                Find<ComboBox>(form, "cmbProxyType").SelectedIndex = (int)ProxyConnectionType.Http;
+                Ui.Find<CheckBox>(form, "chkShowPassword").Checked = true;
+                Ui.Find<ComboBox>(form, "cmbProxyType").SelectedIndex = (int)ProxyConnectionType.Http;
                 Click(form, "btnCancel");
             });
 

@@ -46,14 +46,9 @@ namespace FtpManagerLite.Tests.EditForm
             return profile;
         }
 
-        private static T Find<T>(Form form, string name) where T : Control
-        {
-            return (T)form.Controls.Find(name, true).Single();
-        }
-
         private static void Choose(Form form, string comboName, int index)
         {
-            ContextMenuStrip menu = Find<ImageComboBox>(form, comboName).DropDownMenu;
+            ContextMenuStrip menu = Ui.Find<ImageComboBox>(form, comboName).DropDownMenu;
             ToolStripItem item = menu.Items[index];
             // As a mouse click on the item: the menu's ItemClicked first, then the item's Click.
             typeof(ToolStrip).GetMethod("OnItemClicked", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(menu, new object[] { new ToolStripItemClickedEventArgs(item) });
@@ -121,7 +116,7 @@ namespace FtpManagerLite.Tests.EditForm
                 Assert.Equal(destinationIndex == 0, form.DestinationFtpConnectionSettingsControl.Enabled);
                 Assert.Equal(destinationIndex == 1, form.AndroidConnectionSettingsControl.Enabled);
                 // A device destination leaves no FTP source to pick.
-                Assert.Equal(destinationIndex != 1, Find<ImageComboBox>(form, SourceType).DropDownMenu.Items[0].Enabled);
+                Assert.Equal(destinationIndex != 1, Ui.Find<ImageComboBox>(form, SourceType).DropDownMenu.Items[0].Enabled);
                 Assert.Equal(source, form.SourceLocalFolderSettingsControl.Enabled ? form.SourceLocalFolderSettingsControl.FolderSettings : form.SourceFtpConnectionSettingsControl.FolderSettings);
                 if (destinationIndex == 1)
                 {
@@ -149,7 +144,7 @@ namespace FtpManagerLite.Tests.EditForm
                 form.DestinationFtpConnectionSettingsControl.UserName = "bob";
                 form.DestinationFtpConnectionSettingsControl.Password = "secret";
                 form.DestinationFtpConnectionSettingsControl.RemoteFolderPath = "/up";
-                Find<Button>(form, ok ? OkButton : CancelButton).PerformClick();
+                Ui.Find<Button>(form, ok ? OkButton : CancelButton).PerformClick();
             });
 
             ITransferProfile saved = Reloaded(database, profile);
@@ -178,10 +173,10 @@ namespace FtpManagerLite.Tests.EditForm
             Edit(profile, form =>
             {
                 Choose(form, DestinationType, 1);
-                Assert.False(Find<ImageComboBox>(form, SourceType).DropDownMenu.Items[0].Enabled);
+                Assert.False(Ui.Find<ImageComboBox>(form, SourceType).DropDownMenu.Items[0].Enabled);
                 Assert.Equal(Strings.TransferFilesBetweenPcToMobileDevice, form.MainHeading);
                 Choose(form, DestinationType, 0);
-                Assert.True(Find<ImageComboBox>(form, SourceType).DropDownMenu.Items[0].Enabled);
+                Assert.True(Ui.Find<ImageComboBox>(form, SourceType).DropDownMenu.Items[0].Enabled);
             });
         }
 
@@ -195,7 +190,7 @@ namespace FtpManagerLite.Tests.EditForm
             Edit(profile, form =>
             {
                 form.ProfileName = "Home";
-                Find<Button>(form, OkButton).PerformClick();
+                Ui.Find<Button>(form, OkButton).PerformClick();
                 onlyRenamed = form.IsProfileOnlyRenamed && form.IsProfileEdited;
             });
 
@@ -215,7 +210,7 @@ namespace FtpManagerLite.Tests.EditForm
             DialogResult result = Edit(profile, form =>
             {
                 form.ProfileName = "home";
-                Find<Button>(form, OkButton).PerformClick();
+                Ui.Find<Button>(form, OkButton).PerformClick();
             });
 
             Assert.Equal(DialogResult.OK, result);
@@ -237,7 +232,7 @@ namespace FtpManagerLite.Tests.EditForm
                 {
                     form.DestinationFtpConnectionSettingsControl.FtpAddress = ftpAddress;
                 }
-                Find<Button>(form, OkButton).PerformClick();
+                Ui.Find<Button>(form, OkButton).PerformClick();
             });
 
             ITransferProfile saved = Reloaded(database, profile);

@@ -67,30 +67,6 @@ namespace FtpManagerLite.Tests.ImportExport
             return ProfileManager.Instance.TransferProfiles.Select(p => p.Name).OrderBy(n => n).ToList();
         }
 
-        private static T Get<T>(object owner, string field)
-        {
-            for (Type type = owner.GetType(); type != null; type = type.BaseType)
-            {
-                FieldInfo info = type.GetField(field, BindingFlags.NonPublic | BindingFlags.Instance);
-                if (info != null)
-                {
-                    return (T)info.GetValue(owner);
-                }
-            }
-            throw new MissingFieldException(owner.GetType().Name, field);
-        }
-
-        private static void PumpUntil(Func<bool> done)
-        {
-            var watch = Stopwatch.StartNew();
-            while (!done())
-            {
-                Assert.True(watch.Elapsed < TimeSpan.FromSeconds(30), "timed out");
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
-        }
-
         private static ImportWizard ShowImportWizard(string backupFile)
         {
             ImportWizard wizard = backupFile == null ? new ImportWizard() : new ImportWizard(backupFile);
@@ -104,9 +80,9 @@ namespace FtpManagerLite.Tests.ImportExport
         /// </summary>
         private static ImportProfilesPage OpenProfileList(ImportWizard wizard)
         {
-            Get<Button>(wizard, "btnNext").PerformClick();
+            Ui.Field<Button>(wizard, "btnNext").PerformClick();
             var page = (ImportProfilesPage)wizard.CurrentPage;
-            PumpUntil(() => Get<Button>(wizard, "btnBack").Enabled);
+            Ui.WaitFor(() => Ui.Field<Button>(wizard, "btnBack").Enabled);
             return page;
         }
 
@@ -115,10 +91,10 @@ namespace FtpManagerLite.Tests.ImportExport
             using (ImportWizard wizard = ShowImportWizard(backupFile))
             {
                 ImportProfilesPage page = OpenProfileList(wizard);
-                Assert.True(Get<Button>(wizard, "btnNext").Enabled);
-                Get<CheckBox>(page, "_removeAddedProfilesCheckBox").Checked = removeExisting;
-                Get<Button>(wizard, "btnNext").PerformClick();
-                PumpUntil(() => Get<Button>(wizard, "btnCancel").Text == Strings.Close);
+                Assert.True(Ui.Field<Button>(wizard, "btnNext").Enabled);
+                Ui.Field<CheckBox>(page, "_removeAddedProfilesCheckBox").Checked = removeExisting;
+                Ui.Field<Button>(wizard, "btnNext").PerformClick();
+                Ui.WaitFor(() => Ui.Field<Button>(wizard, "btnCancel").Text == Strings.Close);
             }
         }
 
@@ -134,11 +110,11 @@ namespace FtpManagerLite.Tests.ImportExport
                 wizard.Show();
                 Application.DoEvents();
                 var page = (ExportFolderPage)wizard.CurrentPage;
-                Get<TextBox>(page, "_txtBackupFolderPath").Text = _folder;
-                Get<TextBox>(page, "_txtExportFileName").Text = "Profiles";
-                Get<Button>(wizard, "nextButton").PerformClick();
-                PumpUntil(() => Get<Button>(wizard, "cancelButton").Text == Strings.Close_Button_Text);
-                Assert.Equal(Strings.Export_Wizard_Page_2_Main_Heading_For_Complete, Get<Label>(wizard, "headingLabel").Text);
+                Ui.Field<TextBox>(page, "_txtBackupFolderPath").Text = _folder;
+                Ui.Field<TextBox>(page, "_txtExportFileName").Text = "Profiles";
+                Ui.Field<Button>(wizard, "nextButton").PerformClick();
+                Ui.WaitFor(() => Ui.Field<Button>(wizard, "cancelButton").Text == Strings.Close_Button_Text);
+                Assert.Equal(Strings.Export_Wizard_Page_2_Main_Heading_For_Complete, Ui.Field<Label>(wizard, "headingLabel").Text);
             }
             Assert.Single(Directory.GetFiles(_folder));
             foreach (ITransferProfile profile in exported)
@@ -193,13 +169,13 @@ namespace FtpManagerLite.Tests.ImportExport
             {
                 ImportProfilesPage page = OpenProfileList(wizard);
 
-                BannerMessageWithLink banner = Get<DSListView>(page, "_profilesListView").BannerMessageWithLink;
+                BannerMessageWithLink banner = Ui.Field<DSListView>(page, "_profilesListView").BannerMessageWithLink;
                 Assert.Equal(string.Format(Strings.FileCorruptedBannerMessage, Environment.NewLine), banner.Message);
                 Assert.Equal(Color.Red, banner.MessageColor);
-                Assert.False(Get<Button>(wizard, "btnNext").Enabled);
-                Assert.False(Get<CheckBox>(page, "_removeAddedProfilesCheckBox").Enabled);
+                Assert.False(Ui.Field<Button>(wizard, "btnNext").Enabled);
+                Assert.False(Ui.Field<CheckBox>(page, "_removeAddedProfilesCheckBox").Enabled);
 
-                Get<Button>(wizard, "btnBack").PerformClick();
+                Ui.Field<Button>(wizard, "btnBack").PerformClick();
                 Assert.IsType<BackupFileSelectionPage>(wizard.CurrentPage);
             }
             Assert.Equal(new[] { "Office" }, StoredNames());
@@ -228,15 +204,15 @@ namespace FtpManagerLite.Tests.ImportExport
             using (ImportWizard wizard = ShowImportWizard(Path.Combine(_folder, "a.afmp")))
             {
                 var page = (BackupFileSelectionPage)wizard.CurrentPage;
-                TextBox folderBox = Get<TextBox>(page, "txtBackupDirectory");
+                TextBox folderBox = Ui.Field<TextBox>(page, "txtBackupDirectory");
                 folderBox.Text = Path.Combine(_folder, "missing");
                 page.GetType().GetMethod("HandleKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { folderBox, new KeyEventArgs(Keys.Enter) });
 
-                DSListView files = Get<DSListView>(page, "lvwBackupFileList");
+                DSListView files = Ui.Field<DSListView>(page, "lvwBackupFileList");
                 Assert.Empty(files.Items);
                 Assert.Equal(string.Format(Strings.FolderDoesNotExistsBannerMessage, Environment.NewLine), files.BannerMessageWithLink.Message);
                 Assert.Equal(Color.Red, files.BannerMessageWithLink.MessageColor);
-                Assert.False(Get<Button>(wizard, "btnNext").Enabled);
+                Assert.False(Ui.Field<Button>(wizard, "btnNext").Enabled);
             }
         }
     }

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 
-namespace FtpManagerLite.Tests.CreateWizard
+namespace FtpManagerLite.Tests
 {
     /// <summary>
     /// Drives Windows Forms the way a user would: reads the designer's fields, clicks buttons,
@@ -23,6 +23,14 @@ namespace FtpManagerLite.Tests.CreateWizard
                 }
             }
             throw new MissingFieldException(owner.GetType().Name, name);
+        }
+
+        /// <summary>
+        /// The one control of that name under <paramref name="root"/>.
+        /// </summary>
+        internal static T Find<T>(Control root, string name) where T : Control
+        {
+            return (T)root.Controls.Find(name, true).Single();
         }
 
         internal static void Click(object owner, string buttonField)

@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.Windows.Forms;
 using DSUtilities.CustomMessageBox;
 
@@ -33,7 +32,7 @@ namespace DSUtilities
         /// </summary>
         public void OpenLink(string link)
         {
-            Process.Start(link);
+            DefaultWebBrowser.Open(link);
         }
 
         public void OpenTalnevelHomePage()

@@ -71,6 +71,28 @@ namespace FtpManagerLite.Tests.CreateWizard
         }
 
         [Fact]
+        public void HelpPrintsTheHelpGuideAddressAndTheWizardStaysOpen()
+        {
+            using (var wizard = OpenWizard())
+            {
+                var output = new StringWriter();
+                TextWriter console = Console.Out;
+                Console.SetOut(output);
+                try
+                {
+                    Ui.Click(wizard, "helpButton");
+                }
+                finally
+                {
+                    Console.SetOut(console);
+                }
+
+                Assert.Contains(DSUtilities.ProductWebSite.GetHelpGuidePage("pagCreateConnectionProfile.htm"), output.ToString());
+                Assert.True(wizard.Visible);
+            }
+        }
+
+        [Fact]
         public void PcToPc()
         {
             using (var wizard = OpenWizard())

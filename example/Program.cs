@@ -60,9 +60,8 @@ namespace Example
                 case "new":
                     NewConnectionProfileVerb.AddNewConnectionProfile();
                     return 0;
-                case "edit":
-                    Edit(args[1]);
-                    return 0;
+                case "edit" when args.Length > 1:
+                    return Edit(args[1]);
                 default:
                     Console.WriteLine("usage: Example list|settings|try-afm|export|import [file]|new|edit NAME");
                     return 1;
@@ -118,15 +117,22 @@ namespace Example
         /// As the main window's OpenConnectionProfileEditForm, for the stored profile of that name; no transfer
         /// runs here.
         /// </summary>
-        private static void Edit(string name)
+        private static int Edit(string name)
         {
-            ITransferProfile transferProfile = ProfileManager.Instance.TransferProfiles.First(p => p.Name == name);
+            ITransferProfile transferProfile = ProfileManager.Instance.TransferProfiles.FirstOrDefault(p => p.Name == name);
+            if (transferProfile == null)
+            {
+                Console.WriteLine("No profile is named {0}.", name);
+                return 1;
+            }
+
             using (var form = new EditTransferProfileForm(transferProfile))
             {
                 form.ConnectionProfileSettingsValidated += (sender, e) => e.IsTransferInProgrss = false;
                 form.ShowDialog();
             }
             Print(ProfileManager.Instance.GetProfile(transferProfile.ProfileGuid));
+            return 0;
         }
 
         internal static void Print(ITransferProfile profile)

@@ -875,9 +875,22 @@ namespace RebexFileManager
             if (!IsFileManagerBusy()) return DateTime.MinValue;
 
             IsBusy = true;
-            DateTime fileTime = _sftpComponent.GetFileDateTime(fileName);
+            try
+            {
+                DateTime fileTime = _sftpComponent.GetFileDateTime(fileName);
+                IsBusy = false;
+                return fileTime;
+            }
+            catch (InvalidOperationException invalidOperation)
+            {
+                OnErrorOccurred(invalidOperation.Message);
+            }
+            catch (SftpException sftpException)
+            {
+                OnErrorOccurred(sftpException.Message);
+            }
             IsBusy = false;
-            return fileTime;
+            return DateTime.MinValue;
         }
 
         /// <summary>
@@ -911,6 +924,10 @@ namespace RebexFileManager
             {
                 OnErrorOccurred(invalidOperation.Message);
             }
+            catch (SftpException sftpException)
+            {
+                OnErrorOccurred(sftpException.Message);
+            }
             IsBusy = false;
             return false;
         }
@@ -943,6 +960,10 @@ namespace RebexFileManager
             catch (InvalidOperationException invalidOperation)
             {
                 OnErrorOccurred(invalidOperation.Message);
+            }
+            catch (SftpException sftpException)
+            {
+                OnErrorOccurred(sftpException.Message);
             }
             IsBusy = false;
             return false;

@@ -19,6 +19,27 @@ namespace FtpManagerLite.Tests.FileManagers
     /// </summary>
     public class FileManagerTests
     {
+        #region SFTP
+
+        [Fact]
+        public void SftpStaysUsableAfterAQueryFails()
+        {
+            using (var client = Connect(TransferProtocol.Sftp))
+            {
+                // The test user may not look into /root: the server answers each query with "Permission denied".
+                Assert.Equal(DateTime.MinValue, client.GetModifiedFileTime("/root/x"));
+                Assert.False(client.IsBusy);
+                Assert.False(client.DirectoryExists("/root/x"));
+                Assert.True(client.IsErrorOccurred);
+                Assert.False(client.IsBusy);
+                Assert.False(client.CheckIfFileExists("/root/x"));
+                Assert.True(client.IsErrorOccurred);
+                Assert.True(client.CreateDirectory("after", false));
+            }
+        }
+
+        #endregion
+
         #region Log in
 
         [Theory]

@@ -1736,7 +1736,7 @@ namespace RebexFileManager
         private void OnConnectionSuccessful()
         {
             RootDirectoryPath = _sftpComponent.GetCurrentDirectory();
-            CurrentWorkingDirectory = CurrentSelectedDirectory = Constants.ForwardSlashString;
+            CurrentWorkingDirectory = CurrentSelectedDirectory = RootDirectoryPath;
             ConnectionStatus = ConnectionStatus.ConnectedToServer;
             IsUnixServer = _sftpComponent.ServerType == SftpServerType.Unix;
         }

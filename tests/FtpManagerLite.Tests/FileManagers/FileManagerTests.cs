@@ -22,6 +22,19 @@ namespace FtpManagerLite.Tests.FileManagers
         #region SFTP
 
         [Fact]
+        public void SftpStartsInTheServersInitialDirectory()
+        {
+            using (var client = FtpClientFactory.Instance.CreateClient(ComponentFactory.Instance, Settings(TransferProtocol.Sftp)))
+            {
+                string folder = "t" + Guid.NewGuid().ToString("N").Substring(0, 8);
+                client.CreateDirectory(folder, false);
+
+                Assert.Equal(client.RootDirectoryPath.TrimEnd('/') + "/", client.CurrentWorkingDirectory);
+                Assert.True(client.DirectoryExists(client.GetDirectoryListing().Single(i => i.Name == folder).Path));
+            }
+        }
+
+        [Fact]
         public void SftpStaysUsableAfterAQueryFails()
         {
             using (var client = Connect(TransferProtocol.Sftp))

@@ -1936,10 +1936,9 @@ namespace RebexFileManager
                 return;
 
             string parent = GetParentDirectory(newDirectoryPath);
-            if (string.IsNullOrEmpty(parent))
-                return;
+            if (!string.IsNullOrEmpty(parent))
+                CreateDirectoryPath(parent);
 
-            CreateDirectoryPath(parent);
             _sftpComponent.CreateDirectory(newDirectoryPath);
         }
 

@@ -51,6 +51,16 @@ namespace FtpManagerLite.Tests.FileManagers
             }
         }
 
+        [Fact]
+        public void SftpCreatesARelativeDirectoryPath()
+        {
+            using (var client = Connect(TransferProtocol.Sftp))
+            {
+                Assert.True(client.CreateDirectoryIfNotExist("a/b"));
+                Assert.True(client.DirectoryExists("a/b"));
+            }
+        }
+
         #endregion
 
         #region Log in

@@ -1694,29 +1694,8 @@ namespace RebexFileManager
 
         private static Permissions GetPermission(SftpPermissions permissions)
         {
-            switch (permissions)
-            {
-                case SftpPermissions.GroupExecute:
-                    return Permissions.ReadWriteExecuteAll;
-
-                case SftpPermissions.GroupWrite:
-                    return Permissions.ReadWriteExecuteOwner;
-
-                case SftpPermissions.GroupRead:
-                    return Permissions.ReadWriteAll;
-
-                case SftpPermissions.OwnerExecute:
-                    return Permissions.ReadWriteOwner;
-
-                case SftpPermissions.OwnerWrite:
-                    return Permissions.ReadExecuteAll;
-
-                case SftpPermissions.OwnerRead:
-                    return Permissions.ReadOnlyAll;
-
-                default:
-                    return Permissions.None;
-            }
+            // Both carry the Unix permission bits at the same values.
+            return (Permissions)((int)permissions & (int)Permissions.ReadWriteExecuteAll);
         }
 
         private bool ValidateServerFingerprint()

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Security.Cryptography;
 using System.Threading;
 using DirectoryListingFormat = FileSystemUtilities.DirectoryListingFormat;
+using Permissions = FileSystemUtilities.Permissions;
 using FtpTransferCore;
 using FtpTransferCore.FtpComponentContract.Enums;
 using RebexFtpComponent;
@@ -31,6 +32,17 @@ namespace FtpManagerLite.Tests.FileManagers
 
                 Assert.Equal(client.RootDirectoryPath.TrimEnd('/') + "/", client.CurrentWorkingDirectory);
                 Assert.True(client.DirectoryExists(client.GetDirectoryListing().Single(i => i.Name == folder).Path));
+            }
+        }
+
+        [Fact]
+        public void SftpListsEachItemsPermissions()
+        {
+            using (var client = Connect(TransferProtocol.Sftp))
+            {
+                client.UploadFile(LocalFile(5), "p.txt", 0);
+                var item = client.GetDirectoryListing(DirectoryListingFormat.ExtendedListing).Single();
+                Assert.Equal(Permissions.ReadWriteOwner, item.Permissions & Permissions.ReadWriteExecuteOwner);
             }
         }
 

@@ -845,11 +845,13 @@ namespace RebexFileManager
                 IsBusy = false;
                 return fileSize;
             }
-            catch (InvalidOperationException)
+            catch (InvalidOperationException invalidOperation)
             {
+                OnErrorOccurred(invalidOperation.Message);
             }
-            catch (SftpException)
+            catch (SftpException sftpException)
             {
+                OnErrorOccurred(sftpException.Message);
             }
 
             IsBusy = false;
@@ -1166,6 +1168,8 @@ namespace RebexFileManager
                 }
             }
 
+            _resumeOffset = resumeOffset;
+
             if (!OpenConnectionIfDisconnected()) return 0;
 
             if (!CheckIfFileExists(remoteFileFullName))
@@ -1175,6 +1179,7 @@ namespace RebexFileManager
             }
 
             var totalSize = (long)GetFileSize(remoteFileFullName);
+            if (IsErrorOccurred) return 0;
             ResetPreviousErrorValues();
 
             if (!IsFileManagerBusy()) return 0;

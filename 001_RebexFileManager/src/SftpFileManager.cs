@@ -845,11 +845,13 @@ namespace RebexFileManager
                 IsBusy = false;
                 return fileSize;
             }
-            catch (InvalidOperationException)
+            catch (InvalidOperationException invalidOperation)
             {
+                OnErrorOccurred(invalidOperation.Message);
             }
-            catch (SftpException)
+            catch (SftpException sftpException)
             {
+                OnErrorOccurred(sftpException.Message);
             }
 
             IsBusy = false;
@@ -875,9 +877,22 @@ namespace RebexFileManager
             if (!IsFileManagerBusy()) return DateTime.MinValue;
 
             IsBusy = true;
-            DateTime fileTime = _sftpComponent.GetFileDateTime(fileName);
+            try
+            {
+                DateTime fileTime = _sftpComponent.GetFileDateTime(fileName);
+                IsBusy = false;
+                return fileTime;
+            }
+            catch (InvalidOperationException invalidOperation)
+            {
+                OnErrorOccurred(invalidOperation.Message);
+            }
+            catch (SftpException sftpException)
+            {
+                OnErrorOccurred(sftpException.Message);
+            }
             IsBusy = false;
-            return fileTime;
+            return DateTime.MinValue;
         }
 
         /// <summary>
@@ -911,6 +926,10 @@ namespace RebexFileManager
             {
                 OnErrorOccurred(invalidOperation.Message);
             }
+            catch (SftpException sftpException)
+            {
+                OnErrorOccurred(sftpException.Message);
+            }
             IsBusy = false;
             return false;
         }
@@ -943,6 +962,10 @@ namespace RebexFileManager
             catch (InvalidOperationException invalidOperation)
             {
                 OnErrorOccurred(invalidOperation.Message);
+            }
+            catch (SftpException sftpException)
+            {
+                OnErrorOccurred(sftpException.Message);
             }
             IsBusy = false;
             return false;
@@ -1145,6 +1168,8 @@ namespace RebexFileManager
                 }
             }
 
+            _resumeOffset = resumeOffset;
+
             if (!OpenConnectionIfDisconnected()) return 0;
 
             if (!CheckIfFileExists(remoteFileFullName))
@@ -1154,6 +1179,7 @@ namespace RebexFileManager
             }
 
             var totalSize = (long)GetFileSize(remoteFileFullName);
+            if (IsErrorOccurred) return 0;
             ResetPreviousErrorValues();
 
             if (!IsFileManagerBusy()) return 0;
@@ -1673,29 +1699,8 @@ namespace RebexFileManager
 
         private static Permissions GetPermission(SftpPermissions permissions)
         {
-            switch (permissions)
-            {
-                case SftpPermissions.GroupExecute:
-                    return Permissions.ReadWriteExecuteAll;
-
-                case SftpPermissions.GroupWrite:
-                    return Permissions.ReadWriteExecuteOwner;
-
-                case SftpPermissions.GroupRead:
-                    return Permissions.ReadWriteAll;
-
-                case SftpPermissions.OwnerExecute:
-                    return Permissions.ReadWriteOwner;
-
-                case SftpPermissions.OwnerWrite:
-                    return Permissions.ReadExecuteAll;
-
-                case SftpPermissions.OwnerRead:
-                    return Permissions.ReadOnlyAll;
-
-                default:
-                    return Permissions.None;
-            }
+            // Both carry the Unix permission bits at the same values.
+            return (Permissions)((int)permissions & (int)Permissions.ReadWriteExecuteAll);
         }
 
         private bool ValidateServerFingerprint()
@@ -1715,7 +1720,7 @@ namespace RebexFileManager
         private void OnConnectionSuccessful()
         {
             RootDirectoryPath = _sftpComponent.GetCurrentDirectory();
-            CurrentWorkingDirectory = CurrentSelectedDirectory = Constants.ForwardSlashString;
+            CurrentWorkingDirectory = CurrentSelectedDirectory = RootDirectoryPath;
             ConnectionStatus = ConnectionStatus.ConnectedToServer;
             IsUnixServer = _sftpComponent.ServerType == SftpServerType.Unix;
         }
@@ -1915,10 +1920,9 @@ namespace RebexFileManager
                 return;
 
             string parent = GetParentDirectory(newDirectoryPath);
-            if (string.IsNullOrEmpty(parent))
-                return;
+            if (!string.IsNullOrEmpty(parent))
+                CreateDirectoryPath(parent);
 
-            CreateDirectoryPath(parent);
             _sftpComponent.CreateDirectory(newDirectoryPath);
         }
 

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Security.Cryptography;
 using System.Threading;
 using DirectoryListingFormat = FileSystemUtilities.DirectoryListingFormat;
+using Permissions = FileSystemUtilities.Permissions;
 using FtpTransferCore;
 using FtpTransferCore.FtpComponentContract.Enums;
 using RebexFtpComponent;
@@ -19,6 +20,61 @@ namespace FtpManagerLite.Tests.FileManagers
     /// </summary>
     public class FileManagerTests
     {
+        #region SFTP
+
+        [Fact]
+        public void SftpStartsInTheServersInitialDirectory()
+        {
+            using (var client = FtpClientFactory.Instance.CreateClient(ComponentFactory.Instance, Settings(TransferProtocol.Sftp)))
+            {
+                string folder = "t" + Guid.NewGuid().ToString("N").Substring(0, 8);
+                client.CreateDirectory(folder, false);
+
+                Assert.Equal(client.RootDirectoryPath.TrimEnd('/') + "/", client.CurrentWorkingDirectory);
+                Assert.True(client.DirectoryExists(client.GetDirectoryListing().Single(i => i.Name == folder).Path));
+            }
+        }
+
+        [Fact]
+        public void SftpListsEachItemsPermissions()
+        {
+            using (var client = Connect(TransferProtocol.Sftp))
+            {
+                client.UploadFile(LocalFile(5), "p.txt", 0);
+                var item = client.GetDirectoryListing(DirectoryListingFormat.ExtendedListing).Single();
+                Assert.Equal(Permissions.ReadWriteOwner, item.Permissions & Permissions.ReadWriteExecuteOwner);
+            }
+        }
+
+        [Fact]
+        public void SftpStaysUsableAfterAQueryFails()
+        {
+            using (var client = Connect(TransferProtocol.Sftp))
+            {
+                // The test user may not look into /root: the server answers each query with "Permission denied".
+                Assert.Equal(DateTime.MinValue, client.GetModifiedFileTime("/root/x"));
+                Assert.False(client.IsBusy);
+                Assert.False(client.DirectoryExists("/root/x"));
+                Assert.True(client.IsErrorOccurred);
+                Assert.False(client.IsBusy);
+                Assert.False(client.CheckIfFileExists("/root/x"));
+                Assert.True(client.IsErrorOccurred);
+                Assert.True(client.CreateDirectory("after", false));
+            }
+        }
+
+        [Fact]
+        public void SftpCreatesARelativeDirectoryPath()
+        {
+            using (var client = Connect(TransferProtocol.Sftp))
+            {
+                Assert.True(client.CreateDirectoryIfNotExist("a/b"));
+                Assert.True(client.DirectoryExists("a/b"));
+            }
+        }
+
+        #endregion
+
         #region Log in
 
         [Theory]

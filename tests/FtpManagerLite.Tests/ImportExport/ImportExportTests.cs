@@ -156,8 +156,10 @@ namespace FtpManagerLite.Tests.ImportExport
             Assert.Equal(new[] { "Office", "Office - 1" }, StoredNames());
         }
 
-        [Fact]
-        public void ACorruptedBackupFileShowsTheErrorBannerAndAllowsOnlyBack()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void ACorruptedOrRemovedBackupFileShowsTheErrorBannerAndAllowsOnlyBack(bool removedWhenLoadingStarts)
         {
             string backup = Path.Combine(_folder, "broken.afmp");
             File.WriteAllText(backup, "not a backup");
@@ -165,6 +167,11 @@ namespace FtpManagerLite.Tests.ImportExport
 
             using (ImportWizard wizard = ShowImportWizard(backup))
             {
+                if (removedWhenLoadingStarts)
+                {
+                    // Gone after the first page checked it, as the profile list starts loading.
+                    ((Control)wizard.GetPage(typeof(ImportProfilesPage))).VisibleChanged += (s, e) => File.Delete(backup);
+                }
                 ImportProfilesPage page = OpenProfileList(wizard);
 
                 BannerMessageWithLink banner = Ui.Field<DSListView>(page, "_profilesListView").BannerMessageWithLink;

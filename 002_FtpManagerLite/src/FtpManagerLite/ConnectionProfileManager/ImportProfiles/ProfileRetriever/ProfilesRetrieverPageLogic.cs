@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using AfmDatabaseLayer;
 using DSUtilities.Templates.Wizard;
@@ -74,8 +75,8 @@ namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles.ProfileRetrieve
 
         private void Worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            // Only a corrupted backup is handled here; any other error falls through and fails
-            // when e.Result is read.
+            // A corrupted backup, and one that can no longer be opened or read, shows the
+            // corrupted-file banner; any other error falls through and fails when e.Result is read.
             if (IsBackupFileCorrupted(e.Error))
             {
                 HandleCorruptedFileException();
@@ -104,7 +105,7 @@ namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles.ProfileRetrieve
 
         private static bool IsBackupFileCorrupted(Exception error)
         {
-            return error is BackupFileCorruptedException;
+            return error is BackupFileCorruptedException || error is IOException || error is UnauthorizedAccessException;
         }
 
         private void HandleCorruptedFileException()

@@ -39,7 +39,17 @@ namespace FtpManagerLite.Tests.CreateWizard
                 Assert.IsType<PcToFtpConnectionPage>(wizard.CurrentPage);
                 Assert.Equal(Strings.FtpConnectionSettingsControlLogic_PleaseSpecifyValidUserName, ErrorOn(ftp, "userNameTextbox"));
 
+                // A cleared port stops Browse and Test connection with the port's message.
+                FillFtp(ftp, "ftp.example.com", "bob", "secret");
+                ftp.Port = string.Empty;
+                Ui.Click(ftp, "browseButton");
+                Assert.Equal(Strings.FtpConnectionSettingsControlLogic_PleaseSpecifyAValidPort, ErrorOn(ftp, "portTextbox"));
+                Ui.Click(ftp, "testFtpConnectionButton");
+                Assert.Equal(Strings.FtpConnectionSettingsControlLogic_PleaseSpecifyAValidPort, ErrorOn(ftp, "portTextbox"));
+                ftp.Port = "21";
+
                 // Neither user nor password: the profile becomes anonymous.
+                ftp.UserName = string.Empty;
                 ftp.Password = string.Empty;
                 Ui.Click(wizard, "btnNext");
                 Assert.IsType<CreateConnectionProfilePage>(wizard.CurrentPage);

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using AfmDatabaseLayer;
+using FtpManagerLite.ConnectionProfileManager;
 using FtpManagerLite.ConnectionProfileManager.EditConnectionProfile;
 using FtpManagerLite.StringResources;
 using FtpTransferCore.ClientSettings;
@@ -181,6 +182,22 @@ namespace FtpManagerLite.Tests.EditForm
         }
 
         [Fact]
+        public void TypeChosenWithTheFtpPortClearedKeepsTheDefaultName()
+        {
+            TestStore.Fresh();
+            IClientSettings source = Ftp("src.example", "alice");
+            ITransferProfile profile = Store(new ProfileNameCreator().CreateDefaultProfileName(source, Pc(Folder2)), source, Pc(Folder2));
+
+            Edit(profile, form =>
+            {
+                form.SourceFtpConnectionSettingsControl.Port = string.Empty;
+                Choose(form, DestinationType, 0);
+                Assert.True(form.DestinationFtpConnectionSettingsControl.Enabled);
+                Assert.Contains("src.example", form.ProfileName);
+            });
+        }
+
+        [Fact]
         public void RenameOnlyIsSaved()
         {
             string database = TestStore.Fresh();
@@ -218,9 +235,10 @@ namespace FtpManagerLite.Tests.EditForm
         }
 
         [Theory]
-        [InlineData("CON", null)]
-        [InlineData("Office", "")]
-        public void InvalidInputKeepsTheFormOpenAndSavesNothing(string name, string ftpAddress)
+        [InlineData("CON", null, "21")]
+        [InlineData("Office", "", "21")]
+        [InlineData("Office", null, "")]
+        public void InvalidInputKeepsTheFormOpenAndSavesNothing(string name, string ftpAddress, string port)
         {
             string database = TestStore.Fresh();
             ITransferProfile profile = Store("Office", Pc(Folder1), Ftp("dst.example", "bob"));
@@ -232,6 +250,7 @@ namespace FtpManagerLite.Tests.EditForm
                 {
                     form.DestinationFtpConnectionSettingsControl.FtpAddress = ftpAddress;
                 }
+                form.DestinationFtpConnectionSettingsControl.Port = port;
                 Ui.Find<Button>(form, OkButton).PerformClick();
             });
 

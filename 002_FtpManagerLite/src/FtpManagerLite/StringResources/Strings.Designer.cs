@@ -610,6 +610,15 @@ namespace FtpManagerLite.StringResources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Please specify a valid port.
+        /// </summary>
+        public static string FtpConnectionSettingsControlLogic_PleaseSpecifyAValidPort {
+            get {
+                return ResourceManager.GetString("FtpConnectionSettingsControlLogic_PleaseSpecifyAValidPort", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Please specify valid User name.
         /// </summary>
         public static string FtpConnectionSettingsControlLogic_PleaseSpecifyValidUserName {

@@ -488,6 +488,16 @@ namespace FtpManagerLite.ConnectionProfileManager.FtpConnection
         }
 
         /// <summary>
+        /// Sets error provider to port textbox
+        /// </summary>
+        /// <param name="errorMessage">Error Message</param>
+        public void SetErrorProviderToPort(string errorMessage)
+        {
+            ClearErrorProvider();
+            SetErrorProvider(portTextbox, errorMessage);
+        }
+
+        /// <summary>
         /// Sets error provider to password textbox
         /// </summary>
         /// <param name="errorMessage">Error Message</param>

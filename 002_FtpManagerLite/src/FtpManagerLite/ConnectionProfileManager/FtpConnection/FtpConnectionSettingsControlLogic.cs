@@ -215,9 +215,11 @@ namespace FtpManagerLite.ConnectionProfileManager.FtpConnection
 
         internal IFtpConnectionSettings BuildConnectionSettings()
         {
-            // Convert.ToInt32 throws FormatException for non-numeric text and returns 0 for a null
-            // string. No range check is done here.
-            var port = Convert.ToInt32(_ui.Port);
+            // Empty or non-numeric text gives 0, since the settings are also built for the default
+            // profile name while the user edits; ValidateFtpSettings refuses such a port before a
+            // connection is made. No range check is done here.
+            int port;
+            int.TryParse(_ui.Port, out port);
 
             var settings = new FtpConnectionSettings(_ui.FtpAddress, port, _ui.UserName, _ui.Password);
 
@@ -300,7 +302,23 @@ namespace FtpManagerLite.ConnectionProfileManager.FtpConnection
 
         public bool ValidateFtpSettings()
         {
-            return ValidateFtpAddress() && ValidateFtpUser();
+            return ValidateFtpAddress() && ValidatePort() && ValidateFtpUser();
+        }
+
+        /// <summary>
+        /// An empty or non-numeric port, or one outside 1 to 65535, is refused before a connection
+        /// is made with it.
+        /// </summary>
+        private bool ValidatePort()
+        {
+            int port;
+            if (!int.TryParse(_ui.Port, out port) || !IsPortInValidRange(port))
+            {
+                _ui.SetErrorProviderToPort(Strings.FtpConnectionSettingsControlLogic_PleaseSpecifyAValidPort);
+                return false;
+            }
+
+            return true;
         }
 
         private bool ValidateFtpAddress()

@@ -82,6 +82,8 @@ namespace FtpManagerLite.ConnectionProfileManager.FtpConnection
 
         void SetErrorProviderToUserName(string errorMessage);
 
+        void SetErrorProviderToPort(string errorMessage);
+
         void SetErrorProviderToPassword(string errorMessage);
 
         void ClearErrorProvider();

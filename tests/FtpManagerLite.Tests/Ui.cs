@@ -65,7 +65,7 @@ namespace FtpManagerLite.Tests
             EventHandler idle = null;
             idle = (s, e) =>
             {
-                T dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                T dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && f.Modal);
                 if (dialog == null)
                 {
                     return;

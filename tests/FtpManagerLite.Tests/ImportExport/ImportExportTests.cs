@@ -202,6 +202,32 @@ namespace FtpManagerLite.Tests.ImportExport
         }
 
         [Fact]
+        public void AFolderLeftUnchangedKeepsTheListAndTheChosenFile()
+        {
+            string first = Backup("a.afmp", PcToFtp("First"));
+            Backup("b.afmp", FtpToPc("Second"));
+
+            using (ImportWizard wizard = ShowImportWizard(first))
+            {
+                var page = (BackupFileSelectionPage)wizard.CurrentPage;
+                DSListView files = Ui.Field<DSListView>(page, "lvwBackupFileList");
+                files.Items[1].Selected = true;
+                string chosen = page.SelectedBackupFileFullName;
+
+                // Change..., then Cancel in the folder dialog.
+                Ui.OnDialog<Form>(dialog => dialog.DialogResult = DialogResult.Cancel);
+                Ui.Click(page, "btnChange");
+                Assert.Equal(chosen, page.SelectedBackupFileFullName);
+
+                // Focus passes through the folder box with no edit.
+                Ui.Field<TextBox>(page, "txtBackupDirectory").Focus();
+                files.Focus();
+                Application.DoEvents();
+                Assert.Equal(chosen, page.SelectedBackupFileFullName);
+            }
+        }
+
+        [Fact]
         public void AFolderThatDoesNotExistShowsTheErrorBannerAndBlocksNext()
         {
             Backup("a.afmp", PcToFtp("First"));

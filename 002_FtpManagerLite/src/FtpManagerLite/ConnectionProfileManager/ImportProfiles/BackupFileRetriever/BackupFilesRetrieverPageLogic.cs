@@ -311,9 +311,8 @@ namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles.BackupFileRetri
                                                                                       ShowNewFolderButton =  false
                                                                                   };
             DialogResult result = folderBrowserDialog.ShowDialog((IWin32Window)_page);
-            // Cancelling returns the current location. The caller then revalidates and reloads the
-            // same folder instead of doing nothing.
-            return result != DialogResult.OK ? _page.BackupDirectory : folderBrowserDialog.SelectedPath;
+            // Cancelling returns null, so the caller leaves the location and the list as they are.
+            return result != DialogResult.OK ? null : folderBrowserDialog.SelectedPath;
         }
 
         private bool IsStringLengthMoreThanOrEqualTo248Characters(string folderPath)
@@ -459,6 +458,9 @@ namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles.BackupFileRetri
                 RestorePreviousDirectory();
                 return;
             }
+            // An unchanged location keeps the list, so search results are not replaced.
+            if (!LocationChanged())
+                return;
             HideLocationColumnIfPresent();
             UpdatePreviousBackupLocation();
             _page.RemoveAllBackupFiles();

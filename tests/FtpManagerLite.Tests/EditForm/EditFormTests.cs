@@ -182,6 +182,22 @@ namespace FtpManagerLite.Tests.EditForm
         }
 
         [Fact]
+        public void TypeChosenAfterTheButtonWasHiddenAndShownTakesEffect()
+        {
+            TestStore.Fresh();
+            ITransferProfile profile = Store("Office", Pc(Folder1), Pc(Folder2));
+
+            Edit(profile, form =>
+            {
+                ImageComboBox destinationType = Ui.Find<ImageComboBox>(form, DestinationType);
+                destinationType.Visible = false;
+                destinationType.Visible = true;
+                Choose(form, DestinationType, 0);
+                Assert.True(form.DestinationFtpConnectionSettingsControl.Enabled);
+            });
+        }
+
+        [Fact]
         public void TypeChosenWithTheFtpPortClearedKeepsTheDefaultName()
         {
             TestStore.Fresh();

@@ -99,10 +99,13 @@ namespace FtpManagerLite.ConnectionProfileManager.EditConnectionProfile
         {
             if (DropDownMenu != null)
             {
-                // This subscribes again on every visibility change, so after the button is shown
-                // and hidden several times a click can run Mi_Click more than once.
+                // Removed first, so however often the visibility changes a click runs Mi_Click
+                // once.
+                DropDownMenu.ItemClicked -= Mi_Click;
                 DropDownMenu.ItemClicked += Mi_Click;
             }
+
+            base.OnVisibleChanged(e);
         }
 
         /// <summary>
@@ -326,8 +329,7 @@ namespace FtpManagerLite.ConnectionProfileManager.EditConnectionProfile
                 components.Dispose();
                 if (DropDownMenu != null)
                 {
-                    // This unsubscribes only once, although OnVisibleChanged may have subscribed
-                    // several times.
+                    // OnVisibleChanged keeps a single subscription, so one removal is enough.
                     DropDownMenu.ItemClicked -= Mi_Click;
                 }
             }

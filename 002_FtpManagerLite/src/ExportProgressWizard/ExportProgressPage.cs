@@ -209,12 +209,15 @@ namespace ExportProgressWizard
         /// <param name="disposing"><c>true</c> to release both managed and unmanaged resources; <c>false</c> to release only unmanaged resources.</param>
         protected override void Dispose(bool disposing)
         {
-            // The worker is released only on managed disposal, and only while components is set,
-            // so a second Dispose skips it.
-            if (disposing && components != null)
+            // The worker is released only on managed disposal; ReleaseBackgroundWorker clears the
+            // field, so a second Dispose skips it.
+            if (disposing && backupWorker != null)
             {
                 ReleaseBackgroundWorker();
+            }
 
+            if (disposing && components != null)
+            {
                 components.Dispose();
                 components = null;
             }

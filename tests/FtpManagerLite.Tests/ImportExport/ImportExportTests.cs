@@ -134,6 +134,31 @@ namespace FtpManagerLite.Tests.ImportExport
         }
 
         [Fact]
+        public void ClosingTheExportWizardAsTheExportStartsWritesNoFile()
+        {
+            ProfileManager.Instance.AddProfile(PcToFtp("Office"));
+
+            using (var wizard = new ExportWizard())
+            {
+                wizard.Show();
+                Application.DoEvents();
+                var page = (ExportFolderPage)wizard.CurrentPage;
+                Ui.Field<TextBox>(page, "_txtBackupFolderPath").Text = _folder;
+                Ui.Field<TextBox>(page, "_txtExportFileName").Text = "Profiles";
+                Ui.Field<Button>(wizard, "nextButton").PerformClick();
+                // Closed before the export's first step, which waits for this thread, has run.
+                wizard.Close();
+            }
+            for (int i = 0; i < 100; i++)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
+
+            Assert.Empty(Directory.GetFiles(_folder));
+        }
+
+        [Fact]
         public void ImportWithRemoveExistingProfilesReplacesTheStoredOnes()
         {
             string backup = Backup("replace.afmp", PcToFtp("Office"), FtpToPc("Server"));

@@ -200,6 +200,8 @@ namespace ExportProgressWizard
             lblProfileStatus.Visible = true;
             lblProfileStatus.Text = string.Format(CultureInfo.InvariantCulture, Strings.Profile_Exported_Message, 1, totalProfileCount);
 
+            // A new run starts unsuccessful, so an earlier run's success is not reported for it.
+            isExportSuccessful = false;
             backupWorker.RunWorkerAsync();
         }
 

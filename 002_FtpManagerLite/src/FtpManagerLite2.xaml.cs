@@ -138,7 +138,7 @@ internal sealed partial class MainWindow : Window, IDisposable
     private static void PromptForChangingDatabaseFilePermissionIfApplicable(string databaseFolderPath)
     {
         var customMessageBox = CreateAccessDeniedCustomMessageBox();
-        if (customMessageBox.ShowDialog() != CustomDialogResult.Ok)
+        if (customMessageBox.ShowDialog() != CustomDialogResult.Yes)
             return;
 
         IDirectoryValidator directoryValidator = IOFactory.Instance.CreateDirectoryValidator();
@@ -990,7 +990,7 @@ internal sealed partial class MainWindow : Window, IDisposable
             if (ProfileExplorerCtrl.SelectedAutomatedConnectItems.Count > 0)
             {
                 IEnumerable<object> castedAutomatedConnectItems = ProfileExplorerCtrl.SelectedAutomatedConnectItems.Cast<object>();
-                profilesForDeleting = castedAutomatedConnectItems.Select(item => item as ListViewItemEx).ToList();
+                profilesForDeleting = profilesForDeleting.Concat(castedAutomatedConnectItems.Select(item => item as ListViewItemEx)).ToList();
             }
 
             DeleteProfilesUsingMultipleProfileDeletionApproach(profilesForDeleting);

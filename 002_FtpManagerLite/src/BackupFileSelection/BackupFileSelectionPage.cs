@@ -282,9 +282,11 @@ namespace BackupFileSelection
 
         public void ShowOkMessageBox(string message, string title, MessageBoxIcon icon)
         {
-            OkMsgBox form = new OkMsgBox(message, title, icon);
-            // Modal: the call blocks until the user closes the box.
-            form.ShowDialog();
+            using (OkMsgBox form = new OkMsgBox(message, title, icon))
+            {
+                // Modal: the call blocks until the user closes the box.
+                form.ShowDialog();
+            }
         }
 
         public string GetSelectedBackupFilePath()

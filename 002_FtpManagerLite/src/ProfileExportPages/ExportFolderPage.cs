@@ -250,10 +250,13 @@ namespace ProfileExportPages
 				msgBox = new YesNoMsgBox(messageText, Strings.FileAlreadyExistsCaption, MessageBoxIcon.Asterisk);
 
 				// Only an explicit No cancels; any other result goes on and overwrites.
-				if (msgBox.ShowDialog() == CustomDialogResult.No)
+				using (msgBox)
 				{
-					this._txtExportFileName.Focus();
-					return false;
+					if (msgBox.ShowDialog() == CustomDialogResult.No)
+					{
+						this._txtExportFileName.Focus();
+						return false;
+					}
 				}
 			}
 			

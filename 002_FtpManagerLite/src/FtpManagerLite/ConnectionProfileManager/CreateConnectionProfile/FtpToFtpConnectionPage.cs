@@ -39,6 +39,7 @@ namespace FtpManagerLite.ConnectionProfileManager.CreateConnectionProfile
         protected override void OnLeave(EventArgs e)
         {
             _pageLogic.ClearErrorProviderRequested();
+            base.OnLeave(e);
         }
 
         #region IWizardPage implementation

@@ -282,6 +282,10 @@ namespace FtpManagerLite.ConnectionProfileManager.ExportProfiles
             {
                 components.Dispose();
             }
+            if (disposing)
+            {
+                _outerBorderPen.Dispose();
+            }
             base.Dispose(disposing);
         }
 

@@ -200,6 +200,8 @@ namespace ExportProgressWizard
             lblProfileStatus.Visible = true;
             lblProfileStatus.Text = string.Format(CultureInfo.InvariantCulture, Strings.Profile_Exported_Message, 1, totalProfileCount);
 
+            // A new run starts unsuccessful, so an earlier run's success is not reported for it.
+            isExportSuccessful = false;
             backupWorker.RunWorkerAsync();
         }
 
@@ -209,12 +211,15 @@ namespace ExportProgressWizard
         /// <param name="disposing"><c>true</c> to release both managed and unmanaged resources; <c>false</c> to release only unmanaged resources.</param>
         protected override void Dispose(bool disposing)
         {
-            // The worker is released only on managed disposal, and only while components is set,
-            // so a second Dispose skips it.
-            if (disposing && components != null)
+            // The worker is released only on managed disposal; ReleaseBackgroundWorker clears the
+            // field, so a second Dispose skips it.
+            if (disposing && backupWorker != null)
             {
                 ReleaseBackgroundWorker();
+            }
 
+            if (disposing && components != null)
+            {
                 components.Dispose();
                 components = null;
             }

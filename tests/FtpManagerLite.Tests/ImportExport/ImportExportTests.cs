@@ -134,6 +134,31 @@ namespace FtpManagerLite.Tests.ImportExport
         }
 
         [Fact]
+        public void ClosingTheExportWizardAsTheExportStartsWritesNoFile()
+        {
+            ProfileManager.Instance.AddProfile(PcToFtp("Office"));
+
+            using (var wizard = new ExportWizard())
+            {
+                wizard.Show();
+                Application.DoEvents();
+                var page = (ExportFolderPage)wizard.CurrentPage;
+                Ui.Field<TextBox>(page, "_txtBackupFolderPath").Text = _folder;
+                Ui.Field<TextBox>(page, "_txtExportFileName").Text = "Profiles";
+                Ui.Field<Button>(wizard, "nextButton").PerformClick();
+                // Closed before the export's first step, which waits for this thread, has run.
+                wizard.Close();
+            }
+            for (int i = 0; i < 100; i++)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
+
+            Assert.Empty(Directory.GetFiles(_folder));
+        }
+
+        [Fact]
         public void ImportWithRemoveExistingProfilesReplacesTheStoredOnes()
         {
             string backup = Backup("replace.afmp", PcToFtp("Office"), FtpToPc("Server"));
@@ -156,8 +181,10 @@ namespace FtpManagerLite.Tests.ImportExport
             Assert.Equal(new[] { "Office", "Office - 1" }, StoredNames());
         }
 
-        [Fact]
-        public void ACorruptedBackupFileShowsTheErrorBannerAndAllowsOnlyBack()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void ACorruptedOrRemovedBackupFileShowsTheErrorBannerAndAllowsOnlyBack(bool removedWhenLoadingStarts)
         {
             string backup = Path.Combine(_folder, "broken.afmp");
             File.WriteAllText(backup, "not a backup");
@@ -165,6 +192,11 @@ namespace FtpManagerLite.Tests.ImportExport
 
             using (ImportWizard wizard = ShowImportWizard(backup))
             {
+                if (removedWhenLoadingStarts)
+                {
+                    // Gone after the first page checked it, as the profile list starts loading.
+                    ((Control)wizard.GetPage(typeof(ImportProfilesPage))).VisibleChanged += (s, e) => File.Delete(backup);
+                }
                 ImportProfilesPage page = OpenProfileList(wizard);
 
                 BannerMessageWithLink banner = Ui.Field<DSListView>(page, "_profilesListView").BannerMessageWithLink;
@@ -192,6 +224,32 @@ namespace FtpManagerLite.Tests.ImportExport
             Import(second, false);
 
             Assert.Equal(new[] { "Second" }, StoredNames());
+        }
+
+        [Fact]
+        public void AFolderLeftUnchangedKeepsTheListAndTheChosenFile()
+        {
+            string first = Backup("a.afmp", PcToFtp("First"));
+            Backup("b.afmp", FtpToPc("Second"));
+
+            using (ImportWizard wizard = ShowImportWizard(first))
+            {
+                var page = (BackupFileSelectionPage)wizard.CurrentPage;
+                DSListView files = Ui.Field<DSListView>(page, "lvwBackupFileList");
+                files.Items[1].Selected = true;
+                string chosen = page.SelectedBackupFileFullName;
+
+                // Change..., then Cancel in the folder dialog.
+                Ui.OnDialog<Form>(dialog => dialog.DialogResult = DialogResult.Cancel);
+                Ui.Click(page, "btnChange");
+                Assert.Equal(chosen, page.SelectedBackupFileFullName);
+
+                // Focus passes through the folder box with no edit.
+                Ui.Field<TextBox>(page, "txtBackupDirectory").Focus();
+                files.Focus();
+                Application.DoEvents();
+                Assert.Equal(chosen, page.SelectedBackupFileFullName);
+            }
         }
 
         [Fact]

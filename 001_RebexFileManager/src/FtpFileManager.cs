@@ -1521,10 +1521,10 @@ namespace RebexFileManager
 
         public bool MoveToAnotherServer(IFtpFileManager destinationFileManager, string sourceFile, string destinationFile)
         {
-            // The source is deleted by file name only, relative to the current working directory,
-            // and only after the copy succeeded.
+            // The source is deleted by the same path that was copied, and only after the copy
+            // succeeded.
             if(CopyToAnotherServer(destinationFileManager, sourceFile, destinationFile))
-                if(DeleteFile(GetFileName(sourceFile)))
+                if(DeleteFile(sourceFile))
                     return true;
 
             return false;

@@ -1584,7 +1584,7 @@ namespace RebexFileManager
                 IsBusy = false;
                 if (CanResumeTransfer(ftpException) )
                 {
-                    return ResumeUploadFile(localFileFullName);
+                    return ResumeUploadFile(localFileFullName, fileNameAfterDownload);
                 }
                 if(IsTransferAborted(ftpException))
                 {
@@ -1652,7 +1652,7 @@ namespace RebexFileManager
 
         #region Private methods
 
-        private long ResumeUploadFile(string localFileFullName)
+        private long ResumeUploadFile(string localFileFullName, string fileNameAfterDownload)
         {
             string currentDirectory = CurrentWorkingDirectory;
 
@@ -1677,13 +1677,13 @@ namespace RebexFileManager
                     ChangeCurrentWorkingDirectory(currentDirectory);
                     // If part of the file already reached the server, the remote size is used as
                     // the resume offset, so the upload continues from where it stopped.
-                    if (CheckIfFileExists(GetFileName(localFileFullName)))
+                    if (CheckIfFileExists(fileNameAfterDownload))
                     {
                         // GetFileSize returns decimal and yields 0 on any failure, which makes the
                         // upload restart from the beginning.
-                        return UploadFile(localFileFullName, (long)GetFileSize(GetFileName(localFileFullName)));
+                        return UploadFile(localFileFullName, fileNameAfterDownload, (long)GetFileSize(fileNameAfterDownload));
                     }
-                    return UploadFile(localFileFullName);
+                    return UploadFile(localFileFullName, fileNameAfterDownload, 0);
                 }
             }
             IsBusy = false;

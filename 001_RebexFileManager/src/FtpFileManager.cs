@@ -1408,6 +1408,11 @@ namespace RebexFileManager
             // The upload writes into the current working directory, so the destination must become
             // the working directory before uploading.
             ChangeCurrentWorkingDirectory(transferFileDetails.DestinationDirectory);
+            if (IsErrorOccurred)
+            {
+                _isTransferBusy = false;
+                return false;
+            }
 
             if (transferFileAction == TransferFileAction.Copy)
                 UploadFile(tempFileFullName, transferFileDetails.NewFileName, transferFileDetails.ResumeOffset);

@@ -1335,9 +1335,9 @@ namespace RebexFileManager
             }
             catch (SocketException socketException)
             {
-                // A reset socket is also treated as resumable. Other socket errors are reported as
-                // a failed transfer.
-                if (socketException.SocketErrorCode == SocketError.ConnectionReset)
+                // A reset socket is also treated as resumable when the link is down. Other socket
+                // errors are reported as a failed transfer.
+                if (socketException.SocketErrorCode == SocketError.ConnectionReset && _connectionSettings != null && !IsConnectionOpen())
                 {
                     return ResumeDownloadFile(remoteFileFullName, localFileFullName);
                 }
@@ -1710,12 +1710,13 @@ namespace RebexFileManager
             }
         }
 
-        private static bool CanResumeTransfer(NetFtpException ftpException)
+        private bool CanResumeTransfer(NetFtpException ftpException)
         {
             bool canResumeTransfer = (ftpException.Status == NetFtpExceptionStatus.ConnectionClosed) || (ftpException.Status == NetFtpExceptionStatus.IOError);
             // Any failure while the machine has no network is treated as resumable, whatever its
-            // status.
-            return canResumeTransfer || NetworkInterface.GetIsNetworkAvailable() == false;
+            // status. A resume needs settings and a link that is really down; on a live link the
+            // failure is reported as it is.
+            return (canResumeTransfer || NetworkInterface.GetIsNetworkAvailable() == false) && _connectionSettings != null && !IsConnectionOpen();
         }
 
         private long ResumeDownloadFile(string remoteFileFullName, string localFileFullName)

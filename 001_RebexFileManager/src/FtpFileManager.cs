@@ -1229,10 +1229,13 @@ namespace RebexFileManager
             }
             catch (NetTlsException tlsex)
             {
-                // A rejected server certificate leaves ConnectionStatus as it was. Every other TLS
+                // A rejected server certificate counts as cancelled by the user. Every other TLS
                 // failure is reported as ConnectionRefused.
                 if (tlsex.ProtocolCode != _serverCertificateRejectedErrorCode)
                     ConnectionStatus = ConnectionStatus.ConnectionRefused;
+                else
+                    ConnectionStatus = ConnectionStatus.CancelledByUser;
+                OnErrorOccurred(tlsex.Message, ActionType.OpenConnection, ErrorType.SourceServerError);
                 
                 if (_ftpComponent == null)
                     return false;
@@ -1243,6 +1246,7 @@ namespace RebexFileManager
             }
             catch (InvalidOperationException invalidOpEx)
             {
+                ConnectionStatus = ConnectionStatus.ConnectionRefused;
                 if (_ftpComponent == null)
                 {
                     IsBusy = false;
@@ -2249,10 +2253,13 @@ namespace RebexFileManager
             }
             catch (NetTlsException tlsex)
             {
-                // As in OpenConnectionDoNotRetry, a certificate rejection does not change the
-                // status to ConnectionRefused.
+                // As in OpenConnectionDoNotRetry, a certificate rejection counts as cancelled by
+                // the user rather than ConnectionRefused.
                 if (tlsex.ProtocolCode != _serverCertificateRejectedErrorCode)
                     ConnectionStatus = ConnectionStatus.ConnectionRefused;
+                else
+                    ConnectionStatus = ConnectionStatus.CancelledByUser;
+                OnErrorOccurred(tlsex.Message, ActionType.OpenConnection, ErrorType.SourceServerError);
                 
                 if (_ftpComponent == null)
                     return false;
@@ -2272,6 +2279,7 @@ namespace RebexFileManager
             }
             catch (InvalidOperationException invalidOpEx)
             {
+                ConnectionStatus = ConnectionStatus.ConnectionRefused;
                 OnErrorOccurred(invalidOpEx.Message, ActionType.OpenConnection, ErrorType.SourceServerError);
                 if (_ftpComponent == null)
                     return false;

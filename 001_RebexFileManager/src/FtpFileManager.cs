@@ -1012,8 +1012,8 @@ namespace RebexFileManager
             try
             {
                 // When the component's own check says no, changing into the directory and back is
-                // used as a second test. Any exception from that leads to false with the error
-                // recorded.
+                // used as a second test. Any exception from that leads to false, with the error
+                // recorded unless the server's reply refused the directory, as for a missing one.
                 if (!_ftpComponent.DirectoryExists(path))
                     CheckIfDirectoyExistsByOpening(GetFullPath(path));
 
@@ -1025,7 +1025,8 @@ namespace RebexFileManager
             }
             catch (NetFtpException ftpException)
             {
-                OnErrorOccurred(ftpException.Message);
+                if (ftpException.Response == null)
+                    OnErrorOccurred(ftpException.Message);
             }
             catch (InvalidOperationException invalidOpEx)
             {

@@ -2477,7 +2477,7 @@ namespace RebexFileManager
                 }
             }
 
-            return FileSystemUtilities.Permissions.OtherWrite;
+            return (FileSystemUtilities.Permissions)value;
         }
 
         /// <summary>

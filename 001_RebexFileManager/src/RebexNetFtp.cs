@@ -78,13 +78,16 @@ namespace RebexFileManager
 		
 		/// <summary>
 		/// This and the three handlers below re-raise a library event through this class's own
-		/// event of the same name. The sender becomes this wrapper instead of the library's sender.
-		/// The null check skips the call when nobody has subscribed.
+		/// event of the same name; this one raises TransferProgress too. The sender becomes this
+		/// wrapper instead of the library's sender. The null check skips the call when nobody has
+		/// subscribed.
 		/// </summary>
 		private void RebexNetFtp_TransferProgressChanged(object sender, 
 		                                                 FtpTransferProgressChangedEventArgs e) {
 			if (TransferProgressChanged != null)
 				TransferProgressChanged.Invoke(this, e);
+			if (TransferProgress != null)
+				TransferProgress.Invoke(this, e);
 		}
 		
 		/// <summary>

@@ -7,7 +7,9 @@ using System.Threading;
 using DirectoryListingFormat = FileSystemUtilities.DirectoryListingFormat;
 using FtpTransferCore;
 using FtpTransferCore.FtpComponentContract.Enums;
+using RebexFileManager;
 using RebexFtpComponent;
+using SettingsContract;
 using TransferEngine.FileManager;
 using Xunit;
 using static FtpManagerLite.Tests.FileManagers.LoopbackServers;
@@ -265,6 +267,109 @@ namespace FtpManagerLite.Tests.FileManagers
                 Assert.False(string.IsNullOrEmpty(asked.Cipher));
                 Assert.Equal(ConnectionStatus.CancelledByUser, client.ConnectionStatus);
                 Assert.False(client.IsConnectionOpen());
+            }
+        }
+
+        #endregion
+
+        #region FTP only
+
+        [Fact]
+        public void FtpCreatesAMissingFolderWithoutAnError()
+        {
+            using (var client = Connect(TransferProtocol.Ftp))
+            {
+                var errors = new List<string>();
+                client.LogMessageArrived += (sender, e) => { if (e.MessageType == LogMessageType.Error) errors.Add(e.Message); };
+
+                Assert.True(client.CreateDirectoryIfNotExist("made/inner"));
+                Assert.False(client.IsErrorOccurred);
+                Assert.Empty(errors);
+                Assert.True(client.DirectoryExists("made/inner"));
+            }
+        }
+
+        [Fact]
+        public void FtpListsThePermissionsTheServerGives()
+        {
+            using (var client = Connect(TransferProtocol.Ftp))
+            {
+                client.UploadFile(LocalFile(10), "p.txt", 0);
+                var given = ((RebexNetFtp)client.FtpComponent).GetList().Single().Permissions.GetValueOrDefault();
+
+                var item = client.GetDirectoryListing(DirectoryListingFormat.ExtendedListing).Single();
+                Assert.Equal((int)given, (int)item.Permissions);
+            }
+        }
+
+        [Fact]
+        public void FtpCopyFailsWhenTheDestinationFolderCannotBeEntered()
+        {
+            using (var client = Connect(TransferProtocol.Ftp))
+            {
+                string folder = client.CurrentWorkingDirectory;
+                client.UploadFile(LocalFile(20), "c.bin", 0);
+
+                Assert.False(client.TransferFile(TransferFileAction.Copy, new TransferFileDetails
+                {
+                    Name = "c.bin", NewFileName = "copy.bin", SourceDirectory = folder, DestinationDirectory = folder + "missing"
+                }));
+                Assert.False(client.CheckIfFileExists(folder + "copy.bin"));
+            }
+        }
+
+        [Fact]
+        public void FtpReportsADownloadThatFailsWhileConnected()
+        {
+            using (var client = Connect(TransferProtocol.Ftp))
+            {
+                client.UploadFile(LocalFile(20), "d.bin", 0);
+                string local = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"), "d.bin");
+
+                Assert.Equal(0, client.DownloadFile(client.CurrentWorkingDirectory + "d.bin", local));
+                Assert.True(client.IsErrorOccurred);
+                Assert.NotEmpty(client.PreviousErrorMessage);
+                Assert.True(client.IsConnectionOpen());
+            }
+        }
+
+        [Fact]
+        public void FtpComponentRaisesTransferProgress()
+        {
+            using (var client = Connect(TransferProtocol.Ftp))
+            {
+                var transferred = new List<long>();
+                ((RebexNetFtp)client.FtpComponent).TransferProgress += (sender, e) => transferred.Add(e.BytesTransferred);
+
+                client.UploadFile(LocalFile(1000), "t.bin", 0);
+                Assert.Equal(1000, transferred.Last());
+            }
+        }
+
+        [Fact]
+        public void FtpsReportsAFailedConnectAndALaterCallReconnects()
+        {
+            var settings = Settings(TransferProtocol.Ftps);
+            using (var client = FtpClientFactory.Instance.CreateClient(ComponentFactory.Instance, settings))
+            {
+                bool reject = true;
+                client.ServerCertificateAuthenticationRequested += (sender, e) => e.Cancel = reject;
+                Assert.False(client.OpenConnection(settings));
+                Assert.NotEmpty(client.PreviousErrorMessage);
+
+                client.GetDirectoryListing();
+                Assert.True(client.IsErrorOccurred);
+                Assert.NotEmpty(client.PreviousErrorMessage);
+
+                reject = false;
+                client.GetDirectoryListing();
+                Assert.True(client.IsConnectionOpen());
+
+                settings.ProxySetting.ConnectionType = ProxyConnectionType.Http;
+                Assert.False(client.OpenConnection(settings));
+                settings.ProxySetting.ConnectionType = ProxyConnectionType.Automatic;
+                client.GetDirectoryListing();
+                Assert.True(client.IsConnectionOpen());
             }
         }
 

@@ -314,6 +314,7 @@ namespace RebexFileManager
 		{
 			// This changes the session's working directory. If any step throws, the working
 			// directory stays wherever the failure happened, not where the caller started.
+			string startDirectory = GetCurrentDirectory();
 			ChangeDirectory(remotePath);
 			// The listing is taken once, before anything is deleted, so both loops below walk the
 			// same snapshot. Items are addressed by bare name, relative to the directory just
@@ -326,16 +327,16 @@ namespace RebexFileManager
 				if (item.IsFile)
 					DeleteFile(item.Name);
 			}
-			// Each recursive call enters the child by its bare name and steps back up with "..",
-			// so the working directory is this folder again when the next child is handled.
+			// Each recursive call enters the child by its bare name and steps back to where it
+			// started, so the working directory is this folder again when the next child is handled.
 			foreach (FtpItem item in list)
 			{
 				if (item.IsDirectory)
 					DeleteDirectory(item.Name);
 			}
-			// The folder has to be left before it can be removed. The path given to
-			// RemoveDirectory is then resolved from the parent directory.
-			ChangeDirectory("..");
+			// The folder has to be left before it can be removed. Going back to the directory this
+			// call started in makes the path given to RemoveDirectory resolve as the caller meant.
+			ChangeDirectory(startDirectory);
 			// The removal goes straight to the library, while ChangeDirectory, GetList and
 			// DeleteFile above go through this class's overridable members.
 			base.RemoveDirectory(remotePath);

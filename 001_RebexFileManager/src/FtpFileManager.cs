@@ -2546,9 +2546,8 @@ namespace RebexFileManager
 				bytesTransferred = bytesTransferred + eventArgs.BytesTotal + _resumeOffset;
 			}
             // The divisor is cast to double so the percentage keeps its fraction instead of using
-            // integer division. A zero total (an empty file with no offset) gives NaN or infinity
-            // here.
-            var percentage = (100 * bytesTransferred) / (double)(bytesTotal);
+            // integer division. A zero total (an empty file with no offset) counts as done.
+            var percentage = bytesTotal == 0 ? 100 : (100 * bytesTransferred) / (double)(bytesTotal);
 
             return new TransferProgressChangedEventArgs(transferAction, remoteFile, percentage, bytesTotal, bytesTransferred, eventArgs.BytesPerSecond);
         }

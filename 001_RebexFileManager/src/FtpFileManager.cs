@@ -604,7 +604,7 @@ namespace RebexFileManager
         public bool CreateDirectory(string newDirectoryName, bool isCalledFromTransferOperation)
         {
             // The name is checked for null or empty before trimming, so an all-blank name passes
-            // this check and is trimmed to empty.
+            // this check and is trimmed to empty, which the validation below refuses.
             if (string.IsNullOrEmpty(newDirectoryName)) throw new ArgumentNullException("newDirectoryName");
 
             newDirectoryName = newDirectoryName.Trim();
@@ -2055,6 +2055,12 @@ namespace RebexFileManager
 
         private bool ValidateCreateDirectoryParameter(string newDirectoryName, bool isCalledFromTransferOperation)
         {
+            if (newDirectoryName.Length == 0)
+            {
+                OnErrorOccurred(string.Format(Strings.UnableToCreateFolder_DirectoryNameIsInvalid, newDirectoryName));
+                return false;
+            }
+
             // The limit applies to the full path formed from the working directory and the new
             // name, not to the name alone.
             if (CombinePath(CurrentWorkingDirectory, newDirectoryName).Length > _maximumPathLength)

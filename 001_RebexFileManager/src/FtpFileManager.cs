@@ -2013,10 +2013,15 @@ namespace RebexFileManager
         private bool OpenConnectionIfDisconnected()
         {
             // This reconnects only when settings have been supplied and the link is down. Without
-            // settings it returns true and the caller goes on without a connection.
+            // settings it returns true and the caller goes on without a connection. A new session
+            // starts in the login directory, so the working directory is entered again.
             if (_connectionSettings != null && !IsConnectionOpen())
+            {
                 if (!OpenConnectionDoNotRetry(_connectionSettings))
                     return false;
+                if (_currentWorkingDirectory.Length > 0)
+                    ChangeDirectory(_currentWorkingDirectory);
+            }
 
             return true;
         }

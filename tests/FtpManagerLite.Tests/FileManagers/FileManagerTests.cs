@@ -347,6 +347,18 @@ namespace FtpManagerLite.Tests.FileManagers
         }
 
         [Fact]
+        public void FtpReconnectsIntoTheWorkingFolder()
+        {
+            using (var client = Connect(TransferProtocol.Ftp))
+            {
+                client.UploadFile(LocalFile(10), "w.txt", 0);
+                ((RebexNetFtp)client.FtpComponent).Disconnect();
+
+                Assert.Equal(new[] { "w.txt" }, client.GetDirectoryListing().Select(i => i.Name));
+            }
+        }
+
+        [Fact]
         public void FtpsReportsAFailedConnectAndALaterCallReconnects()
         {
             var settings = Settings(TransferProtocol.Ftps);

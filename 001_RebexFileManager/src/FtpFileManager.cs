@@ -1323,8 +1323,9 @@ namespace RebexFileManager
 
             catch (NetFtpException ftpException)
             {
-                // A closed connection, an I/O error, or an unavailable network sends control to
-                // ResumeDownloadFile, which reconnects and continues from the local file length.
+                // A closed connection, an I/O error, or an unavailable network, with the link down,
+                // sends control to ResumeDownloadFile, which reconnects and continues from the
+                // local file length.
                 if (CanResumeTransfer(ftpException))
                 {
                     return ResumeDownloadFile(remoteFileFullName, localFileFullName);

@@ -604,7 +604,7 @@ namespace RebexFileManager
         public bool CreateDirectory(string newDirectoryName, bool isCalledFromTransferOperation)
         {
             // The name is checked for null or empty before trimming, so an all-blank name passes
-            // this check and is trimmed to empty.
+            // this check and is trimmed to empty, which the validation below refuses.
             if (string.IsNullOrEmpty(newDirectoryName)) throw new ArgumentNullException("newDirectoryName");
 
             newDirectoryName = newDirectoryName.Trim();
@@ -1012,8 +1012,8 @@ namespace RebexFileManager
             try
             {
                 // When the component's own check says no, changing into the directory and back is
-                // used as a second test. Any exception from that leads to false with the error
-                // recorded.
+                // used as a second test. Any exception from that leads to false, with the error
+                // recorded unless the server's reply refused the directory, as for a missing one.
                 if (!_ftpComponent.DirectoryExists(path))
                     CheckIfDirectoyExistsByOpening(GetFullPath(path));
 
@@ -1025,7 +1025,8 @@ namespace RebexFileManager
             }
             catch (NetFtpException ftpException)
             {
-                OnErrorOccurred(ftpException.Message);
+                if (ftpException.Response == null)
+                    OnErrorOccurred(ftpException.Message);
             }
             catch (InvalidOperationException invalidOpEx)
             {
@@ -1229,10 +1230,13 @@ namespace RebexFileManager
             }
             catch (NetTlsException tlsex)
             {
-                // A rejected server certificate leaves ConnectionStatus as it was. Every other TLS
+                // A rejected server certificate counts as cancelled by the user. Every other TLS
                 // failure is reported as ConnectionRefused.
                 if (tlsex.ProtocolCode != _serverCertificateRejectedErrorCode)
                     ConnectionStatus = ConnectionStatus.ConnectionRefused;
+                else
+                    ConnectionStatus = ConnectionStatus.CancelledByUser;
+                OnErrorOccurred(tlsex.Message, ActionType.OpenConnection, ErrorType.SourceServerError);
                 
                 if (_ftpComponent == null)
                     return false;
@@ -1243,6 +1247,7 @@ namespace RebexFileManager
             }
             catch (InvalidOperationException invalidOpEx)
             {
+                ConnectionStatus = ConnectionStatus.ConnectionRefused;
                 if (_ftpComponent == null)
                 {
                     IsBusy = false;
@@ -1318,8 +1323,9 @@ namespace RebexFileManager
 
             catch (NetFtpException ftpException)
             {
-                // A closed connection, an I/O error, or an unavailable network sends control to
-                // ResumeDownloadFile, which reconnects and continues from the local file length.
+                // A closed connection, an I/O error, or an unavailable network, with the link down,
+                // sends control to ResumeDownloadFile, which reconnects and continues from the
+                // local file length.
                 if (CanResumeTransfer(ftpException))
                 {
                     return ResumeDownloadFile(remoteFileFullName, localFileFullName);
@@ -1335,9 +1341,9 @@ namespace RebexFileManager
             }
             catch (SocketException socketException)
             {
-                // A reset socket is also treated as resumable. Other socket errors are reported as
-                // a failed transfer.
-                if (socketException.SocketErrorCode == SocketError.ConnectionReset)
+                // A reset socket is also treated as resumable when the link is down. Other socket
+                // errors are reported as a failed transfer.
+                if (socketException.SocketErrorCode == SocketError.ConnectionReset && _connectionSettings != null && !IsConnectionOpen())
                 {
                     return ResumeDownloadFile(remoteFileFullName, localFileFullName);
                 }
@@ -1408,6 +1414,11 @@ namespace RebexFileManager
             // The upload writes into the current working directory, so the destination must become
             // the working directory before uploading.
             ChangeCurrentWorkingDirectory(transferFileDetails.DestinationDirectory);
+            if (IsErrorOccurred)
+            {
+                _isTransferBusy = false;
+                return false;
+            }
 
             if (transferFileAction == TransferFileAction.Copy)
                 UploadFile(tempFileFullName, transferFileDetails.NewFileName, transferFileDetails.ResumeOffset);
@@ -1521,10 +1532,10 @@ namespace RebexFileManager
 
         public bool MoveToAnotherServer(IFtpFileManager destinationFileManager, string sourceFile, string destinationFile)
         {
-            // The source is deleted by file name only, relative to the current working directory,
-            // and only after the copy succeeded.
+            // The source is deleted by the same path that was copied, and only after the copy
+            // succeeded.
             if(CopyToAnotherServer(destinationFileManager, sourceFile, destinationFile))
-                if(DeleteFile(GetFileName(sourceFile)))
+                if(DeleteFile(sourceFile))
                     return true;
 
             return false;
@@ -1584,7 +1595,7 @@ namespace RebexFileManager
                 IsBusy = false;
                 if (CanResumeTransfer(ftpException) )
                 {
-                    return ResumeUploadFile(localFileFullName);
+                    return ResumeUploadFile(localFileFullName, fileNameAfterDownload);
                 }
                 if(IsTransferAborted(ftpException))
                 {
@@ -1652,7 +1663,7 @@ namespace RebexFileManager
 
         #region Private methods
 
-        private long ResumeUploadFile(string localFileFullName)
+        private long ResumeUploadFile(string localFileFullName, string fileNameAfterDownload)
         {
             string currentDirectory = CurrentWorkingDirectory;
 
@@ -1677,13 +1688,13 @@ namespace RebexFileManager
                     ChangeCurrentWorkingDirectory(currentDirectory);
                     // If part of the file already reached the server, the remote size is used as
                     // the resume offset, so the upload continues from where it stopped.
-                    if (CheckIfFileExists(GetFileName(localFileFullName)))
+                    if (CheckIfFileExists(fileNameAfterDownload))
                     {
                         // GetFileSize returns decimal and yields 0 on any failure, which makes the
                         // upload restart from the beginning.
-                        return UploadFile(localFileFullName, (long)GetFileSize(GetFileName(localFileFullName)));
+                        return UploadFile(localFileFullName, fileNameAfterDownload, (long)GetFileSize(fileNameAfterDownload));
                     }
-                    return UploadFile(localFileFullName);
+                    return UploadFile(localFileFullName, fileNameAfterDownload, 0);
                 }
             }
             IsBusy = false;
@@ -1705,12 +1716,13 @@ namespace RebexFileManager
             }
         }
 
-        private static bool CanResumeTransfer(NetFtpException ftpException)
+        private bool CanResumeTransfer(NetFtpException ftpException)
         {
             bool canResumeTransfer = (ftpException.Status == NetFtpExceptionStatus.ConnectionClosed) || (ftpException.Status == NetFtpExceptionStatus.IOError);
             // Any failure while the machine has no network is treated as resumable, whatever its
-            // status.
-            return canResumeTransfer || NetworkInterface.GetIsNetworkAvailable() == false;
+            // status. A resume needs settings and a link that is really down; on a live link the
+            // failure is reported as it is.
+            return (canResumeTransfer || NetworkInterface.GetIsNetworkAvailable() == false) && _connectionSettings != null && !IsConnectionOpen();
         }
 
         private long ResumeDownloadFile(string remoteFileFullName, string localFileFullName)
@@ -2002,10 +2014,15 @@ namespace RebexFileManager
         private bool OpenConnectionIfDisconnected()
         {
             // This reconnects only when settings have been supplied and the link is down. Without
-            // settings it returns true and the caller goes on without a connection.
+            // settings it returns true and the caller goes on without a connection. A new session
+            // starts in the login directory, so the working directory is entered again.
             if (_connectionSettings != null && !IsConnectionOpen())
+            {
                 if (!OpenConnectionDoNotRetry(_connectionSettings))
                     return false;
+                if (_currentWorkingDirectory.Length > 0)
+                    ChangeDirectory(_currentWorkingDirectory);
+            }
 
             return true;
         }
@@ -2044,6 +2061,12 @@ namespace RebexFileManager
 
         private bool ValidateCreateDirectoryParameter(string newDirectoryName, bool isCalledFromTransferOperation)
         {
+            if (newDirectoryName.Length == 0)
+            {
+                OnErrorOccurred(string.Format(Strings.UnableToCreateFolder_DirectoryNameIsInvalid, newDirectoryName));
+                return false;
+            }
+
             // The limit applies to the full path formed from the working directory and the new
             // name, not to the name alone.
             if (CombinePath(CurrentWorkingDirectory, newDirectoryName).Length > _maximumPathLength)
@@ -2243,10 +2266,13 @@ namespace RebexFileManager
             }
             catch (NetTlsException tlsex)
             {
-                // As in OpenConnectionDoNotRetry, a certificate rejection does not change the
-                // status to ConnectionRefused.
+                // As in OpenConnectionDoNotRetry, a certificate rejection counts as cancelled by
+                // the user rather than ConnectionRefused.
                 if (tlsex.ProtocolCode != _serverCertificateRejectedErrorCode)
                     ConnectionStatus = ConnectionStatus.ConnectionRefused;
+                else
+                    ConnectionStatus = ConnectionStatus.CancelledByUser;
+                OnErrorOccurred(tlsex.Message, ActionType.OpenConnection, ErrorType.SourceServerError);
                 
                 if (_ftpComponent == null)
                     return false;
@@ -2266,6 +2292,7 @@ namespace RebexFileManager
             }
             catch (InvalidOperationException invalidOpEx)
             {
+                ConnectionStatus = ConnectionStatus.ConnectionRefused;
                 OnErrorOccurred(invalidOpEx.Message, ActionType.OpenConnection, ErrorType.SourceServerError);
                 if (_ftpComponent == null)
                     return false;
@@ -2462,7 +2489,7 @@ namespace RebexFileManager
                 }
             }
 
-            return FileSystemUtilities.Permissions.OtherWrite;
+            return (FileSystemUtilities.Permissions)value;
         }
 
         /// <summary>
@@ -2531,9 +2558,8 @@ namespace RebexFileManager
 				bytesTransferred = bytesTransferred + eventArgs.BytesTotal + _resumeOffset;
 			}
             // The divisor is cast to double so the percentage keeps its fraction instead of using
-            // integer division. A zero total (an empty file with no offset) gives NaN or infinity
-            // here.
-            var percentage = (100 * bytesTransferred) / (double)(bytesTotal);
+            // integer division. A zero total (an empty file with no offset) counts as done.
+            var percentage = bytesTotal == 0 ? 100 : (100 * bytesTransferred) / (double)(bytesTotal);
 
             return new TransferProgressChangedEventArgs(transferAction, remoteFile, percentage, bytesTotal, bytesTransferred, eventArgs.BytesPerSecond);
         }

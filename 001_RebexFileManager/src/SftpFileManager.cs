@@ -1047,6 +1047,9 @@ namespace RebexFileManager
                 return false;
 
             ChangeCurrentWorkingDirectory(transferFileDetails.DestinationDirectory);
+            if (!IsErrorOccured())
+                return false;
+
             if (transferFileAction == TransferFileAction.Copy)
             {
                 //upload the file
@@ -1399,8 +1402,8 @@ namespace RebexFileManager
                         if (OpenConnection(_connectionSettings))
                         {
                             ChangeCurrentWorkingDirectory(currentDirectory);
-                            return !CheckIfFileExists(GetFileName(localFileFullName)) ? UploadFile(localFileFullName) :
-                                UploadFile(localFileFullName, (long)GetFileSize(GetFileName(localFileFullName)));
+                            return !CheckIfFileExists(fileNameAfterDownload) ? UploadFile(localFileFullName, fileNameAfterDownload, 0) :
+                                UploadFile(localFileFullName, fileNameAfterDownload, (long)GetFileSize(fileNameAfterDownload));
                         }
                     }
                 }
@@ -1909,7 +1912,7 @@ namespace RebexFileManager
             if (_isTransferBusy && eventArgs.Action == Rebex.IO.TransferAction.Uploading)
                 bytesTransferred = bytesTransferred + eventArgs.BytesTotal + _resumeOffset;
 
-            double percentage = (100 * bytesTransferred) / (double)bytesTotal;
+            double percentage = bytesTotal == 0 ? 100 : (100 * bytesTransferred) / (double)bytesTotal;
             return new TransferProgressChangedEventArgs(transferAction, targetPath, percentage,
                                                                bytesTotal, bytesTransferred, eventArgs.BytesPerSecond);
         }

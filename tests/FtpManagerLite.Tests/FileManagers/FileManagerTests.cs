@@ -276,6 +276,24 @@ namespace FtpManagerLite.Tests.FileManagers
             }
         }
 
+        [Theory]
+        [InlineData(TransferProtocol.Ftp)]
+        [InlineData(TransferProtocol.Sftp)]
+        public void CopyFailsWhenTheDestinationFolderCannotBeEntered(TransferProtocol protocol)
+        {
+            using (var client = Connect(protocol))
+            {
+                string folder = client.CurrentWorkingDirectory;
+                client.UploadFile(LocalFile(20), "c.bin", 0);
+
+                Assert.False(client.TransferFile(TransferFileAction.Copy, new TransferFileDetails
+                {
+                    Name = "c.bin", NewFileName = "copy.bin", SourceDirectory = folder, DestinationDirectory = folder + "missing"
+                }));
+                Assert.False(client.CheckIfFileExists(folder + "copy.bin"));
+            }
+        }
+
         #endregion
 
         #region Server identity
@@ -355,22 +373,6 @@ namespace FtpManagerLite.Tests.FileManagers
 
                 var item = client.GetDirectoryListing(DirectoryListingFormat.ExtendedListing).Single();
                 Assert.Equal((int)given, (int)item.Permissions);
-            }
-        }
-
-        [Fact]
-        public void FtpCopyFailsWhenTheDestinationFolderCannotBeEntered()
-        {
-            using (var client = Connect(TransferProtocol.Ftp))
-            {
-                string folder = client.CurrentWorkingDirectory;
-                client.UploadFile(LocalFile(20), "c.bin", 0);
-
-                Assert.False(client.TransferFile(TransferFileAction.Copy, new TransferFileDetails
-                {
-                    Name = "c.bin", NewFileName = "copy.bin", SourceDirectory = folder, DestinationDirectory = folder + "missing"
-                }));
-                Assert.False(client.CheckIfFileExists(folder + "copy.bin"));
             }
         }
 

@@ -65,6 +65,21 @@ namespace FtpManagerLite.Tests.ImportExport
             return ProfileManager.Instance.TransferProfiles.Select(p => p.Name).OrderBy(n => n).ToList();
         }
 
+        /// <summary>
+        /// The export wizard, shown, with this test's folder and the file name "Profiles", after Next.
+        /// </summary>
+        private ExportWizard StartExport()
+        {
+            var wizard = new ExportWizard();
+            wizard.Show();
+            Application.DoEvents();
+            var page = (ExportFolderPage)wizard.CurrentPage;
+            Ui.Field<TextBox>(page, "_txtBackupFolderPath").Text = _folder;
+            Ui.Field<TextBox>(page, "_txtExportFileName").Text = "Profiles";
+            Ui.Field<Button>(wizard, "nextButton").PerformClick();
+            return wizard;
+        }
+
         private static ImportWizard ShowImportWizard(string backupFile)
         {
             ImportWizard wizard = backupFile == null ? new ImportWizard() : new ImportWizard(backupFile);
@@ -103,14 +118,8 @@ namespace FtpManagerLite.Tests.ImportExport
             ProfileManager.Instance.AddProfile(FtpToPc("Server"));
             List<ITransferProfile> exported = ProfileManager.Instance.TransferProfiles.ToList();
 
-            using (var wizard = new ExportWizard())
+            using (ExportWizard wizard = StartExport())
             {
-                wizard.Show();
-                Application.DoEvents();
-                var page = (ExportFolderPage)wizard.CurrentPage;
-                Ui.Field<TextBox>(page, "_txtBackupFolderPath").Text = _folder;
-                Ui.Field<TextBox>(page, "_txtExportFileName").Text = "Profiles";
-                Ui.Field<Button>(wizard, "nextButton").PerformClick();
                 Ui.WaitFor(() => Ui.Field<Button>(wizard, "cancelButton").Text == Strings.Close_Button_Text);
                 Assert.Equal(Strings.Export_Wizard_Page_2_Main_Heading_For_Complete, Ui.Field<Label>(wizard, "headingLabel").Text);
             }
@@ -138,14 +147,8 @@ namespace FtpManagerLite.Tests.ImportExport
         {
             ProfileManager.Instance.AddProfile(PcToFtp("Office"));
 
-            using (var wizard = new ExportWizard())
+            using (ExportWizard wizard = StartExport())
             {
-                wizard.Show();
-                Application.DoEvents();
-                var page = (ExportFolderPage)wizard.CurrentPage;
-                Ui.Field<TextBox>(page, "_txtBackupFolderPath").Text = _folder;
-                Ui.Field<TextBox>(page, "_txtExportFileName").Text = "Profiles";
-                Ui.Field<Button>(wizard, "nextButton").PerformClick();
                 // Closed before the export's first step, which waits for this thread, has run.
                 wizard.Close();
             }

@@ -1736,6 +1736,12 @@ namespace RebexFileManager
 
         private bool ValidateCreateDirectoryParameter(string newDirectoryName, bool isCalledFromTransferOperation)
         {
+            if (newDirectoryName.Length == 0)
+            {
+                OnErrorOccurred(string.Format(Strings.UnableToCreateFolder_DirectoryNameIsInvalid, newDirectoryName));
+                return false;
+            }
+
             if (CombinePath(CurrentWorkingDirectory, newDirectoryName).Length > _maximumPathLength)
             {
                 OnErrorOccurred(isCalledFromTransferOperation

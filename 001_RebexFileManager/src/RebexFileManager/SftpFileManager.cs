@@ -541,7 +541,7 @@ namespace RebexFileManager
             if (!ValidateCreateDirectoryParameter(newDirectoryName, isCalledFromTransferOperation)) return false;
             ResetPreviousErrorValues();
 
-            if (!IsFileManagerBusy()) return false;
+            if (!IsFileManagerAvailable()) return false;
 
             IsBusy = true;
             try
@@ -589,7 +589,7 @@ namespace RebexFileManager
 
             ResetPreviousErrorValues();
 
-            if (!IsFileManagerBusy())
+            if (!IsFileManagerAvailable())
                 return false;
 
             IsBusy = true;
@@ -649,7 +649,7 @@ namespace RebexFileManager
 
             ResetPreviousErrorValues();
 
-            if (!IsFileManagerBusy()) return false;
+            if (!IsFileManagerAvailable()) return false;
 
             IsBusy = true;
             try
@@ -692,7 +692,7 @@ namespace RebexFileManager
             if (!OpenConnectionIfDisconnected()) return false;
 
             ResetPreviousErrorValues();
-            if (!IsFileManagerBusy()) return false;
+            if (!IsFileManagerAvailable()) return false;
 
             IsBusy = true;
             try
@@ -735,7 +735,7 @@ namespace RebexFileManager
 
             ResetPreviousErrorValues();
 
-            if (!IsFileManagerBusy()) return false;
+            if (!IsFileManagerAvailable()) return false;
 
             IsBusy = true;
             try
@@ -774,7 +774,7 @@ namespace RebexFileManager
 
             ResetPreviousErrorValues();
 
-            if (!IsFileManagerBusy()) return;
+            if (!IsFileManagerAvailable()) return;
 
             ChangeDirectory(newWorkingDirPath);
         }
@@ -787,7 +787,7 @@ namespace RebexFileManager
         /// </param>
         public void ChangeCurrentWorkingDirectoryRetryConnection(string newWorkingDirPath)
         {
-            if (!IsFileManagerBusy()) return;
+            if (!IsFileManagerAvailable()) return;
 
             CurrentSelectedDirectory = newWorkingDirPath;
             if (!IsConnectionOpen())
@@ -836,7 +836,7 @@ namespace RebexFileManager
 
             if (!OpenConnectionIfDisconnected()) return 0;
 
-            if (!IsFileManagerBusy()) return 0;
+            if (!IsFileManagerAvailable()) return 0;
 
             IsBusy = true;
             try
@@ -874,7 +874,7 @@ namespace RebexFileManager
 
             if (!OpenConnectionIfDisconnected()) return DateTime.MinValue;
 
-            if (!IsFileManagerBusy()) return DateTime.MinValue;
+            if (!IsFileManagerAvailable()) return DateTime.MinValue;
 
             IsBusy = true;
             try
@@ -913,7 +913,7 @@ namespace RebexFileManager
 
             ResetPreviousErrorValues();
 
-            if (!IsFileManagerBusy()) return false;
+            if (!IsFileManagerAvailable()) return false;
 
             IsBusy = true;
             try
@@ -950,7 +950,7 @@ namespace RebexFileManager
 
             ResetPreviousErrorValues();
 
-            if (!IsFileManagerBusy()) return false;
+            if (!IsFileManagerAvailable()) return false;
 
             IsBusy = true;
             try
@@ -1006,7 +1006,7 @@ namespace RebexFileManager
         /// </summary>
         public void CloseConnection()
         {
-            if (!IsFileManagerBusy()) return;
+            if (!IsFileManagerAvailable()) return;
             IsBusy = true;
             _sftpComponent.Disconnect();
             IsBusy = false;
@@ -1039,7 +1039,7 @@ namespace RebexFileManager
             if (string.Compare(transferFileDetails.SourceDirectory, transferFileDetails.DestinationDirectory, StringComparison.OrdinalIgnoreCase) == 0)
                 return true;
 
-            if (!IsFileManagerBusy()) return false;
+            if (!IsFileManagerAvailable()) return false;
             _isTransferBusy = true;
             var sourceFile = CombinePath(transferFileDetails.SourceDirectory, transferFileDetails.Name);
             DownloadFile(sourceFile, tempFileName);
@@ -1185,7 +1185,7 @@ namespace RebexFileManager
             if (IsErrorOccurred) return 0;
             ResetPreviousErrorValues();
 
-            if (!IsFileManagerBusy()) return 0;
+            if (!IsFileManagerAvailable()) return 0;
 
             IsBusy = true;
             try
@@ -1264,7 +1264,7 @@ namespace RebexFileManager
         /// <returns><c>true</c> if the connection is successful, <c>false</c> otherwise.</returns>
         public bool OpenConnectionDoNotRetry(IFtpConnectionSettings ftpSettings)
         {
-            if (!IsFileManagerBusy()) return false;
+            if (!IsFileManagerAvailable()) return false;
 
             try
             {
@@ -1376,7 +1376,7 @@ namespace RebexFileManager
                 return 0;
             }
 
-            if (!IsFileManagerBusy()) return 0;
+            if (!IsFileManagerAvailable()) return 0;
 
             IsBusy = true;
 
@@ -1576,7 +1576,7 @@ namespace RebexFileManager
 
         private bool OpenConnection()
         {
-            if (!IsFileManagerBusy()) return false;
+            if (!IsFileManagerAvailable()) return false;
             try
             {
                 IsBusy = true;
@@ -1983,7 +1983,7 @@ namespace RebexFileManager
         {
             var rootDir = new Collection<IFileSystemItem>();
             ResetPreviousErrorValues();
-            if (!IsFileManagerBusy()) return rootDir;
+            if (!IsFileManagerAvailable()) return rootDir;
             IsBusy = true;
             try
             {
@@ -2025,7 +2025,7 @@ namespace RebexFileManager
             return false;
         }
 
-        private bool IsFileManagerBusy()
+        private bool IsFileManagerAvailable()
         {
             if (!IsBusy) return true;
 

@@ -1043,11 +1043,11 @@ namespace RebexFileManager
             _isTransferBusy = true;
             var sourceFile = CombinePath(transferFileDetails.SourceDirectory, transferFileDetails.Name);
             DownloadFile(sourceFile, tempFileName);
-            if (!IsErrorOccured())
+            if (!CanContinueTransfer())
                 return false;
 
             ChangeCurrentWorkingDirectory(transferFileDetails.DestinationDirectory);
-            if (!IsErrorOccured())
+            if (!CanContinueTransfer())
                 return false;
 
             if (transferFileAction == TransferFileAction.Copy)
@@ -1058,11 +1058,11 @@ namespace RebexFileManager
             else
             {
                 MoveFile(new MoveFileParameters(transferFileDetails.Name, Path.GetTempPath(), transferFileDetails.DestinationDirectory, TransferAction.Upload, transferFileDetails.ResumeOffset));
-                if (!IsErrorOccured())
+                if (!CanContinueTransfer())
                     return false;
 
                 DeleteFile(sourceFile);
-                if (!IsErrorOccured())
+                if (!CanContinueTransfer())
                     return false;
             }
             _isTransferBusy = false;
@@ -2017,7 +2017,7 @@ namespace RebexFileManager
                 FileSystemUtilities.File.DeleteFile(tempFileName);
         }
 
-        private bool IsErrorOccured()
+        private bool CanContinueTransfer()
         {
             if (!IsErrorOccurred) return true;
 

@@ -1766,9 +1766,9 @@ namespace RebexFileManager
             try
             {
                 var lastModifiedTime = _ftpComponent.GetFileDateTime(remoteFileFullName);
-                var lastModifiedTimeUtc = lastModifiedTime.ToLocalTime();
+                var lastModifiedLocalTime = lastModifiedTime.ToLocalTime();
 
-                System.IO.File.SetLastWriteTime(localFileFullName, lastModifiedTimeUtc);
+                System.IO.File.SetLastWriteTime(localFileFullName, lastModifiedLocalTime);
             }
             catch (Exception ex)
             {
@@ -1845,9 +1845,9 @@ namespace RebexFileManager
             {
                 OnErrorOccurred(ftpException.Message, ActionType.GetDirectoryListing, ErrorType.SourceServerError);
             }
-            catch (NetProxyException speException)
+            catch (NetProxyException proxyException)
             {
-                OnErrorOccurred(speException.Message, ActionType.GetDirectoryListing, ErrorType.SourceServerError);
+                OnErrorOccurred(proxyException.Message, ActionType.GetDirectoryListing, ErrorType.SourceServerError);
             }
 
             IsBusy = false;

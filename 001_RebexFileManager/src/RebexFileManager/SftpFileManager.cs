@@ -918,9 +918,9 @@ namespace RebexFileManager
             IsBusy = true;
             try
             {
-                bool status = _sftpComponent.DirectoryExists(path);
+                bool directoryExists = _sftpComponent.DirectoryExists(path);
                 IsBusy = false;
-                return status;
+                return directoryExists;
             }
             catch (InvalidOperationException invalidOperation)
             {
@@ -955,9 +955,9 @@ namespace RebexFileManager
             IsBusy = true;
             try
             {
-                bool status = _sftpComponent.FileExists(fileName);
+                bool fileExists = _sftpComponent.FileExists(fileName);
                 IsBusy = false;
-                return status;
+                return fileExists;
             }
             catch (InvalidOperationException invalidOperation)
             {
@@ -1190,10 +1190,10 @@ namespace RebexFileManager
             IsBusy = true;
             try
             {
-                long status = _sftpComponent.GetFile(remoteFileFullName, localFileFullName, resumeOffset, resumeOffset, totalSize);
+                long writtenBytes = _sftpComponent.GetFile(remoteFileFullName, localFileFullName, resumeOffset, resumeOffset, totalSize);
                 RaiseLogMessageArrivedEvent(new LogMessageArrivedEventArgs(string.Format(Strings.File_Downloaded_Successfully, localFileFullName)));
                 IsBusy = false;
-                return status;
+                return writtenBytes;
             }
             catch (SftpException sftpException)
             {
@@ -1334,10 +1334,10 @@ namespace RebexFileManager
         /// <returns><c>True</c> if moved otherwise <c>false</c>.</returns>
         public bool MoveOneLevelUp()
         {
-            string currentPath = GetParentDirectory();
-            if (DirectoryExists(currentPath))
+            string parentDirectory = GetParentDirectory();
+            if (DirectoryExists(parentDirectory))
             {
-                ChangeCurrentWorkingDirectory(currentPath);
+                ChangeCurrentWorkingDirectory(parentDirectory);
                 return !IsErrorOccurred;
             }
             return false;
@@ -1981,15 +1981,15 @@ namespace RebexFileManager
 
         private Collection<IFileSystemItem> GetDirectoryListings(DirectoryListingFormat directoryListingFormat)
         {
-            var rootDir = new Collection<IFileSystemItem>();
+            var directoryListing = new Collection<IFileSystemItem>();
             ResetPreviousErrorValues();
-            if (!IsFileManagerAvailable()) return rootDir;
+            if (!IsFileManagerAvailable()) return directoryListing;
             IsBusy = true;
             try
             {
                 var dirList = _sftpComponent.GetList();
                 foreach (SftpItem item in dirList)
-                    rootDir.Add(GetFileSystemItem(item, directoryListingFormat));
+                    directoryListing.Add(GetFileSystemItem(item, directoryListingFormat));
             }
             catch (InvalidOperationException invalidOperation)
             {
@@ -2008,7 +2008,7 @@ namespace RebexFileManager
                 OnErrorOccurred(proxySocketException.Message, ActionType.LoadDirectory, ErrorType.EmptySource);
             }
             IsBusy = false;
-            return rootDir;
+            return directoryListing;
         }
 
         private static void DeleteTempFIle(string tempFileName)

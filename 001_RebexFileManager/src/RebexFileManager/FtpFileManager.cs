@@ -2472,7 +2472,7 @@ namespace RebexFileManager
         private static FileSystemUtilities.Permissions GetPermission(NetFtpItemPermissions? ftpItemPermissions)
         {
             if (!ftpItemPermissions.HasValue)
-                return 0;
+                return FileSystemUtilities.Permissions.None;
 
             var value = ftpItemPermissions.GetValueOrDefault();
 

@@ -1541,7 +1541,7 @@ namespace RebexFileManager
             return false;
         }
 
-        public long UploadFile(string localFileFullName, string fileNameAfterDownload, long resumeOffset)
+        public long UploadFile(string localFileFullName, string fileNameAfterUpload, long resumeOffset)
         {
             if (string.IsNullOrEmpty(localFileFullName))
                 throw new ArgumentNullException("localFileFullName");
@@ -1576,12 +1576,12 @@ namespace RebexFileManager
 
                 // The same offset is used on both sides, and the full local file length is passed
                 // so the component knows how many bytes to send.
-                long writtenBytes = _ftpComponent.PutFile(localFileFullName,   fileNameAfterDownload,
+                long writtenBytes = _ftpComponent.PutFile(localFileFullName,   fileNameAfterUpload,
                                                                   resumeOffset,resumeOffset, GetLocalFileSize(localFileFullName));
                 // After the upload, the remote modification time is set from the local file's UTC
                 // write time. A failure here is only written to the console and does not fail the
                 // upload.
-                SetFtpFileDateTime(localFileFullName, fileNameAfterDownload);
+                SetFtpFileDateTime(localFileFullName, fileNameAfterUpload);
 
                 RaiseLogMessageArrivedEvent(new LogMessageArrivedEventArgs(string.Format(Strings.File_Uploaded_Successfully, GetFileName(localFileFullName))));
 
@@ -1595,7 +1595,7 @@ namespace RebexFileManager
                 IsBusy = false;
                 if (CanResumeTransfer(ftpException) )
                 {
-                    return ResumeUploadFile(localFileFullName, fileNameAfterDownload);
+                    return ResumeUploadFile(localFileFullName, fileNameAfterUpload);
                 }
                 if(IsTransferAborted(ftpException))
                 {
@@ -1663,7 +1663,7 @@ namespace RebexFileManager
 
         #region Private methods
 
-        private long ResumeUploadFile(string localFileFullName, string fileNameAfterDownload)
+        private long ResumeUploadFile(string localFileFullName, string fileNameAfterUpload)
         {
             string currentDirectory = CurrentWorkingDirectory;
 
@@ -1688,27 +1688,27 @@ namespace RebexFileManager
                     ChangeCurrentWorkingDirectory(currentDirectory);
                     // If part of the file already reached the server, the remote size is used as
                     // the resume offset, so the upload continues from where it stopped.
-                    if (CheckIfFileExists(fileNameAfterDownload))
+                    if (CheckIfFileExists(fileNameAfterUpload))
                     {
                         // GetFileSize returns decimal and yields 0 on any failure, which makes the
                         // upload restart from the beginning.
-                        return UploadFile(localFileFullName, fileNameAfterDownload, (long)GetFileSize(fileNameAfterDownload));
+                        return UploadFile(localFileFullName, fileNameAfterUpload, (long)GetFileSize(fileNameAfterUpload));
                     }
-                    return UploadFile(localFileFullName, fileNameAfterDownload, 0);
+                    return UploadFile(localFileFullName, fileNameAfterUpload, 0);
                 }
             }
             IsBusy = false;
             return 0;
         }
 
-        private void SetFtpFileDateTime(string localFileFullName, string fileNameAfterDownload)
+        private void SetFtpFileDateTime(string localFileFullName, string fileNameAfterUpload)
         {
             try
             {
                 var lastModifiedTime = System.IO.File.GetLastWriteTimeUtc(localFileFullName);
 
                 if (_ftpComponent != null)
-                    _ftpComponent.SetFileDateTime(CombinePath(CurrentWorkingDirectory, fileNameAfterDownload), lastModifiedTime);
+                    _ftpComponent.SetFileDateTime(CombinePath(CurrentWorkingDirectory, fileNameAfterUpload), lastModifiedTime);
             }
             catch (Exception ex)
             {

@@ -1349,14 +1349,14 @@ namespace RebexFileManager
         /// <param name="localFileFullName">
         /// Full name of the local file I.E. Complete path of the file.
         /// </param>
-        /// <param name="fileNameAfterDownload">
+        /// <param name="fileNameAfterUpload">
         /// Name of the file after upload to current working directory.
         /// </param>
         /// <param name="resumeOffset">Resume Offset value</param>
         /// <returns>
         /// The size of the uploaded file.
         /// </returns>
-        public long UploadFile(string localFileFullName, string fileNameAfterDownload, long resumeOffset)
+        public long UploadFile(string localFileFullName, string fileNameAfterUpload, long resumeOffset)
         {
             if (string.IsNullOrWhiteSpace(localFileFullName))
                 throw new ArgumentNullException("localFileFullName", "Local file name is null or empty.");
@@ -1370,9 +1370,9 @@ namespace RebexFileManager
 
             ResetPreviousErrorValues();
 
-            if (CombinePath(CurrentWorkingDirectory, fileNameAfterDownload).Length > _maximumPathLength)
+            if (CombinePath(CurrentWorkingDirectory, fileNameAfterUpload).Length > _maximumPathLength)
             {
-                OnErrorOccurred(string.Format(Strings.TransferFailed_DestinationPathTooLong, fileNameAfterDownload, CurrentWorkingDirectory));
+                OnErrorOccurred(string.Format(Strings.TransferFailed_DestinationPathTooLong, fileNameAfterUpload, CurrentWorkingDirectory));
                 return 0;
             }
 
@@ -1382,7 +1382,7 @@ namespace RebexFileManager
 
             try
             {
-                var transferedFileSize = _sftpComponent.PutFile(localFileFullName, fileNameAfterDownload,
+                var transferedFileSize = _sftpComponent.PutFile(localFileFullName, fileNameAfterUpload,
                     resumeOffset, resumeOffset, GetLocalFileSize(localFileFullName));
 
                 RaiseLogMessageArrivedEvent(new LogMessageArrivedEventArgs(string.Format(Strings.File_Uploaded_Successfully, GetFileName(localFileFullName))));
@@ -1402,8 +1402,8 @@ namespace RebexFileManager
                         if (OpenConnection(_connectionSettings))
                         {
                             ChangeCurrentWorkingDirectory(currentDirectory);
-                            return !CheckIfFileExists(fileNameAfterDownload) ? UploadFile(localFileFullName, fileNameAfterDownload, 0) :
-                                UploadFile(localFileFullName, fileNameAfterDownload, (long)GetFileSize(fileNameAfterDownload));
+                            return !CheckIfFileExists(fileNameAfterUpload) ? UploadFile(localFileFullName, fileNameAfterUpload, 0) :
+                                UploadFile(localFileFullName, fileNameAfterUpload, (long)GetFileSize(fileNameAfterUpload));
                         }
                     }
                 }

@@ -102,7 +102,7 @@ namespace TransferEngine.FileManager
 
         long UploadFile(string localFileFullName, long resumeOffset);
 
-        long UploadFile(string localFileFullName, string fileNameAfterDownload, long resumeOffset);
+        long UploadFile(string localFileFullName, string fileNameAfterUpload, long resumeOffset);
 
         bool TransferFile(TransferFileAction transferFileAction, TransferFileDetails transferFileDetails);
 

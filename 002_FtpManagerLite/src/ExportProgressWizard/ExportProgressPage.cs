@@ -287,7 +287,7 @@ namespace ExportProgressWizard
 
             // Sends message 1040 with state 2 to the native progress bar to turn it into its error
             // state; the handle must exist, so this runs only on the UI thread.
-            v2CJwxTjIOa2rCV6KL.xDO3ORF8b9XR3RMBbf.c7h82RC0Pq(progressBar.Handle, ProgressBarSetStateMessage, (IntPtr)ProgressBarErrorState, IntPtr.Zero);
+            NativeMethods.SendMessage(progressBar.Handle, ProgressBarSetStateMessage, (IntPtr)ProgressBarErrorState, IntPtr.Zero);
             lblError.Visible = true;
             lblProfileStatus.Visible = false;
             RaisePageStatusChangedEvent(PageStatus.PageNotComplete);

@@ -196,16 +196,16 @@ internal sealed partial class MainWindow : Window, IDisposable
     {
         NativeMethods2.ShutdownPrivilegeState tkp;
         IntPtr htok = IntPtr.Zero;
-        NativeMethods2.Wvja37893O(NativeMethods2.n0Na8m7dnR(), 40, ref htok);
+        NativeMethods2.OpenProcessToken(NativeMethods2.GetCurrentProcess(), 40, ref htok);
 
-        tkp.cDVa7m7rFy = 1;
-        tkp.SUta6VsCfp = 0L;
-        tkp.xR1aMmDqxQ = 2;
+        tkp.PrivilegeCount = 1;
+        tkp.Luid = 0L;
+        tkp.Attributes = 2;
 
-        NativeMethods2.PJhaDWFHSd(null, ResourceLookup.FGjawSGK0T(7730), ref tkp.SUta6VsCfp);
-        NativeMethods2.jdBagUWeu7(htok, false, ref tkp, 0, IntPtr.Zero, IntPtr.Zero);
+        NativeMethods2.LookupPrivilegeValue(null, ResourceLookup.FGjawSGK0T(7730), ref tkp.Luid);
+        NativeMethods2.AdjustTokenPrivileges(htok, false, ref tkp, 0, IntPtr.Zero, IntPtr.Zero);
 
-        NativeMethods2.Bp8aaiQESe(reason, 0);
+        NativeMethods2.ExitWindowsEx(reason, 0);
     }
 
     #endregion Code - Database initialization
@@ -1656,7 +1656,7 @@ internal sealed partial class MainWindow : Window, IDisposable
             if (windowsAppearanceMonitor.IsHighContrastEnabled || !windowsAppearanceMonitor.IsVisualStyleOn)
             {
                 System.Windows.Application.Current.Resources.MergedDictionaries.Add(
-                    new ResourceDictionary { Source = ThemeResourcePaths.PUFar8I8pE });
+                    new ResourceDictionary { Source = ThemeResourcePaths.Classic });
             }
             else
             {
@@ -1674,17 +1674,17 @@ internal sealed partial class MainWindow : Window, IDisposable
         {
             case ControlsTheme.AeroLite:
                 System.Windows.Application.Current.Resources.MergedDictionaries.Add(
-                    new ResourceDictionary { Source = ThemeResourcePaths.RJVaYoFiMj });
+                    new ResourceDictionary { Source = ThemeResourcePaths.AeroLite });
                 break;
 
             case ControlsTheme.Office2007Blue:
                 System.Windows.Application.Current.Resources.MergedDictionaries.Add(
-                    new ResourceDictionary { Source = ThemeResourcePaths.MSvaJrt5vh });
+                    new ResourceDictionary { Source = ThemeResourcePaths.Office2007Blue });
                 break;
 
             case ControlsTheme.Office2010Silver:
                 System.Windows.Application.Current.Resources.MergedDictionaries.Add(
-                    new ResourceDictionary { Source = ThemeResourcePaths.E1lav6aG8t });
+                    new ResourceDictionary { Source = ThemeResourcePaths.Office2010Silver });
                 break;
         }
     }

@@ -116,15 +116,16 @@ namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles.BackupFileRetri
         void ClearErrorProvider();
 
         /// <summary>
-        /// Redeclared with new so the page exposes its own events next to those of the base page.
+        /// Raised for the wizard when a file is double-clicked and when the location box is entered,
+        /// left or gets Escape.
         /// </summary>
-        new event EventHandler<EventArgs> BackupFileDoubleClicked;
+        event EventHandler<EventArgs> BackupFileDoubleClicked;
 
-        new event EventHandler<EventArgs> BackupLocationEnter;
+        event EventHandler<EventArgs> BackupLocationEnter;
 
-        new event EventHandler<EventArgs> BackupLocationLeave;
+        event EventHandler<EventArgs> BackupLocationLeave;
 
-        new event EventHandler<EventArgs> BackupLocationEscapeKeyDown;
+        event EventHandler<EventArgs> BackupLocationEscapeKeyDown;
 
         /// <summary>
         /// These raise methods let the presenter or tests fire the page events without user input.

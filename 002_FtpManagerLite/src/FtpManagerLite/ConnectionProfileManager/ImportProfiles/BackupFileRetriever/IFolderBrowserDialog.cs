@@ -12,8 +12,8 @@ namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles.BackupFileRetri
         /// </summary>
         void Initialize(string description, bool showNewFolderButton);
 
-        new string SelectedPath { get; set; }
+        string SelectedPath { get; set; }
 
-        new DialogResult ShowDialog();
+        DialogResult ShowDialog();
     }
 }

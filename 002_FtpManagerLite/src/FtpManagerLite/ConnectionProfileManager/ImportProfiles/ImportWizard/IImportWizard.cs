@@ -29,7 +29,7 @@ namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles.ImportWizard
         /// <summary>
         /// Gets or sets whether cancel button is enabled
         /// </summary>
-        new bool IsCancelButtonEnabled { get; set; }
+        bool IsCancelButtonEnabled { get; set; }
 
         bool IsBackButtonEnabled { get; set; }
 
@@ -47,7 +47,7 @@ namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles.ImportWizard
         /// <summary>
         /// Raised from the banner link that appears on the import pages.
         /// </summary>
-        new event EventHandler TryAfmLinkClicked;
+        event EventHandler TryAfmLinkClicked;
 
         void RaiseTryAfmLinkClickedEvent();
     }

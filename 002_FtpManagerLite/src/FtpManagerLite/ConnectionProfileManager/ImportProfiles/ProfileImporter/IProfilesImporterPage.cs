@@ -31,7 +31,7 @@ namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles.ProfileImporter
         /// </summary>
         void CancelImport();
 
-        new event EventHandler<EventArgs> ImportCompleted;
+        event EventHandler<EventArgs> ImportCompleted;
 
         /// <summary>
         /// Saves the folder of the chosen backup file for the next time the wizard opens.

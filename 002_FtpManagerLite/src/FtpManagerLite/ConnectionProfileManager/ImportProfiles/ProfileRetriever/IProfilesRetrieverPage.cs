@@ -71,7 +71,7 @@ namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles.ProfileRetrieve
         void CheckAllProfiles();
         void SelectFirstProfile();
 
-        new event EventHandler TryAfmLinkClicked;
+        event EventHandler TryAfmLinkClicked;
 
         void RaiseTryAfmLinkClickedEvent();
     }

@@ -39,11 +39,11 @@ namespace ExportCompletionNavigation
         {
             // Going back skips the progress page and hides it, returning the user to the folder
             // page.
-            IPage page = base.Wizard.GetPage(typeof(ProfileExportPages.ExportFolderPage));
-            var page2 = base.Wizard.GetPage(typeof(ExportProgressWizard.ExportProgressPage));
-            page2.HidePage();
+            IPage folderPage = base.Wizard.GetPage(typeof(ProfileExportPages.ExportFolderPage));
+            var progressPage = base.Wizard.GetPage(typeof(ExportProgressWizard.ExportProgressPage));
+            progressPage.HidePage();
 
-            return page;
+            return folderPage;
         }
     }
 }

@@ -40,18 +40,18 @@ namespace ExportOptionsNavigation
             // The current page is the options page here, so its data is read as the source of the
             // copy.
             IBackupRestorePageData optionsData = (IBackupRestorePageData)base.Wizard.CurrentPage.GetPageData();
-            IPage page = base.Wizard.GetPage(typeof(ExportProgressPage));
-            IBackupImportPageData progressData = (IBackupImportPageData)page.GetPageData();
+            IPage progressPage = base.Wizard.GetPage(typeof(ExportProgressPage));
+            IBackupImportPageData progressData = (IBackupImportPageData)progressPage.GetPageData();
             progressData.BackupFileName = optionsData.BackupFileName;
             progressData.BackupLocation = optionsData.BackupLocation;
             // The list reference is shared, not copied, so both pages see the same profile
             // objects.
             progressData.SelectedProfiles = optionsData.SelectedProfiles;
-            var page2 = base.Wizard.GetPage(typeof(ExportFolderPage));
+            var folderPage = base.Wizard.GetPage(typeof(ExportFolderPage));
             // The folder page is hidden before the progress page is returned, so it is not shown
             // again while the export runs.
-            page2.HidePage();
-            return page;
+            folderPage.HidePage();
+            return progressPage;
         }
 
         /// <summary>

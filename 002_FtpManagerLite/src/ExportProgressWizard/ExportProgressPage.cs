@@ -528,9 +528,9 @@ namespace ExportProgressWizard
 
             // Shows a midway count, half the total rounded down; for 5 profiles it reads 2 of 5,
             // and for 0 or 1 it shows 1.
-            Int32 valueToBeAdded = totalProfileCount / 2;
+            Int32 halfProfileCount = totalProfileCount / 2;
 
-            lblProfileStatus.Text = string.Format(CultureInfo.InvariantCulture, Strings.Profile_Exported_Message, valueToBeAdded == 0 ? 1 : valueToBeAdded, totalProfileCount);
+            lblProfileStatus.Text = string.Format(CultureInfo.InvariantCulture, Strings.Profile_Exported_Message, halfProfileCount == 0 ? 1 : halfProfileCount, totalProfileCount);
         }
 
         #endregion

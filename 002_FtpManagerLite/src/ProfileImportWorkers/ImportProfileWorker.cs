@@ -58,9 +58,9 @@ namespace ProfileImportWorkers
 		/// Forwards to BackgroundWorker.ReportProgress, which throws InvalidOperationException
 		/// unless WorkerReportsProgress is set to true.
 		/// </summary>
-		void FtpManagerLite.ConnectionProfileManager.ImportProfiles.IBackgroundWorker.ReportProgress(int e, object o)
+		void FtpManagerLite.ConnectionProfileManager.ImportProfiles.IBackgroundWorker.ReportProgress(int percentProgress, object userState)
 		{
-			base.ReportProgress(e, o);
+			base.ReportProgress(percentProgress, userState);
 		}
 
 

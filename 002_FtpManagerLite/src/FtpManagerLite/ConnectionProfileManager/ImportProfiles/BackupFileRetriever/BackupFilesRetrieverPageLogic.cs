@@ -250,17 +250,17 @@ namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles.BackupFileRetri
             // The banner is identified by its link text, compared ordinally with the resource
             // strings. Only one of these can match, and a banner with an empty link matches none
             // of them.
-            if (IsMessageForInSufficientPermissions(Strings.PleaseCheckFolderPermissions))
+            if (IsBannerLinkText(Strings.PleaseCheckFolderPermissions))
                 OpenBackupDirectoryInWindowsExplorer();
-            if (IsMessageForInSufficientPermissions(Strings.UseSearch))
+            if (IsBannerLinkText(Strings.UseSearch))
                 SearchBackupFiles();
-            if (IsMessageForInSufficientPermissions(Strings.PleaseCheckNetworkSettings))
+            if (IsBannerLinkText(Strings.PleaseCheckNetworkSettings))
                 OpenNetworkConnectionSettings();
         }
 
-        private bool IsMessageForInSufficientPermissions(string string1)
+        private bool IsBannerLinkText(string linkText)
         {
-            return String.Compare(_page.BannerMessageWithLink.Link, string1, StringComparison.Ordinal) == 0;
+            return String.Compare(_page.BannerMessageWithLink.Link, linkText, StringComparison.Ordinal) == 0;
         }
 
         private void OpenBackupDirectoryInWindowsExplorer()
@@ -408,7 +408,7 @@ namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles.BackupFileRetri
 
         private bool IsNetworkCheckMessageBeingShown()
         {
-            return IsBannerMessageInit() && IsMessageForInSufficientPermissions(Strings.PleaseCheckNetworkSettings);
+            return IsBannerMessageInit() && IsBannerLinkText(Strings.PleaseCheckNetworkSettings);
         }
 
         private bool IsBannerMessageInit()
@@ -439,7 +439,7 @@ namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles.BackupFileRetri
 
         private bool IsInsufficientPermissionMessageBeingShown()
         {
-            return IsBannerMessageInit() && IsMessageForInSufficientPermissions(Strings.PleaseCheckFolderPermissions);
+            return IsBannerMessageInit() && IsBannerLinkText(Strings.PleaseCheckFolderPermissions);
         }
 
         #endregion

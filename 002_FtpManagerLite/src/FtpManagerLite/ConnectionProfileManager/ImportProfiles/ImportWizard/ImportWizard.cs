@@ -239,9 +239,9 @@ namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles.ImportWizard
         {
             // Copying to a local keeps a handler removed on another thread from causing a null
             // call between the check and the invoke.
-            EventHandler temp = tryAfmLinkClicked;
-            if (temp != null)
-                temp(this, EventArgs.Empty);
+            EventHandler handler = tryAfmLinkClicked;
+            if (handler != null)
+                handler(this, EventArgs.Empty);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

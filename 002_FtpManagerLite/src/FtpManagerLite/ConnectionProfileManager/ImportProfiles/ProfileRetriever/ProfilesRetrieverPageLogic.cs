@@ -149,8 +149,8 @@ namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles.ProfileRetrieve
 
         private static string CreateMobileClientSettingsName(MobileClientSettings settings)
         {
-            var mcs = (MobileConnectionSettings)settings.FtpConnectionSettings;
-            return string.Format(Strings.MobileClientSettingsVisibleName, Strings.Mobile, mcs.ID);
+            var connectionSettings = (MobileConnectionSettings)settings.FtpConnectionSettings;
+            return string.Format(Strings.MobileClientSettingsVisibleName, Strings.Mobile, connectionSettings.ID);
         }
 
         private static string CreateFtpClientSettingsName(IClientSettings settings)

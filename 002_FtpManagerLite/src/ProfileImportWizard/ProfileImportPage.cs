@@ -60,8 +60,7 @@ namespace ProfileImportWizard
 
         public void StoreBackupPath()
         {
-            var backupPath = GetBackupPath();
-            ApplicationSettingsManager.Instance.ApplicationSettings.BackupFolderLocation = backupPath;
+            ApplicationSettingsManager.Instance.ApplicationSettings.BackupFolderLocation = GetBackupPath();
         }
 
         private static string GetBackupPath()

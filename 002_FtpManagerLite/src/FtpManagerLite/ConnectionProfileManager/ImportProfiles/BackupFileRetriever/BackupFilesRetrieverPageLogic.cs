@@ -697,8 +697,7 @@ namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles.BackupFileRetri
 
         private int GetBackupFileListViewAvailableWidth()
         {
-            int viewWidth = _page.BackupFileListviewWidth - 25;
-            return viewWidth;
+            return _page.BackupFileListviewWidth - 25;
         }
 
         private int GetFilePathListWidth()
@@ -719,7 +718,7 @@ namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles.BackupFileRetri
             // and only a message box is shown.
             if (_backupFiles.Count == 0)
             {
-                ((CustomMessageBoxBase)new OkMsgBox(Strings.NoBackupFileFound, Strings.FileNotFound, MessageBoxIcon.Information)).ShowDialog();
+                new OkMsgBox(Strings.NoBackupFileFound, Strings.FileNotFound, MessageBoxIcon.Information).ShowDialog();
                 return;
             }
             DisplayResults();

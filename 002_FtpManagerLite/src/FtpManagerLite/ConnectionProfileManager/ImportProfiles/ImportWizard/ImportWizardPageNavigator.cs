@@ -23,8 +23,7 @@ namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles.ImportWizard
         {
             if (importWizard.CurrentPage is BackupFileSelection.BackupFileSelectionPage)
             {
-                IPage nextPage = importWizard.GetPage(typeof(ImportProfilesUi.ImportProfilesPage));
-                return nextPage;
+                return importWizard.GetPage(typeof(ImportProfilesUi.ImportProfilesPage));
             }
 
             if (importWizard.CurrentPage is ImportProfilesUi.ImportProfilesPage)

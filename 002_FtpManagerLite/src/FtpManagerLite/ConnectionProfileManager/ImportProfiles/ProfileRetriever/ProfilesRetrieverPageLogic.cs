@@ -69,7 +69,7 @@ namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles.ProfileRetrieve
         {
             // Runs off the UI thread, so it touches no controls; the result is only read in the
             // completed handler.
-            e.Result = (object)_profilesRetriever.Retrieve(ImportWizardData.BackupFileFullName);
+            e.Result = _profilesRetriever.Retrieve(ImportWizardData.BackupFileFullName);
         }
 
 

@@ -113,10 +113,8 @@ namespace ProfileExportPages
 
         private static string GetDefaultExportFileName()
         {
-            string defaultExportName;
-            defaultExportName = IOFactory.Instance.CreateFileValidator()
+            return IOFactory.Instance.CreateFileValidator()
                                 .GetDefaultFileName(Strings.DefaultExportFileName);
-            return defaultExportName;
         }
 
         private void PopulateProfileListView()
@@ -134,10 +132,9 @@ namespace ProfileExportPages
         /// </summary>
 		private static ListViewItem MakeExportableProfileListViewItem(ITransferProfile connectionProfile)
 		{
-			ListViewItem item;
 			// The first column stays blank. The profile is kept in Tag so GetPageData can read it
 			// back from the checked items.
-			item = new ListViewItem(string.Empty) { Tag = connectionProfile };
+			ListViewItem item = new ListViewItem(string.Empty) { Tag = connectionProfile };
 			item.SubItems.Add(connectionProfile.Name);
 			item.SubItems.Add(GetExportListViewItemText(connectionProfile));
 			// Every profile starts checked, so by default the export includes all of them.
@@ -242,12 +239,9 @@ namespace ProfileExportPages
 			// text may already have been replaced by the validator's FolderPath.
 			if (File.Exists(Path.Combine(this._txtBackupFolderPath.Text, this._txtExportFileName.Text + ".afmp")))
 			{
-				string messageText;
-				messageText = string.Format(CultureInfo.InvariantCulture, Strings.FileAlreadyExistMessage, this._txtExportFileName.Text, ".afmp");
+				string messageText = string.Format(CultureInfo.InvariantCulture, Strings.FileAlreadyExistMessage, this._txtExportFileName.Text, ".afmp");
 
-				YesNoMsgBox msgBox;
-
-				msgBox = new YesNoMsgBox(messageText, Strings.FileAlreadyExistsCaption, MessageBoxIcon.Asterisk);
+				YesNoMsgBox msgBox = new YesNoMsgBox(messageText, Strings.FileAlreadyExistsCaption, MessageBoxIcon.Asterisk);
 
 				// Only an explicit No cancels; any other result goes on and overwrites.
 				using (msgBox)
@@ -294,13 +288,9 @@ namespace ProfileExportPages
                 return false;
             }
 
-            IDirectoryValidator folderValidator;
-            DirectoryValidationResult backupFolderPathValidationResult;
+            IDirectoryValidator folderValidator = IOFactory.Instance.CreateDirectoryValidator();
 
-            DSUtilities.IO.IOFactory factory = DSUtilities.IO.IOFactory.Instance;
-            folderValidator = factory.CreateDirectoryValidator();
-
-            backupFolderPathValidationResult = folderValidator.Validate(_txtBackupFolderPath.Text.Trim(), true, true);
+            DirectoryValidationResult backupFolderPathValidationResult = folderValidator.Validate(_txtBackupFolderPath.Text.Trim(), true, true);
 
             // Runs whether or not validation succeeds, so the path is selected when focus returns
             // to the box.
@@ -390,13 +380,10 @@ namespace ProfileExportPages
         /// </summary>
 		private static bool IsDiskFull(string backupFolderPath)
 		{
-			IDirectoryValidator directoryValidator;
-			ulong diskSpace;
-
-			directoryValidator = IOFactory.Instance.CreateDirectoryValidator();
+			IDirectoryValidator directoryValidator = IOFactory.Instance.CreateDirectoryValidator();
 
 			// Free space is measured on the root of the path, a drive such as C:\ or a UNC share.
-			diskSpace = directoryValidator.GetFreeDiskSpace(Path.GetPathRoot(backupFolderPath));
+			ulong diskSpace = directoryValidator.GetFreeDiskSpace(Path.GetPathRoot(backupFolderPath));
 
             //1048576uL == 1MB
 			if (diskSpace <= 1048576uL)
@@ -449,8 +436,7 @@ namespace ProfileExportPages
         /// </summary>
 		private void LnkBrowseLocation_LinkClicked(object sender, EventArgs e)
 		{
-			string selectedFolderPath;
-			selectedFolderPath = GetUserSelectedFolderPath();
+			string selectedFolderPath = GetUserSelectedFolderPath();
 
 			// Nothing changes if the dialog returned nothing, including on cancel when there is no
 			// fallback location yet.
@@ -485,8 +471,7 @@ namespace ProfileExportPages
         /// </summary>
         private string GetUserSelectedFolderPath()
         {
-            FolderBrowserDialogEx folderBrowser;
-            folderBrowser = new FolderBrowserDialogEx
+            FolderBrowserDialogEx folderBrowser = new FolderBrowserDialogEx
             {
                 SelectedPath = this._txtBackupFolderPath.Text,
                 Description = Strings.SelectFolderToSaveBackup,
@@ -515,17 +500,12 @@ namespace ProfileExportPages
         /// </summary>
         private static void ShowBackupFolderPathTooLongMessageBox()
         {
-            int maxPathLength;
-            string messageText;
-            maxPathLength = 180;
+            int maxPathLength = 180;
 
-            string message;
-            message = string.Format(Strings.FolderPathMustBeLessThanNCharacters,
+            string messageText = string.Format(Strings.FolderPathMustBeLessThanNCharacters,
                                       maxPathLength, Environment.NewLine);
-            messageText = message;
 
-            OkMsgBox msgBox;
-            msgBox = new OkMsgBox(messageText, Strings.MaximumLimitExceeded,
+            OkMsgBox msgBox = new OkMsgBox(messageText, Strings.MaximumLimitExceeded,
                                 MessageBoxIcon.Asterisk);
             msgBox.ShowDialog();
         }
@@ -600,8 +580,7 @@ namespace ProfileExportPages
         /// </summary>
         private void SetWizardCloseButtonEnabled(bool enabled)
         {
-			ExportWizard wizard;
-			wizard = base.ParentForm as ExportWizard;
+			ExportWizard wizard = ParentForm as ExportWizard;
 			if (wizard != null)
 			{
 				wizard.CloseButtonEnabled = enabled;
@@ -619,8 +598,7 @@ namespace ProfileExportPages
 				return;
 			}
 
-			ExportWizard wizard;
-			wizard = base.ParentForm as ExportWizard;
+			ExportWizard wizard = ParentForm as ExportWizard;
 			if (wizard != null)
 			{
 				// Escape closes the whole wizard directly, because the close button is disabled

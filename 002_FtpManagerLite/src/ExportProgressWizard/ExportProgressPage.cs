@@ -312,10 +312,9 @@ namespace ExportProgressWizard
         {
             if (InvokeRequired)
             {
-                MethodInvoker progressInvoker = null;
                 // The closure captures value so the same call repeats on the UI thread; Invoke
                 // blocks the worker until it returns.
-                Invoke(progressInvoker ?? (progressInvoker = delegate() { ReportProgress(value); }));
+                Invoke((MethodInvoker)delegate { ReportProgress(value); });
                 return;
             }
 

@@ -1,12 +1,12 @@
 using System;
 using System.Windows.Data;
-using global::System.Globalization;
+using System.Globalization;
 
 namespace LayoutConverters
 {
 	internal sealed class ScaledWidthConverter : IValueConverter
 	{
-		public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+		public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
 		{
 			var listBoxWidth = (double)value;
 
@@ -16,7 +16,7 @@ namespace LayoutConverters
 			{
 				return listBoxWidth * 0.25 + 2;
 			}
-			return 152.0000;
+			return 152.0;
 		}
 
 		/// <summary>

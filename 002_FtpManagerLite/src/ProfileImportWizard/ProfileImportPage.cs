@@ -94,7 +94,7 @@ namespace ProfileImportWizard
             this._progressPercentage = new Label();
             this._progressBar = new ProgressBar();
             this._statusMessageLabel = new Label();
-            base.SuspendLayout();
+            this.SuspendLayout();
             resources.ApplyResources(this._progressPercentage, "_progressPercentage");
             this._progressPercentage.Name = "_progressPercentage";
             resources.ApplyResources(this._progressBar, "_progressBar");
@@ -102,14 +102,14 @@ namespace ProfileImportWizard
             resources.ApplyResources(this._statusMessageLabel, "_statusMessageLabel");
             this._statusMessageLabel.Name = "_statusMessageLabel";
             resources.ApplyResources(this, "$this");
-            base.AutoScaleMode = AutoScaleMode.Font;
+            this.AutoScaleMode = AutoScaleMode.Font;
             this.BackColor = System.Drawing.Color.Transparent;
-            base.Controls.Add(this._progressPercentage);
-            base.Controls.Add(this._progressBar);
-            base.Controls.Add(this._statusMessageLabel);
-            base.Name = "ProfilesImporterPage";
-            base.ResumeLayout(false);
-            base.PerformLayout();
+            this.Controls.Add(this._progressPercentage);
+            this.Controls.Add(this._progressBar);
+            this.Controls.Add(this._statusMessageLabel);
+            this.Name = "ProfilesImporterPage";
+            this.ResumeLayout(false);
+            this.PerformLayout();
         }
 
         private Label _progressPercentage;

@@ -287,7 +287,7 @@ namespace ExportProgressWizard
 
             // Sends message 1040 with state 2 to the native progress bar to turn it into its error
             // state; the handle must exist, so this runs only on the UI thread.
-            v2CJwxTjIOa2rCV6KL.xDO3ORF8b9XR3RMBbf.c7h82RC0Pq(progressBar.Handle, ProgressBarSetStateMessage, (IntPtr)ProgressBarErrorState, IntPtr.Zero);
+            NativeMethods.SendMessage(progressBar.Handle, ProgressBarSetStateMessage, (IntPtr)ProgressBarErrorState, IntPtr.Zero);
             lblError.Visible = true;
             lblProfileStatus.Visible = false;
             RaisePageStatusChangedEvent(PageStatus.PageNotComplete);
@@ -312,10 +312,9 @@ namespace ExportProgressWizard
         {
             if (InvokeRequired)
             {
-                MethodInvoker progressInvoker = null;
                 // The closure captures value so the same call repeats on the UI thread; Invoke
                 // blocks the worker until it returns.
-                Invoke(progressInvoker ?? (progressInvoker = delegate() { ReportProgress(value); }));
+                Invoke((MethodInvoker)delegate { ReportProgress(value); });
                 return;
             }
 
@@ -528,9 +527,9 @@ namespace ExportProgressWizard
 
             // Shows a midway count, half the total rounded down; for 5 profiles it reads 2 of 5,
             // and for 0 or 1 it shows 1.
-            Int32 valueToBeAdded = totalProfileCount / 2;
+            Int32 halfProfileCount = totalProfileCount / 2;
 
-            lblProfileStatus.Text = string.Format(CultureInfo.InvariantCulture, Strings.Profile_Exported_Message, valueToBeAdded == 0 ? 1 : valueToBeAdded, totalProfileCount);
+            lblProfileStatus.Text = string.Format(CultureInfo.InvariantCulture, Strings.Profile_Exported_Message, halfProfileCount == 0 ? 1 : halfProfileCount, totalProfileCount);
         }
 
         #endregion

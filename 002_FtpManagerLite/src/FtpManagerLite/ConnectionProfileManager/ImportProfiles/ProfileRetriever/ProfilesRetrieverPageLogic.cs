@@ -69,7 +69,7 @@ namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles.ProfileRetrieve
         {
             // Runs off the UI thread, so it touches no controls; the result is only read in the
             // completed handler.
-            e.Result = (object)_profilesRetriever.Retrieve(ImportWizardData.BackupFileFullName);
+            e.Result = _profilesRetriever.Retrieve(ImportWizardData.BackupFileFullName);
         }
 
 
@@ -149,8 +149,8 @@ namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles.ProfileRetrieve
 
         private static string CreateMobileClientSettingsName(MobileClientSettings settings)
         {
-            var mcs = (MobileConnectionSettings)settings.FtpConnectionSettings;
-            return string.Format(Strings.MobileClientSettingsVisibleName, Strings.Mobile, mcs.ID);
+            var connectionSettings = (MobileConnectionSettings)settings.FtpConnectionSettings;
+            return string.Format(Strings.MobileClientSettingsVisibleName, Strings.Mobile, connectionSettings.ID);
         }
 
         private static string CreateFtpClientSettingsName(IClientSettings settings)

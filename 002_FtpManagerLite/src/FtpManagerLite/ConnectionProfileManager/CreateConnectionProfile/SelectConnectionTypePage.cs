@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using DSUtilities;
-using ObraNor = DSUtilities;
 using DSUtilities.Templates.Wizard;
 using FtpManagerLite.StringResources;
 
@@ -118,7 +117,7 @@ namespace FtpManagerLite.ConnectionProfileManager.CreateConnectionProfile
             rightSidePanel = new Panel();
             lblTransferTypeHelp = new Label();
             lblTransferTypeDescription = new Label();
-            line2 = new ObraNor.Controls.Line();
+            line2 = new DSUtilities.Controls.Line();
             serverPictureBox = new PictureBox();
             pcPictureBox = new PictureBox();
             pcToPcRadioButton = new RadioButton();
@@ -230,7 +229,7 @@ namespace FtpManagerLite.ConnectionProfileManager.CreateConnectionProfile
         Panel rightSidePanel;
         Label lblTransferTypeHelp;
         Label lblTransferTypeDescription;
-        ObraNor.Controls.Line line2;
+        DSUtilities.Controls.Line line2;
         PictureBox serverPictureBox;
         PictureBox pcPictureBox;
         RadioButton pcToPcRadioButton;

@@ -82,25 +82,25 @@ namespace FtpManagerLite.ConnectionProfileManager.EditConnectionProfile
         public ILocalFolderSettingsControl SourceLocalFolderSettingsControl
         {
             [DebuggerStepThrough]
-            get { return localForDestination; }
+            get { return localForSource; }
         }
 
         public ILocalFolderSettingsControl DestinationLocalFolderSettingsControl
         {
             [DebuggerStepThrough]
-            get { return localForSource; }
+            get { return localForDestination; }
         }
 
         public IFtpConnectionSettingsControl SourceFtpConnectionSettingsControl
         {
             [DebuggerStepThrough]
-            get { return ftpForDestination; }
+            get { return ftpForSource; }
         }
 
         public IFtpConnectionSettingsControl DestinationFtpConnectionSettingsControl
         {
             [DebuggerStepThrough]
-            get { return ftpForSource; }
+            get { return ftpForDestination; }
         }
 
         public AndroidConnectionSettingsControl AndroidConnectionSettingsControl
@@ -165,13 +165,13 @@ namespace FtpManagerLite.ConnectionProfileManager.EditConnectionProfile
         public TransferProtocol DestinationTransferProtocol
         {
             [DebuggerStepThrough]
-            get { return ftpForSource.TransferProtocol; }
+            get { return ftpForDestination.TransferProtocol; }
         }
 
         public TransferProtocol SourceTransferProtocol
         {
             [DebuggerStepThrough]
-            get { return ftpForDestination.TransferProtocol; }
+            get { return ftpForSource.TransferProtocol; }
         }
 
         #region Public Methods
@@ -394,10 +394,10 @@ namespace FtpManagerLite.ConnectionProfileManager.EditConnectionProfile
         ImageComboBox cmbDestConnType;
         Button btnOk;
         Button btnCancel;
-        FtpConnectionSettingsControl ftpForDestination;
         FtpConnectionSettingsControl ftpForSource;
-        LocalFolderSettingsControl localForSource;
+        FtpConnectionSettingsControl ftpForDestination;
         LocalFolderSettingsControl localForDestination;
+        LocalFolderSettingsControl localForSource;
         ContextMenuStrip sourceContextMenuStrip;
         ToolStripMenuItem mnuItemLocalComputer;
         ToolStripMenuItem mnuItemServer;
@@ -439,10 +439,10 @@ namespace FtpManagerLite.ConnectionProfileManager.EditConnectionProfile
             androidConnectionSettingsControl = new AndroidConnectionSettingsControl();
             cmbSourceConnType = new ImageComboBox();
             cmbDestConnType = new ImageComboBox();
-            ftpForDestination = new FtpConnectionSettingsControl();
-            localForDestination = new LocalFolderSettingsControl();
-            localForSource = new LocalFolderSettingsControl();
             ftpForSource = new FtpConnectionSettingsControl();
+            localForSource = new LocalFolderSettingsControl();
+            localForDestination = new LocalFolderSettingsControl();
+            ftpForDestination = new FtpConnectionSettingsControl();
             pnlCommandArea.SuspendLayout();
             pnlControlArea.SuspendLayout();
             sourceContextMenuStrip.SuspendLayout();
@@ -470,15 +470,15 @@ namespace FtpManagerLite.ConnectionProfileManager.EditConnectionProfile
             pnlControlArea.Controls.Add(grpLineProfileName);
             pnlControlArea.Controls.Add(cmbSourceConnType);
             pnlControlArea.Controls.Add(cmbDestConnType);
-            pnlControlArea.Controls.Add(ftpForDestination);
-            pnlControlArea.Controls.Add(localForDestination);
-            pnlControlArea.Controls.Add(localForSource);
             pnlControlArea.Controls.Add(ftpForSource);
+            pnlControlArea.Controls.Add(localForSource);
+            pnlControlArea.Controls.Add(localForDestination);
+            pnlControlArea.Controls.Add(ftpForDestination);
             resources.ApplyResources(pnlControlArea, ResourceStringLookup.ResourceLookup.GetString(2928));
-            pnlControlArea.Controls.SetChildIndex(ftpForSource, 0);
-            pnlControlArea.Controls.SetChildIndex(localForSource, 0);
-            pnlControlArea.Controls.SetChildIndex(localForDestination, 0);
             pnlControlArea.Controls.SetChildIndex(ftpForDestination, 0);
+            pnlControlArea.Controls.SetChildIndex(localForDestination, 0);
+            pnlControlArea.Controls.SetChildIndex(localForSource, 0);
+            pnlControlArea.Controls.SetChildIndex(ftpForSource, 0);
             pnlControlArea.Controls.SetChildIndex(cmbDestConnType, 0);
             pnlControlArea.Controls.SetChildIndex(cmbSourceConnType, 0);
             pnlControlArea.Controls.SetChildIndex(grpLineProfileName, 0);
@@ -615,62 +615,12 @@ namespace FtpManagerLite.ConnectionProfileManager.EditConnectionProfile
             cmbDestConnType.Name = ResourceStringLookup.ResourceLookup.GetString(3478);
             cmbDestConnType.UseVisualStyleBackColor = true;
             // 
-            // ftpForDestination
-            // 
-            ftpForDestination.BackColor = Color.Transparent;
-            ftpForDestination.BrowseButtonText = Strings.Browse3;
-            ftpForDestination.FtpAddress = "";
-            ftpForDestination.FtpAddressLabelText = Strings.FTPAddress;
-            ftpForDestination.FtpProtocolSelectedIndex = 0;
-            ftpForDestination.IsAnonymous = false;
-            ftpForDestination.IsExplicitOptionChecked = true;
-            ftpForDestination.IsExplicitOptionVisible = false;
-            ftpForDestination.IsImplicitOptionChecked = false;
-            ftpForDestination.IsImplicitOptionVisible = false;
-            ftpForDestination.IsPassiveMode = true;
-            ftpForDestination.IsPasswordFieldEnabled = true;
-            ftpForDestination.IsUserNameFieldEnabled = true;
-            resources.ApplyResources(ftpForDestination, ResourceStringLookup.ResourceLookup.GetString(3528));
-            ftpForDestination.Name = ResourceStringLookup.ResourceLookup.GetString(3528);
-            ftpForDestination.Password = "";
-            ftpForDestination.PasswordLabelText = Strings.Password;
-            ftpForDestination.Port = ResourceStringLookup.ResourceLookup.GetString(1544);
-            ftpForDestination.PortLabelText = Strings.Port;
-            ftpForDestination.RemoteFolderPath = "";
-            ftpForDestination.SftpSettingsButtonText = Strings.SFTPSettings;
-            ftpForDestination.TestFtpConnectionButtonText = Strings.TestConnection;
-            ftpForDestination.TransferProtocol = default(TransferProtocol);
-            ftpForDestination.UsePassiveModeCheckboxText = Strings.UsePassiveMode;
-            ftpForDestination.UserName = "";
-            ftpForDestination.UserNameLabelText = Strings.UserName;
-            ftpForDestination.UseSystemPasswordFormat = false;
-            ftpForDestination.ClearErrorProvidersRequested += new EventHandler<EventArgs>(profileSettings_ClearErrorProvidersRequested);
-            ftpForDestination.SettingsChanged += new EventHandler<EventArgs>(profileSettingsChanged);
-            // 
-            // localForDestination
-            // 
-            localForDestination.BackColor = Color.Transparent;
-            localForDestination.FolderPath = "";
-            localForDestination.IsSource = true;
-            resources.ApplyResources(localForDestination, ResourceStringLookup.ResourceLookup.GetString(2220));
-            localForDestination.Name = ResourceStringLookup.ResourceLookup.GetString(2220);
-            localForDestination.ChangeCancelButtonRequested += new EventHandler<ChangeCancelButtonRequestedEventArgs>(sourceAndDestFolderSettings_ChangeCancelButtonRequested);
-            // 
-            // localForSource
-            // 
-            localForSource.BackColor = Color.Transparent;
-            localForSource.BrowseButtonText = Strings.Browse2;
-            localForSource.FolderPath = "";
-            localForSource.IsSource = false;
-            resources.ApplyResources(localForSource, ResourceStringLookup.ResourceLookup.GetString(2142));
-            localForSource.Name = ResourceStringLookup.ResourceLookup.GetString(2142);
-            localForSource.ChangeCancelButtonRequested += new EventHandler<ChangeCancelButtonRequestedEventArgs>(sourceAndDestFolderSettings_ChangeCancelButtonRequested);
-            // 
             // ftpForSource
             // 
             ftpForSource.BackColor = Color.Transparent;
-            ftpForSource.BrowseButtonText = Strings.Browse2;
+            ftpForSource.BrowseButtonText = Strings.Browse3;
             ftpForSource.FtpAddress = "";
+            ftpForSource.FtpAddressLabelText = Strings.FTPAddress;
             ftpForSource.FtpProtocolSelectedIndex = 0;
             ftpForSource.IsAnonymous = false;
             ftpForSource.IsExplicitOptionChecked = true;
@@ -680,16 +630,66 @@ namespace FtpManagerLite.ConnectionProfileManager.EditConnectionProfile
             ftpForSource.IsPassiveMode = true;
             ftpForSource.IsPasswordFieldEnabled = true;
             ftpForSource.IsUserNameFieldEnabled = true;
-            resources.ApplyResources(ftpForSource, ResourceStringLookup.ResourceLookup.GetString(3600));
-            ftpForSource.Name = ResourceStringLookup.ResourceLookup.GetString(3600);
+            resources.ApplyResources(ftpForSource, ResourceStringLookup.ResourceLookup.GetString(3528));
+            ftpForSource.Name = ResourceStringLookup.ResourceLookup.GetString(3528);
             ftpForSource.Password = "";
+            ftpForSource.PasswordLabelText = Strings.Password;
             ftpForSource.Port = ResourceStringLookup.ResourceLookup.GetString(1544);
+            ftpForSource.PortLabelText = Strings.Port;
             ftpForSource.RemoteFolderPath = "";
+            ftpForSource.SftpSettingsButtonText = Strings.SFTPSettings;
+            ftpForSource.TestFtpConnectionButtonText = Strings.TestConnection;
             ftpForSource.TransferProtocol = default(TransferProtocol);
+            ftpForSource.UsePassiveModeCheckboxText = Strings.UsePassiveMode;
             ftpForSource.UserName = "";
+            ftpForSource.UserNameLabelText = Strings.UserName;
             ftpForSource.UseSystemPasswordFormat = false;
             ftpForSource.ClearErrorProvidersRequested += new EventHandler<EventArgs>(profileSettings_ClearErrorProvidersRequested);
             ftpForSource.SettingsChanged += new EventHandler<EventArgs>(profileSettingsChanged);
+            // 
+            // localForSource
+            // 
+            localForSource.BackColor = Color.Transparent;
+            localForSource.FolderPath = "";
+            localForSource.IsSource = true;
+            resources.ApplyResources(localForSource, ResourceStringLookup.ResourceLookup.GetString(2220));
+            localForSource.Name = ResourceStringLookup.ResourceLookup.GetString(2220);
+            localForSource.ChangeCancelButtonRequested += new EventHandler<ChangeCancelButtonRequestedEventArgs>(sourceAndDestFolderSettings_ChangeCancelButtonRequested);
+            // 
+            // localForDestination
+            // 
+            localForDestination.BackColor = Color.Transparent;
+            localForDestination.BrowseButtonText = Strings.Browse2;
+            localForDestination.FolderPath = "";
+            localForDestination.IsSource = false;
+            resources.ApplyResources(localForDestination, ResourceStringLookup.ResourceLookup.GetString(2142));
+            localForDestination.Name = ResourceStringLookup.ResourceLookup.GetString(2142);
+            localForDestination.ChangeCancelButtonRequested += new EventHandler<ChangeCancelButtonRequestedEventArgs>(sourceAndDestFolderSettings_ChangeCancelButtonRequested);
+            // 
+            // ftpForDestination
+            // 
+            ftpForDestination.BackColor = Color.Transparent;
+            ftpForDestination.BrowseButtonText = Strings.Browse2;
+            ftpForDestination.FtpAddress = "";
+            ftpForDestination.FtpProtocolSelectedIndex = 0;
+            ftpForDestination.IsAnonymous = false;
+            ftpForDestination.IsExplicitOptionChecked = true;
+            ftpForDestination.IsExplicitOptionVisible = false;
+            ftpForDestination.IsImplicitOptionChecked = false;
+            ftpForDestination.IsImplicitOptionVisible = false;
+            ftpForDestination.IsPassiveMode = true;
+            ftpForDestination.IsPasswordFieldEnabled = true;
+            ftpForDestination.IsUserNameFieldEnabled = true;
+            resources.ApplyResources(ftpForDestination, ResourceStringLookup.ResourceLookup.GetString(3600));
+            ftpForDestination.Name = ResourceStringLookup.ResourceLookup.GetString(3600);
+            ftpForDestination.Password = "";
+            ftpForDestination.Port = ResourceStringLookup.ResourceLookup.GetString(1544);
+            ftpForDestination.RemoteFolderPath = "";
+            ftpForDestination.TransferProtocol = default(TransferProtocol);
+            ftpForDestination.UserName = "";
+            ftpForDestination.UseSystemPasswordFormat = false;
+            ftpForDestination.ClearErrorProvidersRequested += new EventHandler<EventArgs>(profileSettings_ClearErrorProvidersRequested);
+            ftpForDestination.SettingsChanged += new EventHandler<EventArgs>(profileSettingsChanged);
             // 
             // EditTransferProfileForm
             // 

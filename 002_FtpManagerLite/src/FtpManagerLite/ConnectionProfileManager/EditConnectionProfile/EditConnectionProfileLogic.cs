@@ -102,8 +102,8 @@ namespace FtpManagerLite.ConnectionProfileManager.EditConnectionProfile
         private void HandlePCToPCConnection()
         {
             form.MainHeading = Strings.PcToPCConnectionPageMainInstruction;
-            form.SourceConnectionTypeIndex = 1; // Source LocalFolder
-            form.DestinationConnectionTypeIndex = 2; // Destination Local
+            form.SourceConnectionTypeIndex = (int)SourceConnectionType.LocalFolder;
+            form.DestinationConnectionTypeIndex = (int)DestinationConnectionType.LocalFolder;
             form.SourceConnectionTypeText = Strings.EditConnectionProfileLogic_PCFolder1;
             form.SourceLocalFolderSettingsControl.Initialize(transferProfile.LeftFileManagerSettings);
             SetSourceLocalFolderActive();
@@ -145,11 +145,11 @@ namespace FtpManagerLite.ConnectionProfileManager.EditConnectionProfile
             // The FTP source menu entry is disabled because a mobile device destination pairs only
             // with a local source.
             form.DisableFtpCmnuItemForSourceFolder();
-            form.SourceConnectionTypeIndex = 1; // Source Local Folder
+            form.SourceConnectionTypeIndex = (int)SourceConnectionType.LocalFolder;
             form.SourceConnectionTypeText = Strings.EditConnectionProfileLogic_PCFolder;
             form.SourceLocalFolderSettingsControl.Initialize(transferProfile.LeftFileManagerSettings);
             SetSourceLocalFolderActive();
-            form.DestinationConnectionTypeIndex = 1; // Destination Mobile
+            form.DestinationConnectionTypeIndex = (int)DestinationConnectionType.MobileDevice;
             form.DestinationConnectionTypeText = Strings.MobileDevice;
             form.AndroidConnectionSettingsControl.Initialize(
                 (MobileClientSettings)transferProfile.RightFileManagerSettings);
@@ -159,11 +159,11 @@ namespace FtpManagerLite.ConnectionProfileManager.EditConnectionProfile
         private void HandlePCToFtpConnection()
         {
             form.MainHeading = Strings.PCToFtpConnectionPageMainInstruction;
-            form.SourceConnectionTypeIndex = 1; // Source Local Folder
+            form.SourceConnectionTypeIndex = (int)SourceConnectionType.LocalFolder;
             form.SourceConnectionTypeText = Strings.EditConnectionProfileLogic_PCFolder;
             form.SourceLocalFolderSettingsControl.Initialize(transferProfile.LeftFileManagerSettings);
             SetSourceLocalFolderActive();
-            form.DestinationConnectionTypeIndex = 0; // Destination Ftp
+            form.DestinationConnectionTypeIndex = (int)DestinationConnectionType.RemoteFolder;
             form.DestinationConnectionTypeText = Strings.EditConnectionProfileLogic_FTPConnection;
             form.DestinationFtpConnectionSettingsControl.Initialize(transferProfile.RightFileManagerSettings);
             SetDestinationFtpActive();
@@ -183,11 +183,11 @@ namespace FtpManagerLite.ConnectionProfileManager.EditConnectionProfile
         private void HandleFtpToPCConnection()
         {
             form.MainHeading = Strings.PCToFtpConnectionPageMainInstruction;
-            form.SourceConnectionTypeIndex = 0; // Source Ftp
+            form.SourceConnectionTypeIndex = (int)SourceConnectionType.RemoteFolder;
             form.SourceConnectionTypeText = Strings.EditConnectionProfileLogic_FTPConnection;
             form.SourceFtpConnectionSettingsControl.Initialize(transferProfile.LeftFileManagerSettings);
             SetSourceFtpActive();
-            form.DestinationConnectionTypeIndex = 2; // Destination Local
+            form.DestinationConnectionTypeIndex = (int)DestinationConnectionType.LocalFolder;
             form.DestinationConnectionTypeText = Strings.EditConnectionProfileLogic_PCFolder;
             form.DestinationLocalFolderSettingsControl.Initialize(transferProfile.RightFileManagerSettings);
             SetDestinationLocalFolderActive();
@@ -204,8 +204,8 @@ namespace FtpManagerLite.ConnectionProfileManager.EditConnectionProfile
         private void HandleFtpToFtpConnection()
         {
             form.MainHeading = Strings.FtpToFtpConnectionPageMainInstruction;
-            form.SourceConnectionTypeIndex = 0; // Source FTP
-            form.DestinationConnectionTypeIndex = 0; // Destination FTP
+            form.SourceConnectionTypeIndex = (int)SourceConnectionType.RemoteFolder;
+            form.DestinationConnectionTypeIndex = (int)DestinationConnectionType.RemoteFolder;
             form.SourceConnectionTypeText = Strings.EditConnectionProfileLogic_FTPConnection1;
             form.SourceFtpConnectionSettingsControl.Initialize(transferProfile.LeftFileManagerSettings);
             SetSourceFtpActive();
@@ -465,7 +465,7 @@ namespace FtpManagerLite.ConnectionProfileManager.EditConnectionProfile
         /// </summary>
         private bool IsSourceLocalFolderSelected()
         {
-            return form.SourceConnectionTypeIndex == 1;
+            return form.SourceConnectionTypeIndex == (int)SourceConnectionType.LocalFolder;
         }
 
         /// <summary>
@@ -474,7 +474,7 @@ namespace FtpManagerLite.ConnectionProfileManager.EditConnectionProfile
         /// </summary>
         private bool IsDestinationLocalFolderSelected()
         {
-            return form.DestinationConnectionTypeIndex == 2;
+            return form.DestinationConnectionTypeIndex == (int)DestinationConnectionType.LocalFolder;
         }
 
         /// <summary>
@@ -483,7 +483,7 @@ namespace FtpManagerLite.ConnectionProfileManager.EditConnectionProfile
         /// </summary>
         private bool IsDestinationMobileDeviceSelected()
         {
-            return form.DestinationConnectionTypeIndex == 1;
+            return form.DestinationConnectionTypeIndex == (int)DestinationConnectionType.MobileDevice;
         }
 
         private bool HasSufficientDiskSpace()

@@ -302,7 +302,7 @@ namespace FtpManagerLite.ConnectionProfileManager.EditConnectionProfile
                 DisableFtpCmnuItemForSourceFolder();
                 if (SourceFtpConnectionSettingsControl.Enabled)
                 {
-                    SourceConnectionTypeIndex = 1;
+                    SourceConnectionTypeIndex = (int)SourceConnectionType.LocalFolder;
                     editConnectionProfileLogic.SourceChanged(FolderType.Source);
                 }
                 editConnectionProfileLogic.DestinationChanged(FolderType.MobileDevice);

@@ -460,7 +460,7 @@ namespace FtpManagerLite.ConnectionProfileManager.EditConnectionProfile
 
         /// <summary>
         /// Source combo indices: 0 is FTP and 1 is local folder. GetSource, ValidateSource and
-        /// UpdateSourceLocalFolderSettings all rely on this mapping, as do the Handle* methods that
+        /// UpdateSourceSettings all rely on this mapping, as do the Handle* methods that
         /// set it.
         /// </summary>
         private bool IsSourceLocalFolderSelected()
@@ -518,30 +518,30 @@ namespace FtpManagerLite.ConnectionProfileManager.EditConnectionProfile
         private ITransferProfile CreateNewProfileSettings(ITransferProfile profileToUpdate)
         {
             profileToUpdate.Name = form.ProfileName;
-            UpdateSourceLocalFolderSettings(profileToUpdate);
-            UpdateLeftRightFileSettings(profileToUpdate);
+            UpdateSourceSettings(profileToUpdate);
+            UpdateDestinationSettings(profileToUpdate);
             return profileToUpdate;
         }
 
-        private void UpdateLeftRightFileSettings(ITransferProfile profileToUpdate)
+        private void UpdateDestinationSettings(ITransferProfile profileToUpdate)
         {
             if (IsDestinationMobileDeviceSelected())
             {
                 profileToUpdate.RightFileManagerSettings = form.AndroidConnectionSettingsControl.FolderSettings;
                 return;
             }
-            IClientSettings destinationLocalFolderPcSettings = IsDestinationLocalFolderSelected() ?
+            IClientSettings destinationSettings = IsDestinationLocalFolderSelected() ?
                 form.DestinationLocalFolderSettingsControl.FolderSettings :
                 form.DestinationFtpConnectionSettingsControl.FolderSettings;
-            profileToUpdate.RightFileManagerSettings = destinationLocalFolderPcSettings;
+            profileToUpdate.RightFileManagerSettings = destinationSettings;
         }
 
-        private void UpdateSourceLocalFolderSettings(ITransferProfile profileToUpdate)
+        private void UpdateSourceSettings(ITransferProfile profileToUpdate)
         {
-            IClientSettings sourcePcSettings = IsSourceLocalFolderSelected() ?
+            IClientSettings sourceSettings = IsSourceLocalFolderSelected() ?
                 form.SourceLocalFolderSettingsControl.FolderSettings :
                 form.SourceFtpConnectionSettingsControl.FolderSettings;
-            profileToUpdate.LeftFileManagerSettings = sourcePcSettings;
+            profileToUpdate.LeftFileManagerSettings = sourceSettings;
         }
 
         public void CancelButtonChanged(ChangeCancelButtonRequestedEventArgs cancelButtonChangedEventArgs)
@@ -617,8 +617,7 @@ namespace FtpManagerLite.ConnectionProfileManager.EditConnectionProfile
             // The profile name is set on the clone, but only the client settings are compared. A
             // change of name alone counts as unmodified and is handled by the rename branch in
             // OkClicked.
-            bool AreProfilesEqual = transferProfile.AreClientSettingsEqual(CreateNewProfileSettings(clonedTransferProfile));
-            return !AreProfilesEqual;
+            return !transferProfile.AreClientSettingsEqual(CreateNewProfileSettings(clonedTransferProfile));
         }
 
         private bool ValidateSource()

@@ -22,7 +22,7 @@ namespace FtpManagerLite.ConnectionProfileManager.FtpConnection
     {
         #region Fields
 
-        private bool _userClickedConnect;
+        private bool _isAnonymousChosenByUser;
 
         private readonly IFtpConnectionSettingsControl _ui;
         private readonly IFtpUrlSplitter _ftpUrlSplitter;
@@ -342,14 +342,14 @@ namespace FtpManagerLite.ConnectionProfileManager.FtpConnection
 
         /// <summary>
         /// If the user left both name and password empty, the profile is silently switched to
-        /// anonymous. _userClickedConnect is set only when anonymous was already chosen, so a later
-        /// failed test can tell the two cases apart.
+        /// anonymous. _isAnonymousChosenByUser is set only when anonymous was already chosen, so a
+        /// later failed test can tell the two cases apart.
         /// </summary>
         private bool ValidateFtpUser()
         {
             if (_ui.IsAnonymous)
             {
-                _userClickedConnect = true;
+                _isAnonymousChosenByUser = true;
                 return true;
             }
             if (IsEmpty(_ui.UserName) && IsEmpty(_ui.Password))
@@ -387,7 +387,7 @@ namespace FtpManagerLite.ConnectionProfileManager.FtpConnection
 
         private void UpdateProxySettingsRequestedForFtpBrowserForm(object sender, EventArgs e)
         {
-            bool profileUpdated;
+            bool languageChanged;
 
             using (ConnectionSettingsForm frm = new ConnectionSettingsForm(ApplicationSettingsTab.ProxySettings, true))
             {
@@ -400,12 +400,12 @@ namespace FtpManagerLite.ConnectionProfileManager.FtpConnection
                 {
                     // The language comparison must run before UpdateApplicationSettings, because
                     // it compares against the current global settings that the update replaces.
-                    profileUpdated = LanguageChanged(updatedSettings);
+                    languageChanged = LanguageChanged(updatedSettings);
                     ApplicationSettingsManager.Instance.UpdateApplicationSettings(updatedSettings);
-                    FtpFolderBrowserForm ftpfolderbrowserform = (FtpFolderBrowserForm) sender;
+                    FtpFolderBrowserForm browserForm = (FtpFolderBrowserForm) sender;
                     // The open browser gets new connection settings built from the just-saved
                     // proxy configuration.
-                    ftpfolderbrowserform.UpdateSettings(BuildConnectionSettings());
+                    browserForm.UpdateSettings(BuildConnectionSettings());
                 }
                 else
                 {
@@ -415,7 +415,7 @@ namespace FtpManagerLite.ConnectionProfileManager.FtpConnection
 
             // The restart notice is shown only after the settings dialog has been disposed, and
             // only when the language actually changed.
-            if (profileUpdated)
+            if (languageChanged)
             {
                 string messageBoxText = Strings.FTPManagerLiteNeedsToBeRestartedForTheLanguageChangeToTakeEffect;
                 string caption = Strings.LanguageChanged;
@@ -438,7 +438,7 @@ namespace FtpManagerLite.ConnectionProfileManager.FtpConnection
 
         public void OnFtpAddressLeave()
         {
-            if (!EmptyFtpAddress())
+            if (!HasFtpAddress())
             {
                 return;
             }
@@ -450,7 +450,7 @@ namespace FtpManagerLite.ConnectionProfileManager.FtpConnection
         /// Returns true when the address has text. A blank address is stored and reported as
         /// changed without being parsed.
         /// </summary>
-        private bool EmptyFtpAddress()
+        private bool HasFtpAddress()
         {
             if (String.IsNullOrWhiteSpace(_ui.FtpAddress))
             {
@@ -629,7 +629,7 @@ namespace FtpManagerLite.ConnectionProfileManager.FtpConnection
            
 
             TestFtpConnectionResult result = TestFtpConnection(BuildConnectionSettings());
-            HandleUAnonymousStatus(result);
+            HandleAnonymousStatus(result);
             IFtpConnectionSettings newSetting = result.NewFtpConnectionSettings;
             if (result.IsConnectionSucessful && newSetting != null)
             {
@@ -642,9 +642,9 @@ namespace FtpManagerLite.ConnectionProfileManager.FtpConnection
         /// test fails. A user-chosen anonymous setting is kept. On success the tester's own
         /// credential choice wins. The flag is always cleared so it applies to one test only.
         /// </summary>
-        private void HandleUAnonymousStatus(TestFtpConnectionResult e)
+        private void HandleAnonymousStatus(TestFtpConnectionResult e)
         {
-            if (!_userClickedConnect && !e.IsConnectionSucessful)
+            if (!_isAnonymousChosenByUser && !e.IsConnectionSucessful)
             {
                 _ui.IsAnonymous = false;
             }
@@ -654,7 +654,7 @@ namespace FtpManagerLite.ConnectionProfileManager.FtpConnection
                 _ui.IsAnonymous = e.NewFtpConnectionSettings.UseAnonymousCredential;
             }
 
-            _userClickedConnect = false;
+            _isAnonymousChosenByUser = false;
         }
 
         private static TestFtpConnectionResult TestFtpConnection(IFtpConnectionSettings e)
@@ -723,10 +723,10 @@ namespace FtpManagerLite.ConnectionProfileManager.FtpConnection
 
         private static CustomDialogResult ChangeToDirectConnection()
         {
-            string text1 = Strings.ConnectionWithFtpAccountUsingProxyServerFailed;
-            var text2 = Strings.TheConnectionWasSuccessfulUsingDirectConnection;
-            var text3 = Strings.WouldYouLikeToUpdateTheConnectionTypeToDirectConnection;
-            string message = $"{text1}{Environment.NewLine}{text2} {text3}";
+            string proxyFailed = Strings.ConnectionWithFtpAccountUsingProxyServerFailed;
+            var directSucceeded = Strings.TheConnectionWasSuccessfulUsingDirectConnection;
+            var updateQuestion = Strings.WouldYouLikeToUpdateTheConnectionTypeToDirectConnection;
+            string message = $"{proxyFailed}{Environment.NewLine}{directSucceeded} {updateQuestion}";
 
             using (CustomMessageBoxBase msgBox = new YesNoMsgBox(message,
                 Strings.ConfirmDirectConnection,

@@ -74,9 +74,9 @@ namespace FtpManagerLite.ConnectionProfileManager.FtpConnection
         /// Maps the stored protocol to the combo index 0, 1 or 2 used by
         /// FtpProtocolSelectionChanged. A value outside these cases leaves _lastProtocol unchanged.
         /// </summary>
-        private void InitLastProtocol(TransferProtocol e)
+        private void InitLastProtocol(TransferProtocol protocol)
         {
-            switch (e)
+            switch (protocol)
             {
                 case (TransferProtocol.Ftp):
                     _lastProtocol = 0;
@@ -90,13 +90,13 @@ namespace FtpManagerLite.ConnectionProfileManager.FtpConnection
             }
         }
 
-        private void SetTransferProtocol(IFtpClientSettings e)
+        private void SetTransferProtocol(IFtpClientSettings folderSettings)
         {
-            _ui.TransferProtocol = e.FtpConnectionSettings.Protocol;
-            if (e.FtpConnectionSettings.Protocol == TransferProtocol.Ftps)
+            _ui.TransferProtocol = folderSettings.FtpConnectionSettings.Protocol;
+            if (folderSettings.FtpConnectionSettings.Protocol == TransferProtocol.Ftps)
             {
                 _ui.IsExplicitOptionVisible = _ui.IsImplicitOptionVisible = true;
-                if (e.FtpConnectionSettings.SslMode == SslMode.Explicit)
+                if (folderSettings.FtpConnectionSettings.SslMode == SslMode.Explicit)
                 {
                     _ui.IsExplicitOptionChecked = true;
                     return;
@@ -107,9 +107,9 @@ namespace FtpManagerLite.ConnectionProfileManager.FtpConnection
             _ui.IsExplicitOptionVisible = _ui.IsImplicitOptionVisible = false;
         }
 
-        private void SetPort(IFtpClientSettings e)
+        private void SetPort(IFtpClientSettings folderSettings)
         {
-            _ui.Port = e.FtpConnectionSettings.Port.ToString(CultureInfo.InvariantCulture);
+            _ui.Port = folderSettings.FtpConnectionSettings.Port.ToString(CultureInfo.InvariantCulture);
         }
 
         public void SetDefaults()
@@ -332,9 +332,9 @@ namespace FtpManagerLite.ConnectionProfileManager.FtpConnection
             return true;
         }
 
-        private bool StartsWith0(string e)
+        private bool StartsWith0(string address)
         {
-            string[] tokens = e.Split('.');
+            string[] tokens = address.Split('.');
             int result;
             return int.TryParse(tokens[0], out result) && result == 0;
         }
@@ -426,9 +426,9 @@ namespace FtpManagerLite.ConnectionProfileManager.FtpConnection
             }
         }
 
-        private static bool LanguageChanged(IApplicationSettings e)
+        private static bool LanguageChanged(IApplicationSettings updatedSettings)
         {
-            return e.Language != ApplicationSettingsManager.Instance.ApplicationSettings.Language;
+            return updatedSettings.Language != ApplicationSettingsManager.Instance.ApplicationSettings.Language;
         }
 
         private static bool ProxySettingsChanged(IApplicationSettings updatedSettings)
@@ -497,22 +497,22 @@ namespace FtpManagerLite.ConnectionProfileManager.FtpConnection
         /// only when the URL named a protocol but no port. The implicit/explicit choice is decided
         /// last, from the final protocol and port.
         /// </summary>
-        private void SetAddressComponentsToUi(FtpUrlSplitResult e)
+        private void SetAddressComponentsToUi(FtpUrlSplitResult splitResult)
         {
-            _ui.FtpAddress = e.Host;
-            if (NotEmpty(e.Protocol))
+            _ui.FtpAddress = splitResult.Host;
+            if (NotEmpty(splitResult.Protocol))
             {
-                _ui.TransferProtocol = ParseTransferProtocol(e.Protocol);
+                _ui.TransferProtocol = ParseTransferProtocol(splitResult.Protocol);
             }
 
-            if (NotEmpty(e.Port))
+            if (NotEmpty(splitResult.Port))
             {
-                _ui.Port = ParsePort(e);
+                _ui.Port = ParsePort(splitResult);
             }
 
-            ParseUserCredential(e);
+            ParseUserCredential(splitResult);
 
-            if (IsEmpty(e.Port) && NotEmpty(e.Protocol))
+            if (IsEmpty(splitResult.Port) && NotEmpty(splitResult.Protocol))
             {
                 ChangeProtocolDefaultPort();
             }
@@ -527,12 +527,12 @@ namespace FtpManagerLite.ConnectionProfileManager.FtpConnection
             }
         }
 
-        private void ParseUserCredential(FtpUrlSplitResult e)
+        private void ParseUserCredential(FtpUrlSplitResult splitResult)
         {
-            if (NotEmpty(e.Username))
+            if (NotEmpty(splitResult.Username))
             {
-                _ui.UserName = e.Username;
-                _ui.Password = e.Password;
+                _ui.UserName = splitResult.Username;
+                _ui.Password = splitResult.Password;
 
                 // The anonymous flag is cleared only when the URL supplied a non-empty name or
                 // password.
@@ -543,19 +543,19 @@ namespace FtpManagerLite.ConnectionProfileManager.FtpConnection
             }
         }
 
-        private static bool NotEmpty(string e)
+        private static bool NotEmpty(string value)
         {
-            return !IsEmpty(e);
+            return !IsEmpty(value);
         }
 
-        private static bool IsEmpty(string e)
+        private static bool IsEmpty(string value)
         {
-            return string.IsNullOrEmpty(e);
+            return string.IsNullOrEmpty(value);
         }
 
-        private static TransferProtocol ParseTransferProtocol(string e)
+        private static TransferProtocol ParseTransferProtocol(string protocol)
         {
-            switch (e.ToLower())
+            switch (protocol.ToLower())
             {
                 case "ftps":
                     return TransferProtocol.Ftps;
@@ -570,16 +570,16 @@ namespace FtpManagerLite.ConnectionProfileManager.FtpConnection
         /// TryParse yields 0 for non-numeric text, so "abc" and "70000" both fail the range check.
         /// They fall back to 22 for SFTP and 21 otherwise, including FTPS.
         /// </summary>
-        private static string ParsePort(FtpUrlSplitResult e)
+        private static string ParsePort(FtpUrlSplitResult splitResult)
         {
             int port;
-            int.TryParse(e.Port, out port);
+            int.TryParse(splitResult.Port, out port);
 
             if (IsPortInValidRange(port))
             {
-                return e.Port;
+                return splitResult.Port;
             }
-            if (ParseTransferProtocol(e.Protocol) == TransferProtocol.Sftp)
+            if (ParseTransferProtocol(splitResult.Protocol) == TransferProtocol.Sftp)
             {
                 return "22";
             }
@@ -642,25 +642,25 @@ namespace FtpManagerLite.ConnectionProfileManager.FtpConnection
         /// test fails. A user-chosen anonymous setting is kept. On success the tester's own
         /// credential choice wins. The flag is always cleared so it applies to one test only.
         /// </summary>
-        private void HandleAnonymousStatus(TestFtpConnectionResult e)
+        private void HandleAnonymousStatus(TestFtpConnectionResult result)
         {
-            if (!_isAnonymousChosenByUser && !e.IsConnectionSucessful)
+            if (!_isAnonymousChosenByUser && !result.IsConnectionSucessful)
             {
                 _ui.IsAnonymous = false;
             }
 
-            if (e.IsConnectionSucessful && e.NewFtpConnectionSettings != null)
+            if (result.IsConnectionSucessful && result.NewFtpConnectionSettings != null)
             {
-                _ui.IsAnonymous = e.NewFtpConnectionSettings.UseAnonymousCredential;
+                _ui.IsAnonymous = result.NewFtpConnectionSettings.UseAnonymousCredential;
             }
 
             _isAnonymousChosenByUser = false;
         }
 
-        private static TestFtpConnectionResult TestFtpConnection(IFtpConnectionSettings e)
+        private static TestFtpConnectionResult TestFtpConnection(IFtpConnectionSettings connectionSettings)
         {
             var result = new TestFtpConnectionResult();
-            using (TestFtpConnectionForm frm = new TestFtpConnectionForm(e, ComponentFactory.Instance))
+            using (TestFtpConnectionForm frm = new TestFtpConnectionForm(connectionSettings, ComponentFactory.Instance))
             {
                 frm.ShowDialog();
                 result.IsConnectionSucessful = frm.IsConnectionSuccessful;
@@ -674,29 +674,29 @@ namespace FtpManagerLite.ConnectionProfileManager.FtpConnection
         /// Applies only what the connection test may have changed: transfer mode, protocol and SSL
         /// mode, and the proxy connection type.
         /// </summary>
-        private void UpdateControlsWithNewFtpSetting(IFtpConnectionSettings e)
+        private void UpdateControlsWithNewFtpSetting(IFtpConnectionSettings newSetting)
         {
-            _ui.IsPassiveMode = e.Mode == FtpMode.Passive;
-            SetTransferProtocol(e);
-            ConfirmChangeToDirectConnectionIfNeeded(e.ProxySetting.ConnectionType);
+            _ui.IsPassiveMode = newSetting.Mode == FtpMode.Passive;
+            SetTransferProtocol(newSetting);
+            ConfirmChangeToDirectConnectionIfNeeded(newSetting.ProxySetting.ConnectionType);
         }
 
         /// <summary>
         /// For non-FTPS protocols the explicit/implicit options are left as they are.
         /// </summary>
-        private void SetTransferProtocol(IFtpConnectionSettings e)
+        private void SetTransferProtocol(IFtpConnectionSettings connectionSettings)
         {
-            _ui.TransferProtocol = e.Protocol;
-            if (e.Protocol != TransferProtocol.Ftps)
+            _ui.TransferProtocol = connectionSettings.Protocol;
+            if (connectionSettings.Protocol != TransferProtocol.Ftps)
             {
                 return;
             }
 
-            _ui.IsExplicitOptionChecked = e.SslMode == SslMode.Explicit;
-            _ui.IsImplicitOptionChecked = e.SslMode == SslMode.Implicit;
+            _ui.IsExplicitOptionChecked = connectionSettings.SslMode == SslMode.Explicit;
+            _ui.IsImplicitOptionChecked = connectionSettings.SslMode == SslMode.Implicit;
         }
 
-        private static void ConfirmChangeToDirectConnectionIfNeeded(ProxyConnectionType e)
+        private static void ConfirmChangeToDirectConnectionIfNeeded(ProxyConnectionType connectionType)
         {
             // The settings are cloned so nothing global changes unless the user answers Yes.
             IApplicationSettings appSettings = (IApplicationSettings)ApplicationSettingsManager.Instance.ApplicationSettings.Clone();
@@ -705,7 +705,7 @@ namespace FtpManagerLite.ConnectionProfileManager.FtpConnection
             // A connection type different from the global one means the test succeeded only after
             // switching from the configured proxy. The user is then asked whether to switch to
             // Automatic.
-            bool connectionTypeChanged = e != proxySettings.ConnectionType;
+            bool connectionTypeChanged = connectionType != proxySettings.ConnectionType;
             if (!connectionTypeChanged)
             {
                 return;

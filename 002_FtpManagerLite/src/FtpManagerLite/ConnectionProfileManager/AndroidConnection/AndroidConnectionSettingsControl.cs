@@ -303,7 +303,7 @@ namespace FtpManagerLite.ConnectionProfileManager.AndroidConnection
 			this.errorProvider.RemoveError(control);
 		}
 
-		void OnPortTextChanged(object sender, EventArgs e)
+		void OnMobileDeviceIdTextChanged(object sender, EventArgs e)
 		{
 			this.ClearErrorMessage(sender as Control);
 		}
@@ -381,7 +381,7 @@ namespace FtpManagerLite.ConnectionProfileManager.AndroidConnection
 			this.mobileDeviceID.CharacterCasing = CharacterCasing.Upper;
 			resources.ApplyResources(this.mobileDeviceID, ResourceLookup.GetString(460));
 			this.mobileDeviceID.Name = ResourceLookup.GetString(460);
-			this.mobileDeviceID.TextChanged += OnPortTextChanged;
+			this.mobileDeviceID.TextChanged += OnMobileDeviceIdTextChanged;
 			this.mobileDeviceID.Leave += OnMobileDeviceIDLeave;
 
 			resources.ApplyResources(this, ResourceLookup.GetString(474));

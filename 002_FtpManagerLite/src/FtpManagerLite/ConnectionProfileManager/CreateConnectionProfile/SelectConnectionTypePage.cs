@@ -63,7 +63,7 @@ namespace FtpManagerLite.ConnectionProfileManager.CreateConnectionProfile
         /// Handles pcToFtpRadioButton, the button checked by default, so the labels and pictures
         /// set here show the local-to-server pairing.
         /// </summary>
-        void PageControl_TransferTypeSelectionChanged(object sender, EventArgs e)
+        void PcToFtpRadioButton_CheckedChanged(object sender, EventArgs e)
         {
             lblTransferTypeDescription.Text = Strings.PC + " - " + Strings.PC;
             lblTransferTypeHelp.Text = "PC " + Strings.Server;
@@ -200,7 +200,7 @@ namespace FtpManagerLite.ConnectionProfileManager.CreateConnectionProfile
             this.pcToFtpRadioButton.Name = "pcToFtpRadioButton";
             this.pcToFtpRadioButton.TabStop = true;
             this.pcToFtpRadioButton.UseVisualStyleBackColor = true;
-            this.pcToFtpRadioButton.CheckedChanged += new System.EventHandler(this.PageControl_TransferTypeSelectionChanged);
+            this.pcToFtpRadioButton.CheckedChanged += new System.EventHandler(this.PcToFtpRadioButton_CheckedChanged);
             // 
             // pcToDeviceRadioButton
             // 

@@ -745,7 +745,7 @@ namespace FtpManagerLite.ConnectionProfileManager.FtpConnection
             // This runs after the leading '/' is added. For an input of "/" alone, that leaves an
             // empty string, which the check below turns back into "/".
             RemoteFolderPath = RemoteFolderPath.TrimEnd(new char[] { '/', '\\' });
-            string replacedString = ReplaceSlashToRearSlash(RemoteFolderPath, '/');          
+            string replacedString = CleanPathSegments(RemoteFolderPath, '/');          
             // The empty check comes before the collapse, so an empty path after segment cleanup
             // still yields the root "/".
             RemoteFolderPath = string.IsNullOrWhiteSpace(replacedString) ? "/" : ReplaceDoubleSlashWithSingle(replacedString); 
@@ -758,10 +758,10 @@ namespace FtpManagerLite.ConnectionProfileManager.FtpConnection
         /// or spaces becomes empty, which leaves a doubled slash that ReplaceDoubleSlashWithSingle
         /// later collapses.
         /// </summary>
-        private static string ReplaceSlashToRearSlash(string RemoteFolderPath, char delimiter)
+        private static string CleanPathSegments(string path, char delimiter)
         {
             StringBuilder builder = new StringBuilder();
-            foreach (var element in RemoteFolderPath.Split(delimiter))
+            foreach (var element in path.Split(delimiter))
             {
                 builder.Append(element.TrimEnd(new char[] { '.' }).Trim());
                 builder.Append(delimiter);

@@ -21,11 +21,10 @@ namespace FtpManagerLite.ConnectionProfileManager.CreateConnectionProfile
 			this.m_Wizard.IsBackButtonVisible = true;
 			this.m_Wizard.ActivateButton(CreateConnectionProfileWizardButton.Create);
 			this.m_Wizard.MainInstruction = Strings.SpecifyProfileNameAndSelectTaskToPerformNext;
-			var createProfilePage = CreateConnectionProfilePage();
-			return createProfilePage;
+			return GetCreateConnectionProfilePage();
 		}
 
-		IPage CreateConnectionProfilePage()
+		IPage GetCreateConnectionProfilePage()
 		{
 			var nextPage = this.m_Wizard.GetPage(typeof(CreateConnectionProfilePage));
 			SetNextPageData(nextPage);

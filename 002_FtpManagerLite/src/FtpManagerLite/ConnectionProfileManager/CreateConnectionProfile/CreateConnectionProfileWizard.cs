@@ -179,7 +179,7 @@ namespace FtpManagerLite.ConnectionProfileManager.CreateConnectionProfile
 			// Adds seven to the page width before DPI scaling, e.g. a page width of 500 at a 1.25
 			// factor gives (500 + 7) * 1.25 = 633.75, truncated to 633.
 			int wizardWidth = pageWidth + 7;
-			Size = new Size((int)((float)wizardWidth * DpiScaleFactors.ScaleFactorX), Height);
+			Size = new Size((int)(wizardWidth * DpiScaleFactors.ScaleFactorX), Height);
 		}
 
 		private void ResetWizardSize()

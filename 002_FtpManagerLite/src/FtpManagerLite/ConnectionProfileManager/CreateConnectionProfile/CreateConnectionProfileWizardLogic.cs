@@ -60,8 +60,8 @@ namespace FtpManagerLite.ConnectionProfileManager.CreateConnectionProfile
 
 			// Only the PC to PC and PC to FTP pages may toggle the Escape key through the cancel
 			// button.
-			pcToPcConnectionPage.ChangeCancelButtonRequested += new System.EventHandler<ChangeCancelButtonRequestedEventArgs>(FtpPathGroupChangeCancelButtonRequested);
-			pcToFtpConnectionPage.ChangeCancelButtonRequested += new System.EventHandler<ChangeCancelButtonRequestedEventArgs>(FtpPathGroupChangeCancelButtonRequested);
+			pcToPcConnectionPage.ChangeCancelButtonRequested += new System.EventHandler<ChangeCancelButtonRequestedEventArgs>(ConnectionPageChangeCancelButtonRequested);
+			pcToFtpConnectionPage.ChangeCancelButtonRequested += new System.EventHandler<ChangeCancelButtonRequestedEventArgs>(ConnectionPageChangeCancelButtonRequested);
 		}
 
 		public void NextClick()
@@ -158,7 +158,7 @@ namespace FtpManagerLite.ConnectionProfileManager.CreateConnectionProfile
 			wizard.AddPage(pcToAndroidConnectionPage);
 		}
 
-		private void FtpPathGroupChangeCancelButtonRequested(object sender, ChangeCancelButtonRequestedEventArgs e)
+		private void ConnectionPageChangeCancelButtonRequested(object sender, ChangeCancelButtonRequestedEventArgs e)
 		{
 			wizard.IsCancelButtonEnabled = e.EnableCancelKey;
 		}

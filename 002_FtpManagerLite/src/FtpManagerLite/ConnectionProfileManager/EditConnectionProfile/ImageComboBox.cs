@@ -159,16 +159,16 @@ namespace FtpManagerLite.ConnectionProfileManager.EditConnectionProfile
         /// <summary>
         /// Устанавливаем размеры треугольника на кнопке
         /// </summary>
-        /// <param name="e">Graph</param>
-        private void DrawArrow(Graphics e)
+        /// <param name="graphics">Graph</param>
+        private void DrawArrow(Graphics graphics)
         {
             // The arrow area is 13 pixels wide and starts 21 pixels from the right edge, spanning
             // the full client height.
             Rectangle rectangle = new Rectangle(
               ClientRectangle.Right - 18 - 3, 0, 13, ClientRectangle.Height);
             var ptCenter = new Point(
-              Convert.ToInt32(rectangle.Left + rectangle.Width / 2),
-              Convert.ToInt32(rectangle.Top + rectangle.Height / 2));
+              rectangle.Left + rectangle.Width / 2,
+              rectangle.Top + rectangle.Height / 2);
 
             // For the odd width of 13 the centre moves one pixel right, so the triangle sits in
             // the middle of the 13-pixel area.
@@ -176,7 +176,7 @@ namespace FtpManagerLite.ConnectionProfileManager.EditConnectionProfile
 
             // The arrow is drawn in the control-text colour when enabled and in the button-shadow
             // colour when disabled, following the system colours and high contrast.
-            e.FillPolygon(Enabled ? SystemBrushes.ControlText : SystemBrushes.ButtonShadow,
+            graphics.FillPolygon(Enabled ? SystemBrushes.ControlText : SystemBrushes.ButtonShadow,
               new[]
               {
             new Point(ptCenter.X - 3, ptCenter.Y - 1),

@@ -81,7 +81,7 @@ namespace FtpManagerLite.ConnectionProfileManager.CreateConnectionProfile
             this._groupLineSplitter.CustomXmlPath = null;
             resources.ApplyResources(this._groupLineSplitter, "_groupLineSeparator");
             this._groupLineSplitter.LineColor = SystemColors.ControlDark;
-            ((Control)this._groupLineSplitter).Name = "_groupLineSeparator";
+            this._groupLineSplitter.Name = "_groupLineSeparator";
             this._groupLineSplitter.SelectedTheme = DSUtilities.Controls.Themes.ControlsTheme.Standard;
             // 
             // _sourceControl

@@ -56,7 +56,7 @@ namespace FtpManagerLite.ConnectionProfileManager.CreateConnectionProfile
             this._groupLine.CustomXmlPath = null;
             resources.ApplyResources(this._groupLine, "_groupLineSeparator");
             this._groupLine.LineColor = SystemColors.ControlDark;
-            ((Control)this._groupLine).Name = "_groupLineSeparator";
+            this._groupLine.Name = "_groupLineSeparator";
             this._groupLine.SelectedTheme = DSUtilities.Controls.Themes.ControlsTheme.Standard;
             // 
             // _pictureAndroid

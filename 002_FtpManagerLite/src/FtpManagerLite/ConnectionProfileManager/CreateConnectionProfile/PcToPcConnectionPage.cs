@@ -167,7 +167,7 @@ namespace FtpManagerLite.ConnectionProfileManager.CreateConnectionProfile
             groupLine.CustomXmlPath = null;
             resources.ApplyResources(groupLine, "groupLine");
             groupLine.LineColor = SystemColors.ControlDark;
-            ((Control)groupLine).Name = "groupLine";
+            groupLine.Name = "groupLine";
             groupLine.SelectedTheme = default(ControlsTheme);
             // 
             // destinationFolderSettingsControl

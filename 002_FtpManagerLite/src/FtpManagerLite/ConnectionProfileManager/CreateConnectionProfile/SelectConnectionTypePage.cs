@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using DSUtilities;
-using ObraNor = DSUtilities;
 using DSUtilities.Templates.Wizard;
 using FtpManagerLite.StringResources;
 
@@ -64,7 +63,7 @@ namespace FtpManagerLite.ConnectionProfileManager.CreateConnectionProfile
         /// Handles pcToFtpRadioButton, the button checked by default, so the labels and pictures
         /// set here show the local-to-server pairing.
         /// </summary>
-        void PageControl_TransferTypeSelectionChanged(object sender, EventArgs e)
+        void PcToFtpRadioButton_CheckedChanged(object sender, EventArgs e)
         {
             lblTransferTypeDescription.Text = Strings.PC + " - " + Strings.PC;
             lblTransferTypeHelp.Text = "PC " + Strings.Server;
@@ -118,7 +117,7 @@ namespace FtpManagerLite.ConnectionProfileManager.CreateConnectionProfile
             rightSidePanel = new Panel();
             lblTransferTypeHelp = new Label();
             lblTransferTypeDescription = new Label();
-            line2 = new ObraNor.Controls.Line();
+            line2 = new DSUtilities.Controls.Line();
             serverPictureBox = new PictureBox();
             pcPictureBox = new PictureBox();
             pcToPcRadioButton = new RadioButton();
@@ -201,7 +200,7 @@ namespace FtpManagerLite.ConnectionProfileManager.CreateConnectionProfile
             this.pcToFtpRadioButton.Name = "pcToFtpRadioButton";
             this.pcToFtpRadioButton.TabStop = true;
             this.pcToFtpRadioButton.UseVisualStyleBackColor = true;
-            this.pcToFtpRadioButton.CheckedChanged += new System.EventHandler(this.PageControl_TransferTypeSelectionChanged);
+            this.pcToFtpRadioButton.CheckedChanged += new System.EventHandler(this.PcToFtpRadioButton_CheckedChanged);
             // 
             // pcToDeviceRadioButton
             // 
@@ -230,7 +229,7 @@ namespace FtpManagerLite.ConnectionProfileManager.CreateConnectionProfile
         Panel rightSidePanel;
         Label lblTransferTypeHelp;
         Label lblTransferTypeDescription;
-        ObraNor.Controls.Line line2;
+        DSUtilities.Controls.Line line2;
         PictureBox serverPictureBox;
         PictureBox pcPictureBox;
         RadioButton pcToPcRadioButton;

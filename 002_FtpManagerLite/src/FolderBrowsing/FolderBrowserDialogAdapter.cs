@@ -1,4 +1,3 @@
-using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using FtpManagerLite.ConnectionProfileManager.ImportProfiles.BackupFileRetriever;
 
@@ -12,7 +11,6 @@ namespace FolderBrowsing
     {
         private readonly FolderBrowserDialog folderBrowserDialog;
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal FolderBrowserDialogAdapter()
         {
             // One dialog instance is kept for the adapter's lifetime, so SelectedPath carries over
@@ -20,7 +18,6 @@ namespace FolderBrowsing
             folderBrowserDialog = new FolderBrowserDialog();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void Initialize(string description, bool showNewFolderButton)
         {
             // Must be called before ShowDialog for the description and button setting to take
@@ -31,13 +28,10 @@ namespace FolderBrowsing
 
         public string SelectedPath
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return folderBrowserDialog.SelectedPath; }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set { folderBrowserDialog.SelectedPath = value; }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public DialogResult ShowDialog()
         {
             return folderBrowserDialog.ShowDialog();

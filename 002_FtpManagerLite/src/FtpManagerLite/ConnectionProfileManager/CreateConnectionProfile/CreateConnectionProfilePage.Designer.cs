@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using System.Drawing;
-using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using DSUtilities.Controls;
 
@@ -23,7 +22,6 @@ namespace FtpManagerLite.ConnectionProfileManager.CreateConnectionProfile
         #endregion
 
         #region Component Initialization
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void Dispose(bool disposing)
         {
             if (disposing && (components != null))
@@ -33,7 +31,6 @@ namespace FtpManagerLite.ConnectionProfileManager.CreateConnectionProfile
             base.Dispose(disposing);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void InitializeComponent()
         {
             components = new Container();

@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using DSUtilities.Controls;
 using DSUtilities.Templates.Wizard;
@@ -17,7 +16,6 @@ namespace FtpManagerLite.ConnectionProfileManager.CreateConnectionProfile
 
         #region Component Initialization
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public CreateConnectionProfilePage(IPageNavigator pageNavigator)
         {
             InitializeComponent();
@@ -33,7 +31,6 @@ namespace FtpManagerLite.ConnectionProfileManager.CreateConnectionProfile
 
         #region Public Methods
         
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public override IPageData GetPageData()
         {
             return _logic.GetPageData();
@@ -87,25 +84,21 @@ namespace FtpManagerLite.ConnectionProfileManager.CreateConnectionProfile
         /// Leaving the page drops any error mark so it does not linger on the name box when the
         /// user comes back.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void OnLeave(EventArgs e)
         {
             this.ClearErrorProvider();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool ValidatePage()
         {
             return _logic.ValidatePage();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void OnPageShown()
         {
             _logic.PageShown();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void ClearErrorProvider()
         {
             this.errorProvider.Clear();
@@ -114,7 +107,6 @@ namespace FtpManagerLite.ConnectionProfileManager.CreateConnectionProfile
         /// <summary>
         /// Focus moves to the name box so the user can correct the name the error points at.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetErrorProvider(string message)
         {
             this.errorProvider.SetError(this.txtProfileName, message);
@@ -125,7 +117,6 @@ namespace FtpManagerLite.ConnectionProfileManager.CreateConnectionProfile
 
         #region Content Event Handler
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void txtProfileName_LostFocus(object sender, EventArgs e)
         {
             _logic.ProfileNameLostFocus();
@@ -134,7 +125,6 @@ namespace FtpManagerLite.ConnectionProfileManager.CreateConnectionProfile
         /// <summary>
         /// Any edit, including one made by the logic itself, marks the name as user-modified.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void txtProfileName_TextChanged(object sender, EventArgs e)
         {
             _logic.ProfileNameTextChanged();

@@ -1,4 +1,3 @@
-using System.Runtime.CompilerServices;
 using FtpTransferCore.ClientSettings;
 
 namespace FtpManagerLite.ConnectionProfileManager.CreateConnectionProfile
@@ -22,7 +21,6 @@ namespace FtpManagerLite.ConnectionProfileManager.CreateConnectionProfile
 
         #region Constructor
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public CreateConnectionProfilePageData()
         {
         }
@@ -32,28 +30,22 @@ namespace FtpManagerLite.ConnectionProfileManager.CreateConnectionProfile
 
         public IClientSettings SourceFolderSettings
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return _sourceFolderSettings; }
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set { _sourceFolderSettings = value; }
         }
 
         public IClientSettings DestinationFolderSettings
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return _destinationFolderSettings; }
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set { _destinationFolderSettings = value; }
         }
 
         public string ProfileName
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return _profileName; }
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set { _profileName = value; }
         }
 
@@ -62,10 +54,8 @@ namespace FtpManagerLite.ConnectionProfileManager.CreateConnectionProfile
         /// </summary>
         public CreateConnectionProfileAction CreateConnectionProfileAction
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return _createConnectionProfileAction; }
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set { _createConnectionProfileAction = value; }
         }
         #endregion

@@ -1,4 +1,3 @@
-using System.Runtime.CompilerServices;
 using DSUtilities.Templates.Wizard;
 using FtpManagerLite.StringResources;
 
@@ -14,7 +13,6 @@ namespace FtpManagerLite.ConnectionProfileManager.CreateConnectionProfile
         #endregion
 
         #region Constructor
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public CreateConnectionProfilePageNavigator(ICreateConnectionProfileWizard wizard)
         {
             _wizard = wizard;
@@ -22,14 +20,12 @@ namespace FtpManagerLite.ConnectionProfileManager.CreateConnectionProfile
         #endregion
 
         #region Public Methods
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public IPage MoveNext()
         {
             // No page follows this one; returning null ends the forward path.
             return null;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public IPage MoveBack()
         {
             // Re-enables Next, and the main instruction is reset to match the connection page

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Runtime.CompilerServices;
 using TransferProfiles;
 
 namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles
@@ -27,9 +26,7 @@ namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles
         /// </summary>
         public static string BackupFileFullName
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return _backupFileFullName; }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set { _backupFileFullName = value; }
         }
 
@@ -38,9 +35,7 @@ namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles
         /// </summary>
         public static bool ShouldRemovePreviousProfiles
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return _shouldRemovePreviousProfiles; }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set { _shouldRemovePreviousProfiles = value; }
         }
 
@@ -49,9 +44,7 @@ namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles
         /// </summary>
         public static List<ITransferProfile> ProfilesToImport
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return _profilesToImport; }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set { _profilesToImport = value; }
         }
 

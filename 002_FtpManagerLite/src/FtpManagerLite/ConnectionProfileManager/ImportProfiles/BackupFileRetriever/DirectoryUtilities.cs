@@ -1,11 +1,9 @@
 using System.IO;
-using System.Runtime.CompilerServices;
 
 namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles.BackupFileRetriever
 {
     public sealed class DirectoryUtilities : IDirectoryUtilities
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public FileInfo[] GetFiles(string path, string searchPattern)
         {
             DirectoryInfo di = new DirectoryInfo(path);
@@ -14,14 +12,12 @@ namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles.BackupFileRetri
             return di.GetFiles(searchPattern);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public bool DirectoryExists(string path)
         {
             // Returns false rather than throwing for null, empty or inaccessible paths.
             return Directory.Exists(path);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void CreateDirectory(string path)
         {
             // Does nothing if the directory already exists, and creates any missing parent
@@ -33,7 +29,6 @@ namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles.BackupFileRetri
         /// Opens the specified directory path in the Windows directory browser.
         /// </summary>
         /// <param name="path">Path of directory to open.</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void OpenDirectory(string path)
         {
             // Starts Explorer without waiting for it to exit.

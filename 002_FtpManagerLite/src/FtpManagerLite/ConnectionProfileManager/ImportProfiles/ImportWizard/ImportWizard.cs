@@ -5,7 +5,6 @@ using FtpManagerLite.ConnectionProfileManager.ImportProfiles.BackupFileRetriever
 using DSUtilities.Templates.Wizard;
 using FtpManagerLite.ConnectionProfileManager.ImportProfiles.ProfileImporter;
 using FtpManagerLite.ConnectionProfileManager.ImportProfiles.ProfileRetriever;
-using System.Runtime.CompilerServices;
 using FtpManagerLite.StringResources;
 using AfmDatabaseLayer;
 using System.IO;
@@ -28,7 +27,6 @@ namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles.ImportWizard
         /// <summary>
         /// Initializes a new instance of the ImportWizard class
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public ImportWizard()
         {
             InitializeComponent();
@@ -60,7 +58,6 @@ namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles.ImportWizard
         /// Initializes a new instance of the ImportWizard class with specific FileSystemBackup archive
         /// </summary>
         /// <param name="backupFileFullName">Full path to FileSystemBackup archive</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public ImportWizard(string backupFileFullName)
         {
             InitializeComponent();
@@ -89,9 +86,7 @@ namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles.ImportWizard
         /// </summary>
         public bool IsNextButtonVisible
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return btnNext.Visible; }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set { btnNext.Visible = value; }
         }
 
@@ -100,9 +95,7 @@ namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles.ImportWizard
         /// </summary>
         public string CancelButtonText
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return btnCancel.Text; }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set { btnCancel.Text = value; }
         }
 
@@ -111,9 +104,7 @@ namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles.ImportWizard
         /// </summary>
         public bool IsBackButtonVisible
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return btnBack.Visible; }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set { btnBack.Visible = value; }
         }
 
@@ -122,9 +113,7 @@ namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles.ImportWizard
         /// </summary>
         public bool IsNextButtonEnabled
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return btnNext.Enabled; }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set { btnNext.Enabled = value; }
         }
 
@@ -135,9 +124,7 @@ namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles.ImportWizard
         {
             // Reports true only while Enter is bound to Next; the setter unbinds Enter entirely
             // when false.
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return AcceptButton == btnNext; }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set { AcceptButton = value ? btnNext : null; }
         }
 
@@ -148,9 +135,7 @@ namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles.ImportWizard
         {
             // When false, Escape no longer triggers Cancel, which lets an editing control handle
             // Escape itself.
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return CancelButton == btnCancel; }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set { CancelButton = value ? btnCancel : null; }
         }
 
@@ -159,13 +144,10 @@ namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles.ImportWizard
         /// </summary>
         public bool IsBackButtonEnabled
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return btnBack.Enabled; }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set { btnBack.Enabled = value; }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetAcceptButtonAsClose()
         {
             // On the last page Enter closes the wizard instead of moving on.
@@ -177,19 +159,15 @@ namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles.ImportWizard
         /// </summary>
         public string MainInstructionText
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return lblMainInstruction.Text; }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set { lblMainInstruction.Text = value; }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void btnNext_Click(object sender, EventArgs e)
         {
             logic.NextButtonClick();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void btnBack_Click(object sender, EventArgs e)
         {
             logic.BackButtonClick();
@@ -197,7 +175,6 @@ namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles.ImportWizard
 
         public event EventHandler TryAfmLinkClicked
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
                 // Lock-free add: retries until no other thread has replaced the delegate between
@@ -215,7 +192,6 @@ namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles.ImportWizard
                 } while (original != comparand);
             }
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
                 EventHandler original;
@@ -234,7 +210,6 @@ namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles.ImportWizard
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void RaiseTryAfmLinkClickedEvent()
         {
             // Copying to a local keeps a handler removed on another thread from causing a null
@@ -244,7 +219,6 @@ namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles.ImportWizard
                 handler(this, EventArgs.Empty);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void ImportWizard_FormClosing(object sender, FormClosingEventArgs e)
         {
             // Closing the window at any point asks the import page to cancel, so an import in
@@ -252,7 +226,6 @@ namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles.ImportWizard
             logic.OnFormClosing();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void Dispose(bool disposing)
         {
             if (disposing && (this.components != null))
@@ -262,7 +235,6 @@ namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles.ImportWizard
             base.Dispose(disposing);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void InitializeComponent() {
             ComponentResourceManager componentResourceManager = new ComponentResourceManager(typeof(ImportWizard));
             this.pnlBottomButtons.SuspendLayout();
@@ -318,7 +290,6 @@ namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles.ImportWizard
         /// <summary>
         /// Explicit implementation so the logic class can close the form through its interface.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void IImportWizard.Close()
         {
             base.Close();

@@ -1,6 +1,5 @@
 using System;
 using DSUtilities.Templates.Wizard;
-using System.Runtime.CompilerServices;
 using FtpManagerLite.ConnectionProfileManager.ImportProfiles.BackupFileRetriever;
 using FtpManagerLite.ConnectionProfileManager.ImportProfiles.ProfileRetriever;
 using FtpManagerLite.ConnectionProfileManager.ImportProfiles.ProfileImporter;
@@ -23,7 +22,6 @@ namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles.ImportWizard
         /// Initializes a new instance of the ImportWizardLogic class
         /// </summary>
         /// <param name="importWizard">Specific instance of IImportWizard (most probably ImportWizard form)</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public ImportWizardLogic(IImportWizard importWizard)
         {
             this.importWizard = importWizard;
@@ -33,7 +31,6 @@ namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles.ImportWizard
 
         #region Public methods
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void Initialize(IBackupFilesRetrieverPage backupFilesRetrieverPage,
                                 IProfilesRetrieverPage profilesRetrieverPage,
                                 IProfilesImporterPage profilesImporterPage)
@@ -47,7 +44,6 @@ namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles.ImportWizard
             InitializeProfilesImporterPage();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void InitializeBackupFilesRetrieverPage(IBackupFilesRetrieverPage backupFilesRetrieverPage)
         {
             backupFilesRetrieverPage.PageStatusChanged += BackupFilesRetriever_PageStatusChanged;
@@ -60,7 +56,6 @@ namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles.ImportWizard
             importWizard.AddPage(backupFilesRetrieverPage);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void BackupFilesRetriever_PageStatusChanged(object sender, PageStatusChangedEventArgs e)
         {
             // Other statuses leave Next unchanged on this page.
@@ -74,13 +69,11 @@ namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles.ImportWizard
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void BackupFilesRetriever_BackupFileDoubleClicked(object sender, EventArgs e)
         {
             MoveToNextPage();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void MoveToNextPage()
         {
             // A null result means there is no further page; the wizard then keeps its current
@@ -106,13 +99,11 @@ namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles.ImportWizard
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static bool IsCurrentPage(IPage nextPage)
         {
             return (nextPage != null);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void BackupFilesRetriever_BackupLocationEnter(object sender, EventArgs e)
         {
             // While the location box has focus, Enter and Escape go to the box instead of
@@ -120,13 +111,11 @@ namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles.ImportWizard
             importWizard.IsAcceptButtonEnabled = importWizard.IsCancelButtonEnabled = false;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void BackupFilesRetriever_BackupLocationLeave(object sender, EventArgs e)
         {
             importWizard.IsAcceptButtonEnabled = importWizard.IsCancelButtonEnabled = true;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void BackupFilesRetriever_BackupLocationEscapeKeyDown(object sender, EventArgs e)
         {
             // Escape in the location box would otherwise be swallowed while Cancel is unbound, so
@@ -134,14 +123,12 @@ namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles.ImportWizard
             importWizard.Close();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void InitializeProfilesImporterPage()
         {
             importWizard.AddPage(this.profilesImporterPage);
             this.profilesImporterPage.ImportCompleted += ProfilesImporter_ImportCompleted;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void ProfilesImporter_ImportCompleted(object sender, EventArgs e)
         {
             importWizard.MainInstructionText = Strings.SuccessfullyImportedConnectionProfiles;
@@ -150,7 +137,6 @@ namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles.ImportWizard
             importWizard.CancelButtonText = Strings.Close;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void InitializeProfilesRetrieverPage(IProfilesRetrieverPage profilesRetrieverPage)
         {
             importWizard.AddPage(profilesRetrieverPage);
@@ -158,7 +144,6 @@ namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles.ImportWizard
             profilesRetrieverPage.TryAfmLinkClicked += ProfilesRetrieverPage_TryAfmLinkClicked;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void ProfileRetriever_PageStatusChanged(object sender, PageStatusChangedEventArgs e)
         {
             if (e.NewStatus == PageStatus.Busy)
@@ -179,19 +164,16 @@ namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles.ImportWizard
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void ProfilesRetrieverPage_TryAfmLinkClicked(object sender, EventArgs e)
         {
             importWizard.RaiseTryAfmLinkClickedEvent();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void NextButtonClick()
         {
             MoveToNextPage();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void BackButtonClick()
         {
             importWizard.MoveBack();
@@ -207,7 +189,6 @@ namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles.ImportWizard
 
         #region Helpers
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void OnFormClosing()
         {
             // Called on every close, including before an import starts, so CancelImport must

@@ -1,4 +1,3 @@
-using System.Runtime.CompilerServices;
 using DSUtilities.Templates.Wizard;
 using FtpManagerLite.ConnectionProfileManager.ImportProfiles.BackupFileRetriever;
 using FtpManagerLite.ConnectionProfileManager.ImportProfiles.ProfileRetriever;
@@ -12,13 +11,11 @@ namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles.ImportWizard
     {
         private readonly IImportWizard importWizard;
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public ImportWizardPageNavigator(IImportWizard importWizard)
         {
             this.importWizard = importWizard;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public IPage MoveNext()
         {
             if (importWizard.CurrentPage is BackupFileSelection.BackupFileSelectionPage)
@@ -35,7 +32,6 @@ namespace FtpManagerLite.ConnectionProfileManager.ImportProfiles.ImportWizard
             return null;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public IPage MoveBack()
         {
             // Back always returns to the backup selection page, whichever page is current.
